@@ -1,0 +1,79 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Welrolio
+{
+    /// <summary>
+    /// 请求信息
+    /// </summary>
+    public class HttpRequestManager : MonoBehaviour
+    {
+        private static HttpRequestManager m_Instance;
+        public static HttpRequestManager Instance
+        {
+            get
+            {
+                if (m_Instance == null)
+                {
+                    m_Instance = GameManager.Instance.gameObject.AddComponent<HttpRequestManager>();
+                }
+                return HttpRequestManager.m_Instance;
+            }
+        }
+
+        /// <summary>
+        /// 请求配置广告数据
+        /// </summary>
+        /// <param name="URL"></param>
+        /// <param name="FinishCallBack"></param>
+        /// <param name="FailedRequest"></param>
+        public void Request(string URL, System.Action<string> FinishCallBack = null, bool FailedDefaultInit = false, bool FailedRequest = false)
+        {
+            StartCoroutine(RequestCoroutine(URL, FinishCallBack, FailedDefaultInit, FailedRequest));
+        }
+
+        IEnumerator RequestCoroutine(string url, System.Action<string> finishCallBack, bool FailedDefaultInit, bool FailedRequest)
+        {
+            float timer = 0;
+            string error = string.Empty;
+            WWW request = new WWW(url);
+            while (true)
+            {
+                error = request.error;
+                timer += Time.deltaTime;
+                if (request.isDone || !string.IsNullOrEmpty(error))
+                {
+                    break;
+                }
+                if (timer > 10)
+                {
+                    error = "OverTime!";
+                    break;
+                }
+                yield return 0;
+            }
+
+            if (request.isDone && string.IsNullOrEmpty(error))
+            {
+                if (finishCallBack != null)
+                {
+                    finishCallBack(request.text);
+                }
+            }
+            else
+            {
+                Debug.Log(url);
+                Debug.Log("Request Server Failled : " + error);
+                if (FailedDefaultInit)
+                {
+                    if (finishCallBack != null)
+                    {
+                        finishCallBack(error);
+                    }
+                }
+            }
+        }
+    }
+
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+namespace Welrolio
+{	
+	public class LockRotateBase : LockBase
+	{
+		protected RectTransform[] m_Trans;
+		public int m_MaxKey;
+		public int[] m_Key;
+		protected int[] m_MyKey;
+		protected int m_Power;
+
+		protected override void OpenInit()
+		{
+			m_Trans = new RectTransform[m_Triggers.Length];
+			m_Power = -360 / m_MaxKey;
+			for (int i = 0; i < m_Triggers.Length; i++)
+			{
+				m_Trans[i] = m_Triggers[i].rectTransform;
+				if (i < m_Key.Length)
+				{
+					m_Trans[i].Rotate(new Vector3(0,0,m_Power * m_Key[i]));
+				}
+			}
+			base.OpenInit();
+		}
+
+		protected override void CloseInit()
+		{
+			m_MyKey = new int[m_Key.Length];
+			m_Trans = new RectTransform[m_Triggers.Length];
+			m_Power = -360 / m_MaxKey;
+			for (int i = 0; i < m_Triggers.Length; i++)
+			{
+				m_Trans[i] = m_Triggers[i].rectTransform;
+			}
+			base.CloseInit();
+		}
+
+		public override void Btn_TriggerClick(int index)
+		{
+			SoundManager.Instance.PlayEffect(m_touchSoundName);
+			m_MyKey[index] = ++m_MyKey[index] % m_MaxKey;
+			m_Trans[index].DORotate(new Vector3(0,0,m_Power),0.1f,RotateMode.LocalAxisAdd);
+			Debug.Log(m_MyKey[index]);
+			for (int i = 0; i < m_MyKey.Length; i++)
+			{
+				if (m_MyKey[i] != m_Key[i])
+				{
+					return;
+				}
+			}
+			LockOpen();
+		}
+	}
+}

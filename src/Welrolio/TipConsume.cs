@@ -1,0 +1,8 @@
+namespace Welrolio
+{
+    public class TipConsume
+    {
+        public int[] m_TipConsumes;
+        public string[] m_TipNamesID;
+    }
+}
