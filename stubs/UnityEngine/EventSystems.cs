@@ -1,0 +1,162 @@
+// Stand-in for Unity's UnityEngine.EventSystems: pointer data, handler interfaces, raycast results
+// and an EventSystem that sends a tap or a drag at a screen point to the top-most handler, as the
+// device's input module would.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class RectOffset
+    {
+        public int left, right, top, bottom;
+        public RectOffset() { }
+        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
+        public int horizontal { get { return left + right; } }
+        public int vertical { get { return top + bottom; } }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem; }
+        public EventSystem currentInputModule { get; }
+        public bool used { get; private set; }
+        public void Use() { used = true; }
+        public GameObject selectedObject { get; set; }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public int pointerId { get; set; } = -1;
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public InputButton button { get; set; }
+        public int clickCount { get; set; } = 1;
+        public float clickTime { get; set; }
+        public bool dragging { get; set; }
+        public bool eligibleForClick { get; set; } = true;
+        public GameObject pointerEnter { get; set; }
+        public GameObject pointerPress { get; set; }
+        public GameObject rawPointerPress { get; set; }
+        public GameObject pointerDrag { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+        public RaycastResult pointerPressRaycast { get; set; }
+        public Camera pressEventCamera { get { return null; } }
+        public Camera enterEventCamera { get { return null; } }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+        public BaseRaycaster module;
+        public float distance;
+        public float index;
+        public int depth;
+        public int sortingLayer;
+        public int sortingOrder;
+        public Vector3 worldPosition;
+        public Vector3 worldNormal;
+        public Vector2 screenPosition;
+        public bool isValid { get { return module != null && gameObject != null; } }
+    }
+
+    public abstract class BaseRaycaster : UIBehaviour
+    {
+        public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        private static EventSystem s_Current;
+        /// <summary>The scene's event system, made on first use.</summary>
+        public static EventSystem current
+        {
+            get
+            {
+                if (s_Current == null) s_Current = new GameObject("EventSystem").AddComponent<EventSystem>();
+                return s_Current;
+            }
+            set { s_Current = value; }
+        }
+        public GameObject currentSelectedGameObject { get; private set; }
+        public bool alreadySelecting { get { return false; } }
+        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+
+        /// <summary>Asks every raycaster in the scene, top-most hit first.</summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            foreach (BaseRaycaster r in FindObjectsOfType<BaseRaycaster>().Where(r => r.isActiveAndEnabled)) r.Raycast(eventData, raycastResults);
+        }
+        public bool IsPointerOverGameObject() { return IsPointerOverGameObject(-1); }
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            var results = new List<RaycastResult>();
+            RaycastAll(new PointerEventData(this) { position = Input.mousePosition }, results);
+            return results.Count > 0;
+        }
+
+        /// <summary>Host only: a tap at the screen point — down, up and click on the top-most handlers.</summary>
+        public GameObject Tap(Vector2 screenPoint)
+        {
+            var data = new PointerEventData(this) { position = screenPoint, pressPosition = screenPoint };
+            var results = new List<RaycastResult>();
+            RaycastAll(data, results);
+            if (results.Count == 0) return null;
+            data.pointerCurrentRaycast = data.pointerPressRaycast = results[0];
+            GameObject hit = results[0].gameObject;
+            ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(hit, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(hit, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+            return ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(hit, data, (h, d) => h.OnPointerClick((PointerEventData)d));
+        }
+    }
+
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            bool any = false;
+            foreach (T h in target.GetComponents<T>())
+            {
+                if (h is Behaviour b && !b.isActiveAndEnabled) continue;
+                functor(h, eventData);
+                any = true;
+            }
+            return any;
+        }
+
+        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            for (Transform t = root.transform; t != null; t = t.parent)
+            {
+                if (Execute(t.gameObject, eventData, functor)) return t.gameObject;
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The game keeps process-wide singletons and static data: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Welrolio.Tests
+{
+    /// <summary>Gives each test a fresh scene and a save folder of its own.</summary>
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly string SaveFolder;
+
+        protected GameTest()
+        {
+            EngineHost.Reset();
+            EngineHost.ThrowExceptions = true;
+            SaveFolder = Path.Combine(Path.GetTempPath(), "welrolio-test-" + Guid.NewGuid().ToString("N"));
+            Application.persistentDataPath = SaveFolder;
+        }
+
+        public virtual void Dispose()
+        {
+            EngineHost.Reset();
+            if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
+        }
+    }
+}
