@@ -237,8 +237,8 @@ namespace Welrolio
             string _MissionName = ((MissionName)MissionIndex).ToString();
             string _BagMissionName = _MissionName + "Bag";
 
-            FileManager.DeleteFile(_MissionName);
-            FileManager.DeleteFile(_BagMissionName);
+            FileUtils.DeleteFile(_MissionName);
+            FileUtils.DeleteFile(_BagMissionName);
         }
 
         public static void ClearData()
@@ -300,7 +300,7 @@ namespace Welrolio
             SerializationDictionary<string, string> m_SettingObj = null;
             try
             {
-                m_SettingObj = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileManager.ReadFile(settingStr));
+                m_SettingObj = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileUtils.ReadFile(settingStr));
             }
             catch (Exception e)
             {
@@ -349,7 +349,7 @@ namespace Welrolio
                 m_SettingDic.Add(Key, Value);
             }
             string m_Json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_SettingDic));
-            FileManager.WriteFile(settingStr, m_Json);
+            FileUtils.WriteFile(settingStr, m_Json);
         }
 
         /// <summary>
@@ -390,7 +390,7 @@ namespace Welrolio
             SerializationList<string> m_ItemStr = null;
             try
             {
-                m_ItemStr = JsonUtility.FromJson<SerializationList<string>>(FileManager.ReadFile(m_BagFileName));
+                m_ItemStr = JsonUtility.FromJson<SerializationList<string>>(FileUtils.ReadFile(m_BagFileName));
             }
             catch (Exception e)
             {
@@ -414,7 +414,7 @@ namespace Welrolio
         {
             m_BagData.Add(Key);
             string m_Json = JsonUtility.ToJson(new SerializationList<string>(m_BagData));
-            FileManager.WriteFile(m_BagFileName, m_Json);
+            FileUtils.WriteFile(m_BagFileName, m_Json);
         }
         /// <summary>
         /// 使用某个道具之后从背包删除
@@ -423,7 +423,7 @@ namespace Welrolio
         {
             m_BagData.Remove(Key);
             string m_Json = JsonUtility.ToJson(new SerializationList<string>(m_BagData));
-            FileManager.WriteFile(m_BagFileName, m_Json);
+            FileUtils.WriteFile(m_BagFileName, m_Json);
         }
 
         /// <summary>
@@ -434,7 +434,7 @@ namespace Welrolio
             SerializationDictionary<string, string> m_MissionObj = null;
             try
             {
-                m_MissionObj = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileManager.ReadFile(m_MissionFileName));
+                m_MissionObj = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileUtils.ReadFile(m_MissionFileName));
             }
             catch (Exception e)
             {
@@ -488,7 +488,7 @@ namespace Welrolio
             }
 
             string m_Json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_MissionDic));
-            FileManager.WriteFile(m_MissionFileName, m_Json);
+            FileUtils.WriteFile(m_MissionFileName, m_Json);
         }
 
         /// <summary>
@@ -562,7 +562,7 @@ namespace Welrolio
                     m_MissionDic.Add(Key, "1");
                 }
                 string m_Json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_MissionDic));
-                FileManager.WriteFile(m_MissionFileName, m_Json);
+                FileUtils.WriteFile(m_MissionFileName, m_Json);
             }
         }
 
@@ -627,7 +627,7 @@ namespace Welrolio
             TipData value = null;
             try
             {
-                value = JsonUtility.FromJson<TipData>(FileManager.ReadFile(strTipName));
+                value = JsonUtility.FromJson<TipData>(FileUtils.ReadFile(strTipName));
             }
             catch (Exception e)
             {
@@ -643,7 +643,7 @@ namespace Welrolio
                     if (value != null)
                     {
                         string s = JsonUtility.ToJson(value);
-                        FileManager.WriteFile(strTipName, s);
+                        FileUtils.WriteFile(strTipName, s);
                     }
                 }
             }
@@ -659,7 +659,7 @@ namespace Welrolio
             if (data != null)
             {
                 string s = JsonUtility.ToJson(data);
-                FileManager.WriteFile(strTipName, s);
+                FileUtils.WriteFile(strTipName, s);
                 tipData = data;
             }
         }
@@ -699,7 +699,7 @@ namespace Welrolio
         public static void DeleteSave()
         {
             bool _IsOpenSound = IsOpenSound;
-            FileManager.DeleteFile(settingStr);
+            FileUtils.DeleteFile(settingStr);
             ClearMissionDatas(0);
 
             m_SettingDic.Clear();

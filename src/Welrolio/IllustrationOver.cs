@@ -40,7 +40,7 @@ namespace Welrolio
                 this.m_topImage[i].transform.SetAsLastSibling();
             }
 
-            if(m_soundName > SoundName.None)
+            if(m_soundName > SoundName.nullbgm)
             {
                 SoundManager.Instance.PlayBGM(m_soundName);
             }

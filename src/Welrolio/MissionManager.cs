@@ -162,7 +162,7 @@ namespace Welrolio
                 UIRoot.Instance.ShowBlack(false, () =>
                 {
                     PanelBase.Open();
-                    UIRoot.Instance.HideBlack();
+                    UIRoot.Instance.HideBlack(false);
                 });
             }
             else
@@ -180,7 +180,7 @@ namespace Welrolio
                 UIRoot.Instance.ShowBlack(false, () =>
                 {
                     PanelBase.Close();
-                    UIRoot.Instance.HideBlack();
+                    UIRoot.Instance.HideBlack(false);
                 });
             }
             else

@@ -113,7 +113,7 @@ namespace Welrolio
         {
             get
             {
-                return GameDataManager.GetMissionData(m_OperationName);
+                return GameDataManager.GetMissionData(m_OperationName, 0);
             }
             set
             {

@@ -62,7 +62,7 @@ namespace Welrolio
             }
             switch (m_PlayType)
             {
-                case PlayFrameType.Once:
+                case PlayFrameType.Forward:
                     for (int time = m_RepeatTime; time != 0; time--)
                     {
                         for (int i = 0; i < m_SpriteList.Length; i++)

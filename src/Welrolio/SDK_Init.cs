@@ -10,6 +10,7 @@ namespace Welrolio
 
 		public static void Init(Canvas _canvas)
 		{
+			NorvarioSDK.Instance.Init(_canvas, IAPTYPE.GoogleAndIos, false);
 		}
 		public static void SetAccount()
 		{

@@ -49,7 +49,7 @@ namespace Welrolio
             string[] _prefabNameArray = System.Enum.GetNames(typeof(WindowName));
             for (int i = 0; i < _prefabNameArray.Length; i++)
             {
-                StartCoroutine(AssetBundleManager.Instance.LoadAssetAsync<GameObject>(global::AssetBundleNames.welrolioprefabs, _prefabNameArray[i], _action));
+                StartCoroutine(AssetBundleManager.Instance.LoadAssetAsync<GameObject>(AssetBundleNames.welrolioprefabs, _prefabNameArray[i], _action));
             }
         }
 
@@ -67,7 +67,7 @@ namespace Welrolio
                     {
                         // The prefab's asset name must match the WindowName entry text, because
                         // that text is the cache key and the bundle asset name.
-                        _windowPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>(global::AssetBundleNames.welrolioprefabs, Name.ToString());
+                        _windowPrefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.welrolioprefabs, Name.ToString());
                         m_WindowPrefabDic.Add(Name.ToString(), _windowPrefab);
                     }
                 }

@@ -50,6 +50,7 @@ namespace DG.Tweening
                 onStart?.Invoke();
             }
             m_Elapsed = Mathf.Clamp(position, 0, FullDuration);
+            if (m_Elapsed < FullDuration) m_Complete = false;
             int loop = m_Duration > 0 ? (int)(m_Elapsed / m_Duration) : 0;
             float local = m_Elapsed - loop * m_Duration;
             if (m_Loops > 0 && m_Elapsed >= FullDuration) { loop = m_Loops - 1; local = m_Duration; }
@@ -230,7 +231,9 @@ namespace DG.Tweening
             {
                 foreach (Tween t in s_Tweens.ToArray())
                 {
-                    if (t.Update(dt, udt)) s_Tweens.Remove(t);
+                    bool gone = true;
+                    EngineHost.Guard(() => gone = t.Update(dt, udt));
+                    if (gone) s_Tweens.Remove(t);
                 }
             };
             EngineHost.TweenReset = () => s_Tweens.Clear();

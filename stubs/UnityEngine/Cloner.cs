@@ -162,10 +162,11 @@ namespace UnityEngine
 
         /// <summary>A blank stand-in for a prefab that is not shipped: a GameObject with that name carrying the
         /// project's MonoBehaviour of that name, its serialized object references filled with blank placeholders.</summary>
-        internal static GameObject Placeholder(string name, Type behaviour)
+        internal static GameObject Placeholder(string name, Type behaviour, params Type[] components)
         {
             GameObject go = new GameObject(name, typeof(RectTransform)) { m_IsAsset = true };
             EngineHost.RemoveRoot(go.m_Transform);
+            foreach (Type t in components) go.AddComponent(t);
             if (behaviour != null) Fill(go.AddComponent(behaviour), 0);
             return go;
         }

@@ -92,6 +92,18 @@ namespace UnityEngine
             return condition();
         }
 
+        /// <summary>Host only: a prefab that is not in the scene, as a bundle's blank placeholder is: the other components first,
+        /// then the behaviour, whose serialized object references are filled with blank placeholders and arrays left empty.</summary>
+        public static GameObject BlankPrefab(string name, Type behaviour, params Type[] components) { return Cloner.Placeholder(name, behaviour, components); }
+
+        /// <summary>Host only: count blank objects for an array field of the owner (child objects for components).</summary>
+        public static T[] Blanks<T>(Component owner, string name, int count) where T : Object
+        {
+            var items = new T[count];
+            for (int i = 0; i < count; i++) items[i] = (T)Cloner.Blank(typeof(T), name + i, owner.gameObject, 0);
+            return items;
+        }
+
         /// <summary>Sends OnApplicationPause to every live behaviour, as the device does when the app goes to the background.</summary>
         public static void Pause(bool paused) { foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (mb.isActiveAndEnabled) Send(mb, "OnApplicationPause", paused); }
 

@@ -264,6 +264,8 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         [Serializable] public class ScrollRectEvent : Events.UnityEvent<Vector2> { }
+        public enum MovementType { Unrestricted, Elastic, Clamped }
+        public MovementType movementType { get; set; } = MovementType.Elastic;
         private Vector2 m_Normalized = new Vector2(0, 1);
         public RectTransform content { get; set; }
         public RectTransform viewport { get; set; }
