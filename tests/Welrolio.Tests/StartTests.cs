@@ -8,14 +8,6 @@ namespace Welrolio.Tests
 {
     public class StartTests : GameTest
     {
-        private static void StartGame()
-        {
-            Host.RegisterStartPrefabs();
-            Host.StartGame();
-            Assert.True(EngineHost.RunUntil(() => MissionManager.Instance.m_MissionNow != null, 600));
-            EngineHost.RunSeconds(2);
-        }
-
         [Fact]
         public void StartLoadsDataAndOpensTheFirstMissionWithItsChat()
         {

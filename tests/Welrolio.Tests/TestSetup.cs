@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Example;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,15 @@ namespace Welrolio.Tests
             EngineHost.ThrowExceptions = true;
             SaveFolder = Path.Combine(Path.GetTempPath(), "welrolio-test-" + Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = SaveFolder;
+        }
+
+        /// <summary>Starts the game as the example does and runs it until the first mission is open.</summary>
+        protected static void StartGame()
+        {
+            Host.RegisterStartPrefabs();
+            Host.StartGame();
+            Assert.True(EngineHost.RunUntil(() => MissionManager.Instance.m_MissionNow != null, 600));
+            EngineHost.RunSeconds(2);
         }
 
         public virtual void Dispose()
