@@ -47,6 +47,10 @@ namespace Example
             chatWindow.m_ChNameTexts = EngineHost.Blanks<Text>(chatWindow, "ChName", 2);
             chatWindow.m_ChNameBgTrans = EngineHost.Blanks<RectTransform>(chatWindow, "ChNameBg", 2);
             AssetBundle.RegisterPrefab(Prefabs, chat);
+
+            GameObject ad = EngineHost.BlankPrefab("AdManager", typeof(AdManager));
+            ad.GetComponent<AdManager>().NoNetWorkTipObj.SetActive(false);
+            AssetBundle.RegisterPrefab("Resources", ad);
         }
 
         /// <summary>Creates the GameManager object: the engine calls its Awake, which starts the game.</summary>

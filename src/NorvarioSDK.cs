@@ -31,6 +31,8 @@ public class NorvarioSDK : MonoBehaviour
     {
         Debug.Log("NorvarioSDK Init " + IAPType + " debug:" + IsDebug);
         m_RootCanvas = RootCanvas;
+        //广告管理 (网络检查提示) 放在根画布下
+        Instantiate(Resources.Load<GameObject>("AdManager"), RootCanvas.transform);
         m_IAPType = IAPType;
         AdConst.InitAdConfig();
         AdUtil.Instance.Init();

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Transform and RectTransform: a parent/child tree with local and world
 // position, rotation and scale. A RectTransform's anchoredPosition is its local x/y (anchors at the
-// parent's pivot), and its size is sizeDelta.
+// parent's pivot), and its size is sizeDelta; a change of size sends OnRectTransformDimensionsChange.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -127,7 +127,16 @@ namespace UnityEngine
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
+        public Vector2 sizeDelta
+        {
+            get { return m_SizeDelta; }
+            set
+            {
+                if (m_SizeDelta == value) return;
+                m_SizeDelta = value;
+                foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) if (mb.isActiveAndEnabled) EngineHost.Send(mb, "OnRectTransformDimensionsChange");
+            }
+        }
         public Vector2 anchoredPosition
         {
             get { return new Vector2(localPosition.x, localPosition.y); }
