@@ -71,9 +71,9 @@ namespace Welrolio.Tests
             play.m_RepeatTime = 1;
             play.m_PlaySpd = 0.1f;
             go.SetActive(true);
-            EngineHost.RunSeconds(0.2f);
+            EngineHost.RunFrames(5);
             Assert.Equal("Frame1", image.sprite.name);
-            EngineHost.RunSeconds(0.2f);
+            EngineHost.RunFrames(8);
             Assert.True(go == null);
         }
 
@@ -108,7 +108,7 @@ namespace Welrolio.Tests
             var spin = new GameObject("Spin");
             spin.transform.eulerAngles = new Vector3(0, 30, 0);
             spin.AddComponent<Rotate>();
-            EngineHost.RunSeconds(1);
+            EngineHost.RunFrames(30);
             Assert.Equal(130f, spin.transform.eulerAngles.y, 0);
         }
 

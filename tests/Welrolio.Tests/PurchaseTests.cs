@@ -32,7 +32,7 @@ namespace Welrolio.Tests
             Assert.Equal(60, IAPManager.Instance.GetBuyNumByID(1));
 
             loading.StartLoading();
-            EngineHost.RunSeconds(0.5f);
+            EngineHost.RunFrames(15);
             Assert.True(loading.LoadBgImage.gameObject.activeSelf && loading.maskImage.raycastTarget);
             Assert.Equal(270f, loading.loadingIcon.transform.eulerAngles.z, 0);
 
