@@ -28,6 +28,7 @@ namespace Welrolio
 
 		public override void Init(params string[] paramter)
 		{
+			m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
 			for (int i = 0; i < m_Parts.Length; i++)
 			{
 				m_Parts[i].Init();
@@ -45,7 +46,7 @@ namespace Welrolio
 			if (m_Bag.m_SelectedItem != null && m_Bag.m_SelectedItem.m_Info.m_ItemName.StartsWith(m_PartName))
 			{
 				int index = int.Parse(m_Bag.m_SelectedItem.m_Info.m_ItemName.Replace(m_PartName, string.Empty)) - 1;
-				GameDataManager.SaveOperationData("Set" + gameObject.name + m_Parts[index]);
+				GameDataManager.SaveOperationData("Set" + gameObject.name + m_Parts[index].name);
 				m_Bag.UseItem(true);
 				m_Parts[index].m_Trigger.Show(true);
 				m_Parts[index].m_trans.SetAsLastSibling();

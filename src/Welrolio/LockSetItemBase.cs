@@ -99,7 +99,7 @@ namespace Welrolio
             {
                 ItemInfo tempItem = GameDataManager.GetItemInfo(m_ItemNames[m_MyKey[index]]);
                 m_Bag.GetItem(tempItem, true, true);
-                GameDataManager.SaveMissionData(m_OpreationName + "Set" + index, string.Empty);
+                GameDataManager.SaveMissionData(m_OpreationName + "Set" + index, "-1");
                 m_MyKey[index] = -1;
                 m_Triggers[index].Hide();
             }

@@ -90,11 +90,14 @@ namespace Welrolio
                     s.Push(inputStr[i]);
                 else
                 {
-                    double num2 = m.Pop();
-                    double num1 = m.Pop();
-                    Char oper = s.Pop();
-                    double temp = Operat(num1, num2, oper);
-                    m.Push(temp);
+                    do
+                    {
+                        double num2 = m.Pop();
+                        double num1 = m.Pop();
+                        Char oper = s.Pop();
+                        double temp = Operat(num1, num2, oper);
+                        m.Push(temp);
+                    } while (s.Count > 0 && OperatorPrecedence(inputStr[i]) <= OperatorPrecedence(s.Peek()));
                     s.Push(inputStr[i]);
                 }
             }

@@ -127,7 +127,7 @@ namespace Welrolio
 
         public virtual void OnPointerUp(PointerEventData data)
         {
-            if (!m_Bag.IsSelect(m_NeedSelectItemName))
+            if (!string.IsNullOrEmpty(m_NeedSelectItemName) && !m_Bag.IsSelect(m_NeedSelectItemName))
             {
                 return;
             }
