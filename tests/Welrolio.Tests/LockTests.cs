@@ -92,6 +92,13 @@ namespace Welrolio.Tests
             Assert.False(lockPop.gameObject.activeSelf);
             Window_Chat chat = WindowManager.Instance.GetWindow<Window_Chat>(WindowName.Window_Chat);
             Assert.Equal(LanguageManager.Instance.GetText(GameDataManager.m_ChatParagraphDic["10002"].ChatIDS[0]), chat.m_ContentText.text);
+
+            MissionManager.Instance.DestroyBagPop("LockCommon");
+            EngineHost.Frame();
+            lockPop = OpenBagPop(prefab);
+            Assert.False(lockPop.m_Triggers[0].raycastTarget);
+            Assert.Equal(1, lockPop.m_ShowImages[0].color.a);
+            Assert.Equal(0, lockPop.m_HideImages[0].color.a);
         }
     
         [Fact]
@@ -602,6 +609,32 @@ namespace Welrolio.Tests
             Drag(glass, origin + new Vector2(500, 500));
             Assert.Equal(new Vector2(100, 50), glass.m_trans.anchoredPosition);
             Assert.Equal(new Vector2(-200, -100), glass.m_BigPicTrans.anchoredPosition);
+        }
+
+        [Fact]
+        public void ChessMovePiecesStepSidewaysUpDownOrDiagonallyIntoAnEmptyCellButNotIntoWalls()
+        {
+            StartGame();
+            LockChessMoveBase prefab = Prefab<LockChessMoveBase>("LockChessRules");
+            prefab.m_OpreationName = "ChessRules";
+            prefab.m_Triggers = Triggers(prefab, 6);
+            prefab.m_MoveTrans = EngineHost.Blanks<RectTransform>(prefab, "Piece", 4);
+            prefab.m_ColCount = 3;
+            prefab.m_Distance = new Vector2(100, 100);
+            prefab.m_MyKey = new[] { 1, 2, 3, 4, 0, -1 };
+            prefab.m_Key = new[] { 3, 0, 0, 0, 0, 0 };
+            LockChessMoveBase lockPop = OpenBagPop(prefab);
+
+            Clicks(lockPop.m_Triggers, 0);
+            Assert.Equal(new[] { 0, 2, 3, 4, 1, -1 }, lockPop.m_MyKey);
+            Clicks(lockPop.m_Triggers, 2);
+            Assert.Equal(new[] { 0, 2, 3, 4, 1, -1 }, lockPop.m_MyKey);
+            Clicks(lockPop.m_Triggers, 1);
+            Assert.Equal(new[] { 2, 0, 3, 4, 1, -1 }, lockPop.m_MyKey);
+            Clicks(lockPop.m_Triggers, 4);
+            EngineHost.RunSeconds(0.2f);
+            Assert.Equal(new[] { 2, 1, 3, 4, 0, -1 }, lockPop.m_MyKey);
+            Assert.Equal(new Vector2(100, 0), lockPop.m_MoveTrans[0].anchoredPosition);
         }
 }
 }
