@@ -90,15 +90,12 @@ namespace Welrolio
                     s.Push(inputStr[i]);
                 else
                 {
-                    do
-                    {
-                        double num2 = m.Pop();
-                        double num1 = m.Pop();
-                        Char oper = s.Pop();
-                        double temp = Operat(num1, num2, oper);
-                        m.Push(temp);
-                    } while (s.Count > 0 && OperatorPrecedence(inputStr[i]) <= OperatorPrecedence(s.Peek()));
-                    s.Push(inputStr[i]);
+                    double num2 = m.Pop();
+                    double num1 = m.Pop();
+                    Char oper = s.Pop();
+                    double temp = Operat(num1, num2, oper);
+                    m.Push(temp);
+                    i--;
                 }
             }
         }
