@@ -95,7 +95,7 @@ namespace Welrolio
                     Char oper = s.Pop();
                     double temp = Operat(num1, num2, oper);
                     m.Push(temp);
-                    s.Push(inputStr[i]);
+                    i--;
                 }
             }
         }
