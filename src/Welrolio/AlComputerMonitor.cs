@@ -202,14 +202,19 @@ namespace Welrolio
             seq.AppendInterval(0.3f);
 
             // Three loops of 0.3 s red and 0.3 s off take 1.8 s. After the chat, play restarts
-            // from round 0.
+            // from round 0; once the chat was watched, it restarts at once.
             seq.SetLoops(3).OnComplete(delegate () {
 
-                Window_Chat.ChargeStartChat("10156", () =>
+                System.Action restart = () =>
                 {
                     m_randIndex = 0;
                     RandMoitor();
-                });
+                };
+                // 对话只看一次，之后直接重来
+                if (!Window_Chat.ChargeStartChat("10156", restart))
+                {
+                    restart();
+                }
 
             });
 

@@ -160,7 +160,7 @@ namespace Welrolio
                 {
                     Window_Chat.ChargeStartChatNoSave("10160");
                 }
-                else if (GameDataManager.GetOpreationData("!AlGameOver"))
+                else if (!GameDataManager.GetOpreationData("AlGameOver"))
                 {
                     Window_Chat.ChargeStartChatNoSave("10189");
                 }

@@ -344,7 +344,7 @@ namespace UnityEngine
         public void Dispose() { }
     }
 
-    /// <summary>Stand-in for the Android Java bridge: there is no device, so each call is logged and answers the type's default.</summary>
+    /// <summary>Stand-in for the Android Java bridge: there is no device, so each call is logged and answers the type's default (an object field answers an object).</summary>
     public class AndroidJavaObject : IDisposable
     {
         public string ClassName { get; }
@@ -354,7 +354,12 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) { Debug.Log("[Android] " + ClassName + "." + methodName); }
         public T CallStatic<T>(string methodName, params object[] args) { Debug.Log("[Android] " + ClassName + "." + methodName); return default(T); }
         public T Get<T>(string fieldName) { Debug.Log("[Android] " + ClassName + "." + fieldName); return default(T); }
-        public T GetStatic<T>(string fieldName) { Debug.Log("[Android] " + ClassName + "." + fieldName); return default(T); }
+        public T GetStatic<T>(string fieldName)
+        {
+            // a Java object field (the activity) is an object of its own that logs the calls made on it
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(ClassName + "." + fieldName);
+            Debug.Log("[Android] " + ClassName + "." + fieldName); return default(T);
+        }
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject

@@ -1,0 +1,82 @@
+using System;
+using UnityEngine;
+using Welrolio;
+using Xunit;
+
+namespace Welrolio.Tests
+{
+    /// <summary>Plays a scene prefab's part for the scene scripts: the script sits in the scene's pops.</summary>
+    public abstract class SceneTest : GameTest
+    {
+        /// <summary>Registers the scene with one popup of type T and returns the prefab's popup to fill.</summary>
+        protected static T PopIn<T>(MissionName scene) where T : PopBase
+        {
+            GameObject m = EngineHost.BlankPrefab(scene.ToString(), typeof(MissionBase).Assembly.GetType("Welrolio." + scene));
+            GameObject p = EngineHost.BlankPrefab(typeof(T).Name, typeof(T));
+            p.transform.SetParent(m.transform, false);
+            m.GetComponent<MissionBase>().m_Pops = new PopBase[] { p.GetComponent<T>() };
+            AssetBundle.RegisterPrefab("welrolioprefabs", m);
+            return p.GetComponent<T>();
+        }
+
+        /// <summary>Opens the scene and its popup as the player does.</summary>
+        protected static T Open<T>(MissionName scene) where T : PopBase
+        {
+            Scene<MissionBase>(scene);
+            T pop = (T)MissionManager.Instance.m_MissionNow.m_Pops[0];
+            pop.Btn_Open();
+            EngineHost.RunSeconds(1);
+            return pop;
+        }
+
+        protected static T Scene<T>(MissionName scene) where T : MissionBase
+        {
+            MissionManager.Instance.OpenMission(scene);
+            EngineHost.RunSeconds(1);
+            return (T)MissionManager.Instance.m_MissionNow;
+        }
+
+        protected static Window_Bag Bag { get { return WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag); } }
+        protected static Window_Chat ChatWindow { get { return WindowManager.Instance.GetWindow<Window_Chat>(WindowName.Window_Chat); } }
+
+        protected static void Give(params string[] items)
+        {
+            foreach (string i in items) Bag.GetItem(GameDataManager.GetItemInfo(i), false);
+        }
+
+        /// <summary>Selects the item in the bag (picked up first when missing).</summary>
+        protected static void Select(string item)
+        {
+            BagItem b;
+            if (!Bag.GetItem(item, out b)) b = Bag.GetItem(GameDataManager.GetItemInfo(item), false);
+            b.Btn_ItemClick();
+        }
+
+        protected static void Save(params string[] ops)
+        {
+            foreach (string o in ops) GameDataManager.SaveOperationData(o);
+        }
+
+        protected static bool Saved(string op) { return GameDataManager.GetOpreationData(op); }
+
+        /// <summary>The first line of the chat on screen ("" when none).</summary>
+        protected static string Chat()
+        {
+            EngineHost.RunSeconds(3);
+            return ChatWindow != null && ChatWindow.gameObject.activeSelf ? ChatWindow.m_ContentText.text : "";
+        }
+
+        /// <summary>Taps through the chat on screen until it closes.</summary>
+        protected static void EndChat()
+        {
+            for (int i = 0; i < 40 && ChatWindow.gameObject.activeSelf; i++)
+            {
+                ChatWindow.Btn_ContentClick();
+                EngineHost.RunSeconds(1);
+            }
+            Assert.False(ChatWindow.gameObject.activeSelf);
+        }
+
+        protected static string Line(string paragraph) { return "en:chat " + paragraph + "_1"; }
+    }
+}
