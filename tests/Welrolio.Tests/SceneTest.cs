@@ -23,6 +23,7 @@ namespace Welrolio.Tests
         protected static T Open<T>(MissionName scene) where T : PopBase
         {
             Scene<MissionBase>(scene);
+            if (ChatWindow.gameObject.activeSelf) EndChat();
             T pop = (T)MissionManager.Instance.m_MissionNow.m_Pops[0];
             pop.Btn_Open();
             EngineHost.RunSeconds(1);
