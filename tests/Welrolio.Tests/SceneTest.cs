@@ -1,5 +1,7 @@
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Welrolio;
 using Xunit;
 
@@ -76,6 +78,29 @@ namespace Welrolio.Tests
                 EngineHost.RunSeconds(1);
             }
             Assert.False(ChatWindow.gameObject.activeSelf);
+        }
+
+        /// <summary>The lock's trigger images, each with its button.</summary>
+        protected static Image[] Triggers(LockBase lk, int count)
+        {
+            Image[] t = EngineHost.Blanks<Image>(lk, "Trigger", count);
+            foreach (Image i in t) i.gameObject.AddComponent<Button>();
+            return lk.m_Triggers = t;
+        }
+
+        /// <summary>Taps the lock's triggers in order.</summary>
+        protected static void Tap(LockBase lk, params int[] index)
+        {
+            foreach (int i in index) lk.m_Triggers[i].GetComponent<Button>().onClick.Invoke();
+            EngineHost.RunSeconds(1);
+        }
+
+        protected static void Drag(Component c, Vector2 delta)
+        {
+            var e = new PointerEventData(EventSystem.current) { delta = delta };
+            ((IBeginDragHandler)c).OnBeginDrag(e);
+            ((IDragHandler)c).OnDrag(e);
+            ((IEndDragHandler)c).OnEndDrag(e);
         }
 
         protected static string Line(string paragraph) { return "en:chat " + paragraph + "_1"; }
