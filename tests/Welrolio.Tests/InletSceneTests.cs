@@ -33,5 +33,121 @@ namespace Welrolio.Tests
             Assert.True(Saved("AlGameOver"));
             Assert.False(Bag.HasItem("Welrolio_Warden_Keystrings"));
         }
+    
+        [Fact]
+        public void PoliceOpensTheDoorOnlyWithTheThreeToiletThings()
+        {
+            StartGame();
+            EndChat();
+            var inlet = (MissionInlet)MissionManager.Instance.m_MissionNow;
+            inlet.OnClickInletPolice();
+            Assert.Equal(Line("10006"), Chat());
+            EndChat();
+            Give("Welrolio_Inlet_GateKey");
+            Save("AlInletGetTowel", "Al_Inlet_GetToothbrush", "Al_Inlet_GetToiletSoap");
+            inlet.OnClickInletPolice();
+            Assert.Equal(Line("10007"), Chat());
+            EndChat();
+            Assert.False(Bag.HasItem("Welrolio_Inlet_GateKey"));
+            Assert.True(inlet.m_roomDoorImage.raycastTarget);
+        }
+
+        [Fact]
+        public void HandPanelTradesTheToiletThingsForTheKeySoapAndGoesToTheRoom()
+        {
+            ScenePrefab<MissionInlet>(MissionName.MissionInlet).m_handPanel.m_OpreationName = "AlInletHandPanel";
+            StartGame();
+            EndChat();
+            Give("Welrolio_Inlet_Towel", "Welrolio_Inlet_Toothbrush", "Welrolio_Inlet_ToiletSoap");
+            ((MissionInlet)MissionManager.Instance.m_MissionNow).OnClickInRoom();
+            Assert.Equal(Line("10008"), Chat());
+            Assert.True(Saved("AlInletHandPanel"));
+            Assert.False(Bag.HasItem("Welrolio_Inlet_Towel"));
+            Assert.True(Bag.HasItem("Welrolio_Inlet_ToiletKeySoap"));
+            EndChat();
+            Assert.Equal(MissionName.MissionRoom, MissionManager.Instance.m_MissionNow.m_MissionName);
+        }
+
+        [Fact]
+        public void PoolWashesOnlyTheModelParts()
+        {
+            PopIn<AlInletPool>(MissionName.MissionInlet);
+            StartGame();
+            var pool = Open<AlInletPool>(MissionName.MissionInlet);
+            Select("Welrolio_Clinic_Thermometer");
+            pool.OnClickPool();
+            Assert.True(Bag.HasItem("Welrolio_Clinic_Thermometer"));
+            Select("Welrolio_Clinic_Humanmodel_lefthand");
+            pool.OnClickPool();
+            Assert.True(Saved("AlGetHumanmodelLefthand"));
+            Assert.False(Bag.HasItem("Welrolio_Clinic_Humanmodel_lefthand"));
+            Assert.True(Bag.HasItem("Welrolio_Clinic_Blood_Humanmodel_lefthand"));
+        }
+
+        [Fact]
+        public void CodeCaseSoapAndTowelRackTellTheirChat()
+        {
+            var inlet = ScenePrefab<MissionInlet>(MissionName.MissionInlet);
+            var towel = Child<TowelPanle>(inlet);
+            inlet.m_Pops = new PopBase[] { towel };
+            StartGame();
+            EndChat();
+            inlet = (MissionInlet)MissionManager.Instance.m_MissionNow;
+            inlet.OnClickCodeCase();
+            inlet.m_codeCase.OnClickSoap();
+            Assert.Equal(Line("10054"), Chat());
+            EndChat();
+            inlet.m_codeCase.Btn_Close();
+            ((TowelPanle)inlet.m_Pops[0]).Btn_Open();
+            ((TowelPanle)inlet.m_Pops[0]).OnClickTowelRack();
+            Assert.Equal(Line("10054"), Chat());
+        }
+
+        [Fact]
+        public void SignatureNeedsThePenAndGivesTheNotebook()
+        {
+            var inlet = ScenePrefab<MissionInlet>(MissionName.MissionInlet);
+            var sign = Child<MissionInletSignature>(inlet);
+            sign.m_OperationName = "InletSignature";
+            sign.m_NeedSelectItemName = "Welrolio_Clinic_blade";
+            sign.m_FailedChatId = "10005";
+            sign.m_GetItemNames = new[] { "Welrolio_Prisonroom_notebook" };
+            sign.m_DeleteItemNames = new[] { "Welrolio_Clinic_blade" };
+            StartGame();
+            EndChat();
+            sign = MissionManager.Instance.m_MissionNow.GetComponentInChildren<MissionInletSignature>();
+            sign.OnPointerClick(null);
+            Assert.Equal(Line("10005"), Chat());
+            EndChat();
+            Select("Welrolio_Clinic_blade");
+            sign.OnPointerClick(null);
+            EngineHost.RunSeconds(4);
+            Assert.Equal(1, sign.m_Value);
+            Assert.True(Bag.HasItem("Welrolio_Prisonroom_notebook"));
+            Assert.False(Bag.HasItem("Welrolio_Clinic_blade"));
+        }
+
+        [Fact]
+        public void GateKeyOpensTheDoorOnlyWhenSelected()
+        {
+            var inlet = ScenePrefab<MissionInlet>(MissionName.MissionInlet);
+            var key = Child<MissionInletUseKey>(inlet);
+            key.m_OperationName = "InletUseKey";
+            key.m_NeedSelectItemName = "Welrolio_Inlet_GateKey";
+            key.m_FailedChatId = "10005";
+            key.m_DeleteItemNames = new[] { "Welrolio_Inlet_GateKey" };
+            StartGame();
+            EndChat();
+            key = MissionManager.Instance.m_MissionNow.GetComponentInChildren<MissionInletUseKey>();
+            key.OnPointerClick(null);
+            Assert.Equal(Line("10005"), Chat());
+            EndChat();
+            Select("Welrolio_Inlet_GateKey");
+            key.OnPointerClick(null);
+            EngineHost.RunSeconds(4);
+            Assert.Equal(1, key.m_Value);
+            Assert.False(Bag.HasItem("Welrolio_Inlet_GateKey"));
+            Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
+        }
     }
 }

@@ -13,12 +13,25 @@ namespace Welrolio.Tests
         /// <summary>Registers the scene with one popup of type T and returns the prefab's popup to fill.</summary>
         protected static T PopIn<T>(MissionName scene) where T : PopBase
         {
-            GameObject m = EngineHost.BlankPrefab(scene.ToString(), typeof(MissionBase).Assembly.GetType("Welrolio." + scene));
+            GameObject m = ScenePrefab<MissionBase>(scene).gameObject;
             GameObject p = EngineHost.BlankPrefab(typeof(T).Name, typeof(T));
             p.transform.SetParent(m.transform, false);
             m.GetComponent<MissionBase>().m_Pops = new PopBase[] { p.GetComponent<T>() };
-            AssetBundle.RegisterPrefab("welrolioprefabs", m);
             return p.GetComponent<T>();
+        }
+
+        /// <summary>Registers a blank scene prefab and returns its scene script to fill.</summary>
+        protected static T ScenePrefab<T>(MissionName scene) where T : MissionBase
+        {
+            GameObject m = EngineHost.BlankPrefab(scene.ToString(), typeof(MissionBase).Assembly.GetType("Welrolio." + scene));
+            AssetBundle.RegisterPrefab("welrolioprefabs", m);
+            return m.GetComponent<T>();
+        }
+
+        /// <summary>A blank child of the prefab carrying the script T.</summary>
+        protected static T Child<T>(Component parent) where T : Component
+        {
+            return EngineHost.Blanks<T>(parent, typeof(T).Name, 1)[0];
         }
 
         /// <summary>Opens the scene and its popup as the player does.</summary>
