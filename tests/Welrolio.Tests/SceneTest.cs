@@ -82,15 +82,18 @@ namespace Welrolio.Tests
             return ChatWindow != null && ChatWindow.gameObject.activeSelf ? ChatWindow.m_ContentText.text : "";
         }
 
-        /// <summary>Taps through the chat on screen until it closes.</summary>
+        /// <summary>Taps through the chat on screen until it closes or the next paragraph starts.</summary>
         protected static void EndChat()
         {
-            for (int i = 0; i < 40 && ChatWindow.gameObject.activeSelf; i++)
+            string text = ChatWindow.m_ContentText.text;
+            string paragraph = text.Substring(0, Math.Max(0, text.LastIndexOf('_')));
+            int i = 0;
+            for (; i < 40 && ChatWindow.gameObject.activeSelf && ChatWindow.m_ContentText.text.StartsWith(paragraph); i++)
             {
                 ChatWindow.Btn_ContentClick();
                 EngineHost.RunSeconds(1);
             }
-            Assert.False(ChatWindow.gameObject.activeSelf);
+            Assert.True(i < 40);
         }
 
         /// <summary>The lock's trigger images, each with its button.</summary>
@@ -114,6 +117,14 @@ namespace Welrolio.Tests
             ((IBeginDragHandler)c).OnBeginDrag(e);
             ((IDragHandler)c).OnDrag(e);
             ((IEndDragHandler)c).OnEndDrag(e);
+        }
+
+        /// <summary>Waits for the next chat, checks it is the paragraph and taps it through.</summary>
+        protected static void Next(string paragraph)
+        {
+            EngineHost.RunUntil(() => ChatWindow.gameObject.activeSelf, 900);
+            Assert.Equal(Line(paragraph), Chat());
+            EndChat();
         }
 
         protected static string Line(string paragraph) { return "en:chat " + paragraph + "_1"; }
