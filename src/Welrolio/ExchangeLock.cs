@@ -102,6 +102,7 @@ namespace Welrolio
             }
 
             chooseIndex = -1;
+            m_initKey.CopyTo(m_MyKey, 0);
             for (int i = 0; i < m_Triggers.Length; i++)
             {
                 m_Triggers[i].sprite = m_Sprites[m_initKey[i]];
