@@ -154,7 +154,7 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        private Vector3[] m_Positions = new Vector3[0];
+        private Vector3[] m_Positions = { Vector3.zero, new Vector3(0, 0, 1) }; // a new line has two points, as in the engine
         public int positionCount
         {
             get { return m_Positions.Length; }

@@ -79,5 +79,63 @@ namespace Welrolio.Tests
             EngineHost.RunSeconds(2);
             Assert.True(Bag.HasItem("Welrolio_Workshop_FingerprintPaperGreen"));
         }
+        [Fact]
+        public void SewingMachineSewsThreePatternsOneAfterAnotherAndUndoesAWrongStitch()
+        {
+            var sew = PopIn<AlWorkshopSewingMachineLock>(MissionName.MissionWorkshop);
+            sew.m_OpreationName = "AlWorkshopSewingMachineLock";
+            sew.m_dotKey = new[] { "A", "B", "C" };
+            sew.m_Key1 = new[] { "AB" };
+            sew.m_Key2 = new[] { "BC" };
+            sew.m_Key3 = new[] { "CA", "AB" };
+            sew.m_lineSprite = EngineHost.Blanks<Sprite>(sew, "Line", 3);
+            sew.m_iconImage = EngineHost.Blanks<Image>(sew, "Icon", 3);
+            Triggers(sew, 3);
+            StartGame();
+            sew = Open<AlWorkshopSewingMachineLock>(MissionName.MissionWorkshop);
+            Tap(sew, 0, 1);
+            Assert.Equal(1, GameDataManager.GetMissionData("AlWorkshopSewingMachineLockm_keyIndex", 0));
+            Tap(sew, 1, 0);
+            Assert.Equal(Line("10184"), Chat());
+            EndChat();
+            Assert.Equal(0, sew.m_dotObject.transform.childCount);
+            Tap(sew, 2, 1, 2, 0);
+            Assert.False(Saved("AlWorkshopSewingMachineLock"));
+            Tap(sew, 1, 0);
+            Assert.True(Saved("AlWorkshopSewingMachineLock"));
+        }
+    }
+
+    public class BrigRefrigeratorTests : SceneTest
+    {
+        static void Stroke(BrigRoomRefrigeratorLock lk, params int[] pos)
+        {
+            Vector2 At(int p) { return lk.m_Trans.TransformPoint(new Vector3(((p - 1) % 3 - 1) * 100, (1 - (p - 1) / 3) * 100, 0)); }
+            var e = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = At(pos[0]) };
+            lk.OnBeginDrag(e);
+            for (int i = 1; i < pos.Length; i++)
+            {
+                Input.mousePosition = At(pos[i]);
+                lk.OnDrag(e);
+            }
+            lk.OnEndDrag(e);
+        }
+
+        [Fact]
+        public void RefrigeratorOpensOnTheDrawnSpellAndTellsItsThreeChats()
+        {
+            var fridge = PopIn<BrigRoomRefrigeratorLock>(MissionName.MissionBrigRoom);
+            fridge.m_OpreationName = "BrigRoomRefrigeratorLock";
+            fridge.m_lightImage = EngineHost.Blanks<Image>(fridge, "Light", 9);
+            StartGame();
+            fridge = Open<BrigRoomRefrigeratorLock>(MissionName.MissionBrigRoom);
+            Stroke(fridge, 1, 4, 7, 4, 5);
+            Assert.False(Saved("BrigRoomRefrigeratorLock"));
+            Stroke(fridge, 1, 4, 7, 4, 5, 8);
+            Assert.True(Saved("BrigRoomRefrigeratorLock"));
+            Next("10200");
+            Next("10201");
+            Next("10202");
+        }
     }
 }
