@@ -14,6 +14,10 @@ namespace Welrolio.Tests
             prefab.m_Items = EngineHost.Blanks<AlClinicLockIntersectItem>(prefab, "Point", 2);
             prefab.m_Items[0].m_TargetPos = new Vector2(100, 50);
             prefab.m_Items[1].m_TargetPos = new Vector2(240, -200);
+            var laser = Child<AlClinicDrawLineUseImage>(prefab);
+            laser.Point1 = (RectTransform)prefab.m_Items[0].transform;
+            laser.Point2 = (RectTransform)prefab.m_Items[1].transform;
+            laser.Line.AddComponent<UnityEngine.UI.Image>();
             StartGame();
             var lk = Open<AlClinicLockLaserIntersect>(MissionName.MissionClinic);
 
@@ -22,6 +26,10 @@ namespace Welrolio.Tests
             Drag(lk.m_Items[1], new Vector2(900, -900));
             Assert.Equal(new Vector2(240, -200), ((RectTransform)lk.m_Items[1].transform).anchoredPosition);
             Assert.True(Saved("AlClinicLaser"));
+            EngineHost.Frame();
+            var line = (RectTransform)lk.GetComponentInChildren<AlClinicDrawLineUseImage>().Line.transform;
+            Assert.Equal(new Vector2(110, 40), line.anchoredPosition);
+            Assert.Equal(new Vector2(Vector2.Distance(new Vector2(110, 40), new Vector2(240, -200)), 15), line.sizeDelta);
             Drag(lk.m_Items[1], new Vector2(-300, 0));
             Assert.Equal(new Vector2(240, -200), ((RectTransform)lk.m_Items[1].transform).anchoredPosition);
         }
