@@ -141,7 +141,11 @@ namespace Welrolio
             GameDataManager.SaveSetting("Mission" + MissionIndex, "1");
             //通知已经通关了
             GameDataManager.SaveOperationData("Mission" + MissionIndex + "over");
-            WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).RefreshMission(MissionIndex);
+            Window_Start _Window_Start = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+            if (_Window_Start != null)
+            {
+                _Window_Start.RefreshMission(MissionIndex);
+            }
 
         }
 

@@ -67,7 +67,7 @@ namespace Welrolio
                     IAPResult iAPResult = new IAPResult();
                     iAPResult.ID = iAPItemByID.ID;
                     iAPResult.BuyNum = iAPItemByID.BuyNum;
-                    WindowManager.Instance.GetWindow<Window_Store>(WindowName.Window_Store).BuyPuoductCall(iAPResult.ID, iAPResult);
+                    WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store).BuyPuoductCall(iAPResult.ID, iAPResult);
                     WindowManager.Instance.CloseWindow(WindowName.Window_Store, false);
                 }
             }
