@@ -1,0 +1,154 @@
+using UnityEngine;
+using Xunit;
+
+namespace Welrolio.Tests
+{
+    public class FlowTests : GameTest
+    {
+        /// <summary>点完当前对话的每一句。</summary>
+        internal static void ClickThroughChat()
+        {
+            Window_Chat chat = WindowManager.Instance.GetWindow<Window_Chat>(WindowName.Window_Chat);
+            for (int i = 0; i < 40 && chat.gameObject.activeSelf; i++)
+            {
+                EngineHost.RunFrames(3);
+                chat.Btn_ContentClick();
+            }
+            EngineHost.RunSeconds(1);
+        }
+
+        private static Window_Start BackToTitle()
+        {
+            GameManager.Instance.BackToStart();
+            return WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+        }
+
+        [Fact]
+        public void FirstNewGameTypesText541ThenPlaysTheIntroAndOpensMissionZero()
+        {
+            StartGame();
+            ClickThroughChat();
+            Window_Start start = BackToTitle();
+
+            start.GoStartGame();
+            start.m_StartAnim.AnimEnd();
+            EngineHost.RunSeconds(1.5f);
+            Assert.StartsWith(start.m_typeText.text, LanguageManager.Instance.GetText("541"));
+            Assert.NotEqual("", start.m_typeText.text);
+            // 标题窗口 Init 里的 GoGame 一秒后就关掉它 (留作原样), 开场动画在自己的对象上放
+            bool ended = false;
+            FirstStartAnim cg = Object.Instantiate(EngineHost.BlankPrefab("CG", typeof(FirstStartAnim))).GetComponent<FirstStartAnim>();
+            cg.ShowAnim(() => ended = true);
+            EngineHost.RunSeconds(2);
+            ClickThroughChat();
+            cg.m_PayMoney.AnimEnd();
+            ClickThroughChat();
+            cg.m_PayMoney.AnimEnd();
+            ClickThroughChat();
+            cg.m_EndState.AnimEnd();
+            ClickThroughChat();
+            EngineHost.RunSeconds(2);
+            Assert.True(GameDataManager.GetWatchChat("10193"));
+            Assert.True(ended);
+            Assert.Equal(MissionName.MissionInlet, MissionManager.Instance.m_MissionNow.m_MissionName);
+        }
+
+        [Fact]
+        public void PassedGameAsksToDeleteTheSave()
+        {
+            StartGame();
+            GameDataManager.SaveSetting("FirstAnim", "1");
+            GameDataManager.SaveSetting("AlPassMission", "1");
+            Window_Start start = BackToTitle();
+            start.m_StartAnim.isShow = true;
+
+            start.GoStartGame();
+            Window_CW cw = WindowManager.Instance.GetWindow<Window_CW>(WindowName.Window_CW);
+            Assert.Equal(LanguageManager.Instance.GetText("558"), cw.m_CWContent.text);
+            cw.Btn_CWYes();
+            Assert.False(GameDataManager.IsPassMission());
+        }
+
+        [Fact]
+        public void ButtonsGoToOtherScenesAndGoToSavesTheMission()
+        {
+            StartGame();
+            MissionBase inlet = MissionManager.Instance.m_MissionNow;
+
+            inlet.Btn_OnClickOpenMission("MissionRoom");
+            EngineHost.RunSeconds(2);
+            Assert.Equal(MissionName.MissionRoom, MissionManager.Instance.m_MissionNow.m_MissionName);
+            // 房间的返回键要先有进展: 没有时放出对话 10062, 留在原地
+            MissionManager.Instance.m_MissionNow.Btn_OnClickBack("MissionInlet");
+            Assert.Equal(MissionName.MissionRoom, MissionManager.Instance.m_MissionNow.m_MissionName);
+            Assert.True(WindowManager.Instance.GetWindow<Window_Chat>(WindowName.Window_Chat).gameObject.activeSelf);
+            ClickThroughChat();
+            GameDataManager.SaveOperationData("AlRoomLadderUp");
+            GameDataManager.SaveOperationData("WatchChat10009");
+            MissionManager.Instance.m_MissionNow.Btn_OnClickBack("MissionInlet");
+            Assert.Equal(MissionName.MissionInlet, MissionManager.Instance.m_MissionNow.m_MissionName);
+
+            inlet.Btn_GoToMission(2);
+            EngineHost.RunSeconds(2);
+            Assert.Equal(MissionName.MissionDiningRoom, MissionManager.Instance.m_MissionNow.m_MissionName);
+            Assert.Equal(2, GameDataManager.LastMission);
+            Assert.True(GameDataManager.GetSetttingData("Mission2", false));
+        }
+
+        [Fact]
+        public void BackToStartClosesTheMissionAndOpensTheTitle()
+        {
+            StartGame();
+
+            Window_Start start = BackToTitle();
+            Assert.True(start.gameObject.activeSelf);
+            Assert.False(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).gameObject.activeSelf);
+            Assert.False(WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ProgressSurvivesARestartUndoAndDeleteSave()
+        {
+            StartGame();
+            GameDataManager.SaveQuidData("PickupHint");
+            GameDataManager.SaveOperationData("AlInletGetTowel");
+            GameDataManager.SaveOperationData("AlInletHandPanel");
+            EngineHost.Reset();
+            StartGame();
+            Assert.True(GameDataManager.GetOpreationData("AlInletGetTowel"));
+
+            WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).GoBack();
+            Assert.False(GameDataManager.GetOpreationData("AlInletHandPanel"));
+            Assert.True(GameDataManager.GetOpreationData("AlInletGetTowel"));
+
+            Window_Start start = BackToTitle();
+            start.Btn_DeleteMissionInfo();
+            WindowManager.Instance.GetWindow<Window_CW>(WindowName.Window_CW).Btn_CWYes();
+            Assert.Equal(-1, GameDataManager.LastMission);
+            Assert.False(GameDataManager.GetOpreationData("AlInletGetTowel"));
+        }
+
+        [Fact]
+        public void TitleButtonsSelectMissionToggleSoundOpenLinksAndConsole()
+        {
+            StartGame();
+            GameDataManager.Gold = 5;
+            Window_Start start = BackToTitle();
+
+            start.Btn_MissionNext(-1);
+            Assert.Same(start.m_MissionSprites[start.m_MissionSprites.Length - 1], start.m_MissionImage.sprite);
+            start.Btn_SoundClick();
+            Assert.False(GameDataManager.IsOpenSound);
+            Assert.Same(start.soundSprite[1], start.m_soundImage.sprite);
+            start.Btn_Like();
+            Assert.Equal(AppConst.LikeUrl, Application.OpenedUrls[Application.OpenedUrls.Count - 1]);
+            start.Btn_Restore();
+            start.Btn_addGold();
+            Assert.Equal(105, GameDataManager.Gold);
+            Object.Instantiate(EngineHost.BlankPrefab("AdManager", typeof(AdManager)));
+            start.Btn_OpenConsolo();
+            Assert.NotNull(GameManager.Instance.GetComponent<LogToScreen>());
+            Assert.True(GameDataManager.GetSetttingData("Mission8", false));
+        }
+    }
+}
