@@ -19,6 +19,7 @@ namespace Example
             GameObject ui = EngineHost.BlankPrefab("UIRoot", typeof(UIRoot), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
             UIRoot root = ui.GetComponent<UIRoot>();
             root.m_WindowPanels = EngineHost.Blanks<RectTransform>(root, "WindowPanel", Enum.GetValues(typeof(Depth)).Length);
+            root.m_PopPanel.gameObject.AddComponent<RectMask2D>();
             AssetBundle.RegisterPrefab(Prefabs, ui);
 
             GameObject start = EngineHost.BlankPrefab("Window_Start", typeof(Window_Start));
@@ -39,6 +40,9 @@ namespace Example
             Window_Bag bagWindow = bag.GetComponent<Window_Bag>();
             bagWindow.m_VerticalTrans.gameObject.AddComponent<VerticalLayoutGroup>();
             bagWindow.m_BagItemPrefab = EngineHost.BlankPrefab("BagItem", typeof(BagItem));
+            BagItem bagItem = bagWindow.m_BagItemPrefab.GetComponent<BagItem>();
+            bagItem.m_bgSprite = EngineHost.Blanks<Sprite>(bagItem, "ItemBg", 2);
+            bagItem.m_Icon.gameObject.AddComponent<Outline>();
             AssetBundle.RegisterPrefab(Prefabs, bag);
 
             GameObject chat = EngineHost.BlankPrefab("Window_Chat", typeof(Window_Chat));
