@@ -18,15 +18,28 @@ namespace Welrolio.Tests
             Environment.SetEnvironmentVariable("WELROLIO_HOSTS", "api.giftcode.example=127.0.0.1:" + m_Server.Port);
         }
 
-        /// <summary>店铺窗口: the appraise button's title child that Init finds.</summary>
+        /// <summary>店铺窗口: 评价按钮的标题, 两个商品 (2, 3) 各带标题和价格。</summary>
         internal static void RegisterStore()
         {
             GameObject store = EngineHost.BlankPrefab("Window_Store", typeof(Window_Store));
             Window_Store window = store.GetComponent<Window_Store>();
-            GameObject bg = new GameObject("bgImage");
-            bg.transform.SetParent(window.m_BtnAprise.transform);
-            new GameObject("TitleText", typeof(Text)).transform.SetParent(bg.transform);
+            Labels(window.m_BtnAprise.transform, "TitleText");
+            window.m_storeItem = new StoreItem[2];
+            for (int i = 0; i < 2; i++)
+            {
+                window.m_storeItem[i] = new GameObject("StoreItem" + i, typeof(Button)).AddComponent<StoreItem>();
+                window.m_storeItem[i].productId = i + 2;
+                window.m_storeItem[i].transform.SetParent(store.transform);
+                Labels(window.m_storeItem[i].transform, "TitleText", "MoneyText");
+            }
             AssetBundle.RegisterPrefab("welrolioprefabs", store);
+        }
+
+        private static void Labels(Transform parent, params string[] names)
+        {
+            GameObject bg = new GameObject("bgImage");
+            bg.transform.SetParent(parent);
+            foreach (string name in names) new GameObject(name, typeof(Text)).transform.SetParent(bg.transform);
         }
 
         private static string Redeem(string code)
