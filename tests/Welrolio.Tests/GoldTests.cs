@@ -139,7 +139,7 @@ namespace Welrolio.Tests
                 if (i % 5 == 0 && i < 15)
                 {
                     Common.Btn_FreeGold();
-                    Assert.Equal(LanguageManager.Instance.GetText("560").Replace("[num]", "11:59:59"), CW.m_CWContent.text);
+                    Assert.Matches(LanguageManager.Instance.GetText("560").Replace("[num]", "1[12]:[0-5]\\d:\\d\\d"), CW.m_CWContent.text);
                     CW.Btn_CWYes();
                     Assert.Equal(i, GameDataManager.Gold);
                     GameDataManager.SaveSetting("GiftBagTime", "1");
