@@ -344,7 +344,7 @@ namespace UnityEngine
         public void Dispose() { }
     }
 
-    /// <summary>Stand-in for the Android Java bridge: there is no device, so each call is logged and answers the type's default (a static object field, such as the current activity, answers an object of that name).</summary>
+    /// <summary>Stand-in for the Android Java bridge: there is no device, so each call is logged and answers the type's default (an object field: a plain object).</summary>
     public class AndroidJavaObject : IDisposable
     {
         public string ClassName { get; }
@@ -354,7 +354,12 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) { Debug.Log("[Android] " + ClassName + "." + methodName); }
         public T CallStatic<T>(string methodName, params object[] args) { Debug.Log("[Android] " + ClassName + "." + methodName); return default(T); }
         public T Get<T>(string fieldName) { Debug.Log("[Android] " + ClassName + "." + fieldName); return default(T); }
-        public T GetStatic<T>(string fieldName) { Debug.Log("[Android] " + ClassName + "." + fieldName); return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(ClassName + "." + fieldName) : default(T); }
+        public T GetStatic<T>(string fieldName)
+        {
+            Debug.Log("[Android] " + ClassName + "." + fieldName);
+            // A static object field (UnityPlayer.currentActivity) answers the object it holds.
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(ClassName + "." + fieldName) : default(T);
+        }
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject

@@ -145,7 +145,7 @@ namespace Welrolio.Tests
             start.Btn_Restore();
             start.Btn_addGold();
             Assert.Equal(105, GameDataManager.Gold);
-            Object.Instantiate(EngineHost.BlankPrefab("AdManager", typeof(AdManager)));
+            HudTests.SceneAdManager();
             start.Btn_OpenConsolo();
             Assert.NotNull(GameManager.Instance.GetComponent<LogToScreen>());
             Assert.True(GameDataManager.GetSetttingData("Mission8", false));

@@ -1,0 +1,151 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Welrolio.Tests
+{
+    public class HudTests : GameTest
+    {
+        private static Window_Common Common { get { return WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common); } }
+
+        /// <summary>广告管理: 场景里的对象 (没有时放一个空的)。</summary>
+        internal static void SceneAdManager()
+        {
+            if (AdManager.Instance == null)
+            {
+                Object.Instantiate(EngineHost.BlankPrefab("AdManager", typeof(AdManager)));
+            }
+        }
+
+        [Fact]
+        public void PauseWindowAndTheLogConsoleThatReopensOnAnError()
+        {
+            StartGame();
+            SceneAdManager();
+            GameManager.Instance.BackToStart();
+            Window_Start start = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+
+            start.Btn_OpenConsolo();
+            Window_Pause pause = WindowManager.Instance.GetWindow<Window_Pause>(WindowName.Window_Pause);
+            Assert.True(pause.gameObject.activeSelf);
+            LogToScreen console = GameManager.Instance.GetComponent<LogToScreen>();
+            Assert.True(console.m_DrawWindow);
+            console.m_DrawWindow = false;
+            Debug.Log("a plain line");
+            Assert.False(console.m_DrawWindow);
+            Debug.LogError("an error");
+            Assert.True(console.m_DrawWindow);
+            console.m_DrawWindow = false;
+            start.Btn_OpenConsolo();
+            Assert.True(console.m_DrawWindow);
+            pause.Btn_CloseWindow();
+            Assert.False(pause.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void HudShowsGoldPlaysIdleTipsTapEffectAndClosesPanelOrPopup()
+        {
+            StartGame();
+            FlowTests.ClickThroughChat();
+
+            GameDataManager.Gold = 321;
+            Assert.Equal("321", Common.m_GoldText.text);
+
+            // 一分钟没点, 放大镜开始晃
+            EngineHost.RunSeconds(55);
+            Assert.Equal(1f, Common.m_magnifierImage.rectTransform.localScale.x);
+            Assert.True(EngineHost.RunUntil(() => Common.m_magnifierImage.rectTransform.localScale.x > 1.1f, 300));
+            Common.PlayTipsAnimation();
+            Assert.Equal(1f, Common.m_magnifierImage.rectTransform.localScale.x);
+
+            Input.mousePosition = new Vector3(100, 100, 0);
+            Input.ButtonsDown.Add(0);
+            EngineHost.Frame();
+            Input.ButtonsDown.Clear();
+            EngineHost.RunSeconds(0.2f);
+            Assert.True(Common.m_ClickEffectTrans.localScale.x < 1f);
+
+            PopBase pop = Object.Instantiate(EngineHost.BlankPrefab("Pop", typeof(PopBase))).GetComponent<PopBase>();
+            pop.Btn_Open();
+            Assert.True(pop.gameObject.activeSelf);
+            Common.Btn_PopClose();
+            Assert.False(pop.gameObject.activeSelf);
+            Assert.False(UIRoot.Instance.m_PopCloseMask.enabled);
+        }
+
+        [Fact]
+        public void GuideWaitsForATapOnItsTargetAndTheFingerShowsWhenIdle()
+        {
+            StartGame();
+            Guide guide = UIRoot.Instance.m_Guide;
+            bool done = false;
+
+            guide.InitClick("514", new Vector2(0, 0), 40, "TestGuide", () => done = true);
+            Assert.True(guide.gameObject.activeSelf);
+            Assert.Equal(LanguageManager.Instance.GetText("514"), guide.m_Text.text);
+            Vector2 target = guide.transform.TransformPoint(Vector2.zero);
+            guide.OnPointerClick(new PointerEventData(EventSystem.current) { position = target + new Vector2(100, 0) });
+            Assert.False(done);
+            guide.OnPointerClick(new PointerEventData(EventSystem.current) { position = target + new Vector2(10, 0) });
+            Assert.True(done);
+            Assert.False(guide.gameObject.activeSelf);
+            Assert.True(GameDataManager.GetQuidData("TestGuide"));
+
+            FingerHint finger = UIRoot.Instance.m_fingerHint;
+            finger.setShowFinger();
+            EngineHost.RunSeconds(finger.m_WaitTime + 1);
+            Assert.True(finger.m_Finger.gameObject.activeSelf);
+            Input.ButtonsDown.Add(0);
+            EngineHost.Frame();
+            Input.ButtonsDown.Clear();
+            Assert.False(finger.m_Finger.gameObject.activeSelf);
+            finger.stopShowFinger();
+            EngineHost.RunSeconds(finger.m_WaitTime + 1);
+            Assert.False(finger.m_Finger.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void OverlaysShowTextLoadingBlackPopupAndShake()
+        {
+            StartGame();
+            UIRoot root = UIRoot.Instance;
+
+            root.ShowTop("514");
+            Assert.True(root.m_TopText.enabled);
+            Assert.Equal(LanguageManager.Instance.GetText("514"), root.m_TopText.text);
+            EngineHost.RunSeconds(3.5f);
+            Assert.False(root.m_TopText.enabled);
+
+            root.ShowFloatingText(TextID.GoldNotEnough);
+            Assert.Equal(LanguageManager.Instance.GetText(((int)TextID.GoldNotEnough).ToString()), root.m_FloatingText.text);
+
+            root.ShowLoading();
+            Assert.True(root.m_LoadingBg.raycastTarget);
+            root.CloseLoading();
+            Assert.Equal(Color.clear, root.m_LoadingBg.color);
+            bool black = false, clear = false;
+            root.ShowBlack(false, () => black = true);
+            EngineHost.RunSeconds(2);
+            Assert.True(black);
+            Assert.Equal(1f, root.m_LoadingBg.color.a);
+            root.HideBlack(false, () => clear = true);
+            EngineHost.RunSeconds(2);
+            Assert.True(clear);
+            Assert.False(root.m_LoadingBg.raycastTarget);
+
+            root.ShowPops(true, new Vector2(300, 200), Vector2.zero);
+            Assert.True(root.m_PopFg.enabled);
+            Assert.Equal(new Vector2(300, 200), root.m_PopPanel.sizeDelta);
+            root.HidePops();
+            Assert.False(root.m_PopCloseMask.enabled);
+
+            bool shaken = false;
+            root.SetScreenShake(0.5f, () => shaken = true);
+            EngineHost.Frame();
+            Assert.True(root.m_cameraShake.shake > 0);
+            EngineHost.RunSeconds(1);
+            Assert.True(shaken);
+            Assert.Equal(0f, root.m_cameraShake.shake);
+        }
+    }
+}
