@@ -90,5 +90,34 @@ namespace Welrolio.Tests
             MissionManager.Instance.ClosePop();
             Assert.False(Bag.HasItem("Welrolio_Prisonroom_notebook"));
         }
+
+        [Fact]
+        public void OnlyAPairInTheTableCombinesAndAPartMarkedToStayStays()
+        {
+            StartGame();
+            Bag.m_CombiInfos = new[] { new CSInfo { m_Part1Name = "Welrolio_Part_Left", m_Part2Name = "Welrolio_Part_Right", m_Destroy2 = false, m_CombiName = new[] { "Welrolio_Part_Whole" } } };
+            Bag.m_SplitInfos = new CSInfo[0];
+            BagItem left = Pick("Welrolio_Part_Left"), towel = Pick("Welrolio_Inlet_Towel"), right = Pick("Welrolio_Part_Right");
+
+            left.Btn_ItemClick();
+            towel.Btn_ItemClick();
+            Assert.False(Bag.m_CSIcon.enabled);
+            left.Btn_ItemClick();
+            Bag.Btn_BigIconClick();
+            Assert.False(Bag.HasItem("Welrolio_Part_Whole"));
+            Assert.True(Bag.HasItem("Welrolio_Part_Left"));
+
+            right.Btn_ItemClick();
+            Bag.Btn_BigIconClick();
+            Assert.True(Bag.HasItem("Welrolio_Part_Whole"));
+            Assert.False(Bag.HasItem("Welrolio_Part_Left"));
+            Assert.True(Bag.HasItem("Welrolio_Part_Right"));
+
+            Bag.GetItem("Welrolio_Part_Whole", out BagItem whole);
+            Bag.m_SelectedItem.Btn_ItemClick();
+            whole.Btn_ItemClick();
+            Bag.Btn_BigIconClick();
+            Assert.True(Bag.HasItem("Welrolio_Part_Whole"));
+        }
     }
 }

@@ -150,5 +150,29 @@ namespace Welrolio.Tests
             Assert.NotNull(GameManager.Instance.GetComponent<LogToScreen>());
             Assert.True(GameDataManager.GetSetttingData("Mission8", false));
         }
+
+        [Fact]
+        public void BagHintsAndAdCountAreSavedAndDeleteSaveKeepsOnlyTheSound()
+        {
+            StartGame();
+            GameDataManager.SaveQuidData("PickupHint");
+            Window_Bag.GetWindow().GetItem(GameDataManager.GetItemInfo("Welrolio_Inlet_Towel"), false);
+            GameDataManager.tipData.GetTipInfoByID(1002).unlock = true;
+            GameDataManager.SaveTipData(GameDataManager.tipData);
+            GameDataManager.AdCount = 3;
+            GameDataManager.IsOpenSound = false;
+            EngineHost.Reset();
+            StartGame();
+            Assert.True(Window_Bag.GetWindow().HasItem("Welrolio_Inlet_Towel"));
+            Assert.True(GameDataManager.tipData.GetTipInfoByID(1002).unlock);
+            Assert.Equal(3, GameDataManager.AdCount);
+
+            GameDataManager.Gold = 7;
+            GameDataManager.DeleteSave();
+            Assert.False(GameDataManager.IsOpenSound);
+            Assert.Equal(9999999, GameDataManager.Gold);
+            Assert.Equal(0, GameDataManager.AdCount);
+            Assert.Empty(GameDataManager.m_BagData);
+        }
     }
 }
