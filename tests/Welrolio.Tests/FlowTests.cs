@@ -100,8 +100,10 @@ namespace Welrolio.Tests
         {
             StartGame();
 
-            Window_Start start = BackToTitle();
+            WindowManager.Instance.OpenWindow<Window_Aprise>(WindowName.Window_Aprise).Btn_Aprise();
+            Window_Start start = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
             Assert.True(start.gameObject.activeSelf);
+            Assert.Null(MissionManager.Instance.m_MissionNow);
             Assert.False(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).gameObject.activeSelf);
             Assert.False(WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).gameObject.activeSelf);
         }

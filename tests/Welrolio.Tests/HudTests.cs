@@ -65,6 +65,11 @@ namespace Welrolio.Tests
             EngineHost.RunSeconds(0.2f);
             Assert.True(Common.m_ClickEffectTrans.localScale.x < 1f);
 
+            PanelBase panel = Object.Instantiate(EngineHost.BlankPrefab("Panel", typeof(PanelBase))).GetComponent<PanelBase>();
+            panel.Btn_Open();
+            Assert.True(panel.gameObject.activeSelf);
+            Common.Btn_PanelClose();
+            Assert.False(panel.gameObject.activeSelf);
             PopBase pop = Object.Instantiate(EngineHost.BlankPrefab("Pop", typeof(PopBase))).GetComponent<PopBase>();
             pop.Btn_Open();
             Assert.True(pop.gameObject.activeSelf);
