@@ -145,6 +145,7 @@ namespace Welrolio.Tests
             start.Btn_Like();
             Assert.Equal(AppConst.LikeUrl, Application.OpenedUrls[Application.OpenedUrls.Count - 1]);
             start.Btn_Restore();
+            Assert.True(EngineHost.RunUntil(() => !IAPManager.Instance.m_IsPurchasing, 5));
             start.Btn_addGold();
             Assert.Equal(105, GameDataManager.Gold);
             HudTests.SceneAdManager();
