@@ -161,7 +161,8 @@ namespace UnityEngine
         }
 
         /// <summary>A blank stand-in for a prefab that is not shipped: a GameObject with that name carrying the
-        /// project's MonoBehaviour of that name, its serialized object references filled with blank placeholders.</summary>
+        /// project's MonoBehaviour of that name, its serialized object references filled with blank placeholders
+        /// and its strings empty, as the engine stores them.</summary>
         internal static GameObject Placeholder(string name, Type behaviour, params Type[] components)
         {
             GameObject go = new GameObject(name, typeof(RectTransform)) { m_IsAsset = true };
@@ -178,7 +179,8 @@ namespace UnityEngine
             {
                 if (f.DeclaringType.Namespace != null && f.DeclaringType.Namespace.StartsWith("UnityEngine")) continue;
                 Type ft = f.FieldType;
-                if (ft.IsArray && f.GetValue(target) == null) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                if (ft == typeof(string) && f.GetValue(target) == null) f.SetValue(target, string.Empty);
+                else if (ft.IsArray && f.GetValue(target) == null) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (typeof(Object).IsAssignableFrom(ft) && f.GetValue(target) as Object == null)
                 {
                     object blank = Blank(ft, f.Name, owner, depth);
