@@ -5,7 +5,6 @@ namespace Welrolio.Tests
 {
     public class BagTests : GameTest
     {
-        private static Window_Bag Bag { get { return Window_Bag.GetWindow(); } }
 
         private static BagItem Pick(string name)
         {

@@ -7,7 +7,6 @@ namespace Welrolio.Tests
     public class GoldTests : GameTest
     {
         private static Window_CW CW { get { return WindowManager.Instance.GetWindow<Window_CW>(WindowName.Window_CW); } }
-        private static Window_Common Common { get { return WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common); } }
 
         private static T Open<T>(WindowName name) where T : WindowBase
         {

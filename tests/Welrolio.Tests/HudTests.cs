@@ -6,7 +6,6 @@ namespace Welrolio.Tests
 {
     public class HudTests : GameTest
     {
-        private static Window_Common Common { get { return WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common); } }
 
         /// <summary>广告管理: 场景里的对象 (没有时放一个空的)。</summary>
         internal static void SceneAdManager()

@@ -55,7 +55,6 @@ namespace Welrolio.Tests
             bag.GetItem(GameDataManager.GetItemInfo(itemName), false).Btn_ItemClick();
         }
 
-        internal static Window_Bag Bag { get { return WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag); } }
 
         [Fact]
         public void OpeningALockSavesGivesTakesShowsAndCloses()

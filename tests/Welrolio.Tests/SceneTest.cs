@@ -52,7 +52,6 @@ namespace Welrolio.Tests
             return (T)MissionManager.Instance.m_MissionNow;
         }
 
-        protected static Window_Bag Bag { get { return WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag); } }
         protected static Window_Chat ChatWindow { get { return WindowManager.Instance.GetWindow<Window_Chat>(WindowName.Window_Chat); } }
 
         protected static void Give(params string[] items)

@@ -22,6 +22,9 @@ namespace Welrolio.Tests
             Application.persistentDataPath = SaveFolder;
         }
 
+        protected static Window_Bag Bag { get { return WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag); } }
+        protected static Window_Common Common { get { return WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common); } }
+
         /// <summary>Starts the game as the example does and runs it until the first mission is open.</summary>
         protected static void StartGame()
         {
