@@ -196,7 +196,6 @@ namespace DG.Tweening
                     child.m_Complete = true;
                     child.onComplete?.Invoke();
                 }
-                else if (child.m_Elapsed < child.FullDuration) child.m_Complete = false;
             }
             for (int i = 0; i < m_Callbacks.Count; i++)
             {
