@@ -20,6 +20,8 @@ namespace Example
             UIRoot root = ui.GetComponent<UIRoot>();
             root.m_WindowPanels = EngineHost.Blanks<RectTransform>(root, "WindowPanel", Enum.GetValues(typeof(Depth)).Length);
             root.m_PopPanel.gameObject.AddComponent<RectMask2D>();
+            root.m_GraphicRaycast = ui.GetComponent<GraphicRaycaster>();
+            root.m_PopCloseMask.enabled = false;
             EngineHost.Blanks<Text>(root.m_shadeImage, "dayText", 1)[0].name = "dayText";
             root.m_missionBlink.m_keepOutImage = EngineHost.Blanks<Image>(root.m_missionBlink, "KeepOut", 2);
             AssetBundle.RegisterPrefab(Prefabs, ui);

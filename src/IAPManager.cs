@@ -61,8 +61,7 @@ public class IAPManager
 
     public void Init()
     {
-        TextAsset asset = Resources.Load<TextAsset>("IAPItems");
-        m_Items = asset == null ? new List<IAPItem>() : new List<IAPItem>(JsonUtility.FromJson<IAPItems>(asset.text).items);
+        m_Items = new List<IAPItem>(JsonUtility.FromJson<IAPItems>(Resources.Load<TextAsset>("IAPItems").text).items);
     }
 
     public IAPItem GetIAPItemByID(int ID)
@@ -101,7 +100,10 @@ public class IAPManager
                 IAPItem item = GetIAPItemByID(int.Parse(productId));
                 if (item != null)
                 {
-                    CallBack?.Invoke(true, new IAPResult { ID = item.ID, BuyNum = item.BuyNum });
+                    IAPResult result = new IAPResult();
+                    result.ID = item.ID;
+                    result.BuyNum = item.BuyNum;
+                    CallBack?.Invoke(true, result);
                 }
             }
             if (productIds.Length == 0)

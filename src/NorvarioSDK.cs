@@ -25,15 +25,12 @@ public class NorvarioSDK : MonoBehaviour
 
     public Canvas m_RootCanvas { get; private set; }
 
-    public IAPTYPE m_IAPType { get; private set; }
-
     public void Init(Canvas RootCanvas, IAPTYPE IAPType, bool IsDebug)
     {
         Debug.Log("NorvarioSDK Init " + IAPType + " debug:" + IsDebug);
         m_RootCanvas = RootCanvas;
         //广告管理 (网络检查提示) 放在根画布下
         Instantiate(Resources.Load<GameObject>("AdManager"), RootCanvas.transform);
-        m_IAPType = IAPType;
         AdConst.InitAdConfig();
         AdUtil.Instance.Init();
         IAPManager.Instance.Init();

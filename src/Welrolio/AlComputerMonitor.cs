@@ -210,7 +210,6 @@ namespace Welrolio
                     m_randIndex = 0;
                     RandMoitor();
                 };
-                // 对话只看一次，之后直接重来
                 if (!Window_Chat.ChargeStartChat("10156", restart))
                 {
                     restart();

@@ -115,7 +115,6 @@ namespace Welrolio
             yield return _Request;
             if (_Request.asset != null)
             {
-                _Request.asset.name = AssetName;
                 CallBack?.Invoke(_Request.asset);
             }
         }

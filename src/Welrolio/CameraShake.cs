@@ -14,7 +14,7 @@ namespace Welrolio
         /// <summary>
         /// 震动幅度
         /// </summary>
-        public float shakeAmount = 10f;
+        public float m_ShakeAmount = 10f;
 
         private Vector3 m_OriginalPos;
         private bool m_IsShaking;
@@ -28,7 +28,7 @@ namespace Welrolio
                     m_OriginalPos = transform.localPosition;
                     m_IsShaking = true;
                 }
-                transform.localPosition = m_OriginalPos + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0) * shakeAmount;
+                transform.localPosition = m_OriginalPos + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0) * m_ShakeAmount;
                 shake -= Time.deltaTime;
             }
             else if (m_IsShaking)

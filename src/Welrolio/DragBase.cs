@@ -18,14 +18,6 @@ namespace Welrolio
             m_trans = transform as RectTransform;
         }
 
-        /// <summary>
-        /// 显示时初始化 (放大镜等没有锁调用Init的拖拽)
-        /// </summary>
-        protected virtual void Start()
-        {
-            Init();
-        }
-
         public virtual void Init()
         {
             m_Min = new Vector2(float.MinValue, float.MinValue);

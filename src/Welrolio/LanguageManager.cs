@@ -166,18 +166,22 @@ namespace Welrolio
         /// </summary>
         public string GetText(string ID)
         {
-            LanguageModel model;
-            if (ID != null && m_LanguageDic.TryGetValue(ID, out model))
+            if (ID == null)
             {
-                return SelectText(model.Ch, model.En, model.Ge, model.Ru, model.Fr, model.Ja, model.Rok) ?? string.Empty;
+                return string.Empty;
+            }
+            LanguageModel model;
+            if (m_LanguageDic.TryGetValue(ID, out model))
+            {
+                return SelectText(model.Ch, model.En, model.Ge, model.Ru, model.Fr, model.Ja, model.Rok);
             }
             ChatText chatText;
-            if (ID != null && m_ChatTextDic.TryGetValue(ID, out chatText))
+            if (m_ChatTextDic.TryGetValue(ID, out chatText))
             {
-                return SelectText(chatText.Ch, chatText.En, chatText.Ge, chatText.Ru, chatText.Fr, chatText.Ja, chatText.Rok) ?? string.Empty;
+                return SelectText(chatText.Ch, chatText.En, chatText.Ge, chatText.Ru, chatText.Fr, chatText.Ja, chatText.Rok);
             }
             Debug.LogWarning("没有文本:" + ID);
-            return ID ?? string.Empty;
+            return ID;
         }
 
         /// <summary>
@@ -194,12 +198,6 @@ namespace Welrolio
                 data.RoleNameID = chatText.RoleNameID;
                 data.Shake = chatText.Shake;
                 data.text = GetText(ID);
-            }
-            else
-            {
-                Debug.LogWarning("没有对话:" + ID);
-                data.RoleImageID = data.RoleNameID = string.Empty;
-                data.text = ID;
             }
             return data;
         }

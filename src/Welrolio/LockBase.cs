@@ -195,6 +195,21 @@ namespace Welrolio
 		public virtual void LockReset()
 		{
 		}
+		//未开启时显示重置按钮
+		public override void Open()
+		{
+			base.Open();
+			if (!m_LockOpend)
+			{
+				UIRoot.Instance.ShowResetBtn(LockReset);
+			}
+		}
+
+		public override void Close()
+		{
+			UIRoot.Instance.HideReset();
+			base.Close();
+		}
         //打开
 		public virtual void LockOpen()
 		{

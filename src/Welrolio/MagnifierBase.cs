@@ -10,6 +10,13 @@ namespace Welrolio
         public RectTransform m_BigPicTrans;
         public Vector2 m_PixelRate;
         protected Vector2 m_MagnifierRegionPos;
+        /// <summary>
+        /// 显示时初始化 (放大镜没有锁调用Init)
+        /// </summary>
+        private void Start()
+        {
+            Init();
+        }
         public override void Init()
         {
             m_MagnifierRegionPos = m_trans.anchoredPosition;

@@ -35,7 +35,6 @@ namespace Welrolio
 
         public virtual void Btn_Open()
         {
-            SoundManager.Instance.PlayEffect(SoundName.button);
             MissionManager.Instance.OpenPop(this);
         }
 

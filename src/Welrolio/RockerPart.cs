@@ -128,7 +128,8 @@ namespace Welrolio
             m_Trigger.raycastTarget = true;
             m_NowColIndex = m_DefaultColIndex;
             m_NowRowIndex = m_DefaultRowIndex;
-            m_trans.anchoredPosition = m_DefaultPos;
+            m_RegionPos = m_trans.anchoredPosition = m_DefaultPos;
+            CalculateMinMax();
         }
         private void CalculateMinMax()
         {

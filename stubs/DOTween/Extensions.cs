@@ -222,7 +222,9 @@ namespace DG.Tweening
                 switch (mode)
                 {
                     case RotateMode.FastBeyond360: return p => t.rotation = Quaternion.Euler(Vector3.LerpUnclamped(ea, endValue, p));
-                    case RotateMode.LocalAxisAdd: return p => t.rotation = a * Quaternion.Euler(endValue * p);
+                    case RotateMode.LocalAxisAdd:
+                        float done = 0;
+                        return p => { t.rotation = t.rotation * Quaternion.Euler(endValue * (p - done)); done = p; };
                     case RotateMode.WorldAxisAdd: return p => t.rotation = Quaternion.Euler(endValue * p) * a;
                     default:
                         Quaternion b = Quaternion.Euler(endValue);

@@ -83,6 +83,7 @@ namespace Welrolio.Tests
             PopIn<AlClinicVacuumCup>(MissionName.MissionClinic);
             StartGame();
             var cup = Open<AlClinicVacuumCup>(MissionName.MissionClinic);
+            Assert.True(Bag.HasItem(ItemName.Welrolio_Clinic_Thermometer));
             Bag.DeleteItem(ItemName.Welrolio_Clinic_Thermometer);
             cup.OnClickVacuumCup();
             Assert.Equal(Line("10076"), Chat());

@@ -72,6 +72,12 @@ namespace Welrolio.Tests
             PopBase pop = Object.Instantiate(EngineHost.BlankPrefab("Pop", typeof(PopBase))).GetComponent<PopBase>();
             pop.Btn_Open();
             Assert.True(pop.gameObject.activeSelf);
+            Vector3 effectAt = Common.m_ClickEffectTrans.position;
+            Input.mousePosition = new Vector3(300, 300, 0);
+            Input.ButtonsDown.Add(0);
+            EngineHost.Frame();
+            Input.ButtonsDown.Clear();
+            Assert.Equal(effectAt, Common.m_ClickEffectTrans.position);
             Common.Btn_PopClose();
             Assert.False(pop.gameObject.activeSelf);
             Assert.False(UIRoot.Instance.m_PopCloseMask.enabled);
