@@ -346,7 +346,7 @@ namespace Welrolio.Tests
             StartGame();
             LockRockerBase prefab = Prefab<LockRockerBase>("LockRocker");
             prefab.m_OpreationName = "RockerLock";
-            prefab.m_Key = "58";
+            prefab.m_Key = "521";
             prefab.m_Rocker.gameObject.AddComponent<Image>();
             prefab.m_Rocker.m_Lock = prefab;
             LockRockerBase lockPop = OpenBagPop(prefab);
@@ -359,16 +359,18 @@ namespace Welrolio.Tests
                 EngineHost.RunSeconds(0.5f);
             };
 
-            push(new Vector2(5, 60));
-            push(new Vector2(70, 0));
+            push(new Vector2(-70, 0));
+            push(new Vector2(5, -60));
+            push(new Vector2(0, 70));
             Assert.Equal(Vector2.zero, rocker.m_trans.anchoredPosition);
             Assert.Equal(1, rocker.m_NowColIndex);
             Assert.False(GameDataManager.GetOpreationData("RockerLock"));
             push(new Vector2(60, 0));
             Assert.Equal(new Vector2(100, 0), rocker.m_trans.anchoredPosition);
-            push(new Vector2(0, -80));
+            push(new Vector2(0, 80));
+            push(new Vector2(-70, 0));
             Assert.True(GameDataManager.GetOpreationData("RockerLock"));
-            Assert.Equal(new Vector2(100, -100), rocker.m_trans.anchoredPosition);
+            Assert.Equal(new Vector2(0, 100), rocker.m_trans.anchoredPosition);
         }
 
         [Fact]
@@ -383,12 +385,12 @@ namespace Welrolio.Tests
             LockRotateBase lockPop = OpenBagPop(prefab);
 
             Clicks(lockPop.m_Triggers, 0, 1);
-            EngineHost.RunSeconds(0.2f);
-            Assert.Equal(270, lockPop.m_Triggers[1].rectTransform.localEulerAngles.z, 3);
             Assert.False(GameDataManager.GetOpreationData("RotateLock"));
+            EngineHost.Frame();
             Click(lockPop.m_Triggers[1]);
             Assert.True(GameDataManager.GetOpreationData("RotateLock"));
             EngineHost.RunSeconds(0.2f);
+            Assert.Equal(270, lockPop.m_Triggers[0].rectTransform.localEulerAngles.z, 3);
             Assert.Equal(180, lockPop.m_Triggers[1].rectTransform.localEulerAngles.z, 3);
         }
 
@@ -405,12 +407,18 @@ namespace Welrolio.Tests
             prefab.m_Key = new[] { 2, 1 };
             LockRotateTriggerBase lockPop = OpenBagPop(prefab);
             Assert.Equal(270, lockPop.m_Trans[0].localEulerAngles.z, 3);
+            GameObject reset = UIRoot.Instance.m_ResetImage.gameObject;
+            Assert.True(reset.activeSelf);
+            MissionManager.Instance.ClosePop();
+            Assert.False(reset.activeSelf);
+            OpenBagPop(prefab);
 
             Clicks(lockPop.m_Triggers, 1, 1);
-            lockPop.LockReset();
+            UIRoot.Instance.Btn_Reset();
             Assert.Equal(0, lockPop.m_Trans[1].localEulerAngles.z, 3);
             Clicks(lockPop.m_Triggers, 0, 1);
             Assert.True(GameDataManager.GetOpreationData("RotateTriggerLock"));
+            Assert.False(reset.activeSelf);
             Assert.Equal(180, lockPop.m_Trans[0].localEulerAngles.z, 3);
             Assert.Equal(270, lockPop.m_Trans[1].localEulerAngles.z, 3);
         }
