@@ -65,7 +65,6 @@ namespace DG.Tweening
             t.onPause?.Invoke();
             return t;
         }
-        public static void TogglePause(this Tween t) { if (t == null) return; if (t.m_Playing) t.Pause(); else t.Play(); }
         public static void PlayForward(this Tween t)
         {
             if (t == null || !t.m_Active) return;
@@ -121,12 +120,6 @@ namespace DG.Tweening
             if (andPlay) t.Play(); else t.Pause();
         }
         public static bool IsActive(this Tween t) { return t != null && t.m_Active; }
-        public static bool IsPlaying(this Tween t) { return t != null && t.m_Active && t.m_Playing; }
-        public static bool IsComplete(this Tween t) { return t != null && t.m_Complete; }
-        public static bool IsBackwards(this Tween t) { return t != null && t.m_Backwards; }
-        public static float Duration(this Tween t, bool includeLoops = true) { return t == null ? 0 : includeLoops ? t.FullDuration : t.m_Duration; }
-        public static float Elapsed(this Tween t, bool includeLoops = true) { return t == null ? 0 : t.m_Elapsed; }
-        public static float ElapsedPercentage(this Tween t, bool includeLoops = true) { return t == null || t.FullDuration <= 0 ? 1 : t.m_Elapsed / t.FullDuration; }
     }
 
     /// <summary>The DO* shortcuts on engine objects; the tween's target is the object.</summary>
@@ -137,10 +130,6 @@ namespace DG.Tweening
         public static Tweener DOFade(this Graphic g, float endValue, float duration)
         {
             return Make(g, duration, () => { float a = g.color.a; return p => { Color c = g.color; c.a = a + (endValue - a) * p; g.color = c; }; });
-        }
-        public static Tweener DOFade(this CanvasGroup g, float endValue, float duration)
-        {
-            return Make(g, duration, () => { float a = g.alpha; return p => g.alpha = a + (endValue - a) * p; });
         }
         public static Tweener DOFade(this AudioSource s, float endValue, float duration)
         {
@@ -176,10 +165,6 @@ namespace DG.Tweening
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration, bool snapping = false)
         {
             return Make(t, duration, () => { Vector2 a = t.anchoredPosition; return p => t.anchoredPosition = Vector2.LerpUnclamped(a, endValue, p); });
-        }
-        public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration, bool snapping = false)
-        {
-            return Make(t, duration, () => { float a = t.anchoredPosition.x; return p => t.anchoredPosition = new Vector2(a + (endValue - a) * p, t.anchoredPosition.y); });
         }
         public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration, bool snapping = false)
         {
@@ -228,18 +213,6 @@ namespace DG.Tweening
                         Quaternion b = Quaternion.Euler(endValue);
                         return p => t.rotation = Quaternion.Slerp(a, b, p);
                 }
-            });
-        }
-        public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            return Make(t, duration, () =>
-            {
-                Quaternion a = t.localRotation;
-                Vector3 ea = a.eulerAngles;
-                if (mode == RotateMode.FastBeyond360) return p => t.localRotation = Quaternion.Euler(Vector3.LerpUnclamped(ea, endValue, p));
-                if (mode == RotateMode.LocalAxisAdd || mode == RotateMode.WorldAxisAdd) return p => t.localRotation = a * Quaternion.Euler(endValue * p);
-                Quaternion b = Quaternion.Euler(endValue);
-                return p => t.localRotation = Quaternion.Slerp(a, b, p);
             });
         }
 
@@ -292,18 +265,10 @@ namespace DG.Tweening
         public static int DOComplete(this Component c, bool withCallbacks = false) { return DOTween.Complete(c); }
         public static int DOComplete(this Material m, bool withCallbacks = false) { return DOTween.Complete(m); }
         public static int DOPause(this Component c) { return DOTween.Pause(c); }
-        public static int DOPlay(this Component c) { return DOTween.Play(c); }
-        public static int DORestart(this Component c, bool includeDelay = true) { return DOTween.Restart(c); }
         public static int DOPlayForward(this Component c)
         {
             int n = 0;
             foreach (Tween t in DOTween.ByTarget(c)) { t.PlayForward(); n++; }
-            return n;
-        }
-        public static int DOPlayBackwards(this Component c)
-        {
-            int n = 0;
-            foreach (Tween t in DOTween.ByTarget(c)) { t.PlayBackwards(); n++; }
             return n;
         }
     }

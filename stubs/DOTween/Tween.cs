@@ -15,8 +15,6 @@ namespace DG.Tweening
     public enum UpdateType { Normal, Late, Fixed, Manual }
     public delegate void TweenCallback();
     public delegate void TweenCallback<in T>(T value);
-    public delegate T DOGetter<out T>();
-    public delegate void DOSetter<in T>(T pNewValue);
 
     public abstract class Tween
     {
@@ -218,7 +216,6 @@ namespace DG.Tweening
     {
         private static readonly List<Tween> s_Tweens = new List<Tween>();
         public static Ease defaultEaseType = Ease.OutQuad;
-        public static bool defaultAutoKill = true;
 
         static DOTween()
         {
@@ -244,25 +241,8 @@ namespace DG.Tweening
 
         public static void Init() { Hook(); }
         public static Sequence Sequence() { return new Sequence(); }
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return new Tweener(null, duration, () => { float a = getter(); return p => setter(a + (endValue - a) * p); });
-        }
-        public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
-        {
-            return new Tweener(null, duration, () => { Vector2 a = getter(); return p => setter(Vector2.LerpUnclamped(a, endValue, p)); });
-        }
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-        {
-            return new Tweener(null, duration, () => { Vector3 a = getter(); return p => setter(Vector3.LerpUnclamped(a, endValue, p)); });
-        }
         public static int Kill(object targetOrId, bool complete = false) { return ByTarget(targetOrId).Count(t => { if (complete) t.Complete(); t.Kill(); return true; }); }
-        public static int KillAll(bool complete = false) { int n = s_Tweens.Count; foreach (Tween t in s_Tweens.ToArray()) { if (complete) t.Complete(); t.Kill(); } s_Tweens.Clear(); return n; }
         public static int Pause(object targetOrId) { return ByTarget(targetOrId).Count(t => { t.Pause(); return true; }); }
-        public static int Play(object targetOrId) { return ByTarget(targetOrId).Count(t => { t.Play(); return true; }); }
         public static int Complete(object targetOrId) { return ByTarget(targetOrId).Count(t => { t.Complete(); return true; }); }
-        public static int Restart(object targetOrId) { return ByTarget(targetOrId).Count(t => { t.Restart(); return true; }); }
-        public static bool IsTweening(object targetOrId) { return ByTarget(targetOrId).Any(t => t.m_Playing); }
-        public static int TotalPlayingTweens() { return s_Tweens.Count(t => t.m_Playing); }
     }
 }

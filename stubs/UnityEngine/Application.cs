@@ -41,13 +41,9 @@ namespace UnityEngine
             get { return s_Streaming ?? Environment.GetEnvironmentVariable("WELROLIO_STREAMING_PATH") ?? Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
             set { s_Streaming = value; }
         }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static bool isEditor { get { return false; } }
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static string version { get; set; } = "1.0";
-        public static string identifier { get; set; } = "com.welrolio.game";
-        public static string productName { get; set; } = "Welrolio";
         /// <summary>WELROLIO_LANGUAGE (a SystemLanguage name), default English.</summary>
         public static SystemLanguage systemLanguage { get; set; } =
             Enum.TryParse(Environment.GetEnvironmentVariable("WELROLIO_LANGUAGE"), out SystemLanguage l) ? l : SystemLanguage.English;
@@ -82,10 +78,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static int frameCount { get { return EngineHost.FrameCount; } }
     }
 
     public static class Screen
@@ -93,27 +86,15 @@ namespace UnityEngine
         public static int width { get; set; } = 1136;
         public static int height { get; set; } = 640;
         public static float dpi { get; set; } = 326f;
-        public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; } = true;
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Home = 278, Menu = 319, Mouse0 = 323 }
-
-    /// <summary>The host sets the pointer and keys; the scripts read them.</summary>
+    /// <summary>The host sets the pointer; the scripts read it.</summary>
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
-        public static readonly HashSet<int> ButtonsHeld = new HashSet<int>();
         public static readonly HashSet<int> ButtonsDown = new HashSet<int>();
-        public static readonly HashSet<int> ButtonsUp = new HashSet<int>();
-        public static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
         public static int touchCount { get; set; }
-        public static bool multiTouchEnabled { get; set; }
-        public static bool GetMouseButton(int button) { return ButtonsHeld.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return ButtonsDown.Contains(button); }
-        public static bool GetMouseButtonUp(int button) { return ButtonsUp.Contains(button); }
-        public static bool GetKeyDown(KeyCode key) { return KeysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return KeysDown.Contains(key); }
     }
 
     public static class Debug
@@ -124,15 +105,11 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
         public static void LogError(object message, Object context) { Write(message, LogType.Error); }
-        public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Log); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Warning); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Error); }
         public static void LogException(Exception e) { Write(e, LogType.Exception); }
         public static void Assert(bool condition) { if (!condition) Write("Assertion failed", LogType.Assert); }
         public static void Assert(bool condition, object message) { if (!condition) Write(message, LogType.Assert); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static bool isDebugBuild { get { return true; } }
 
         private static void Write(object message, LogType type)
         {
@@ -155,12 +132,6 @@ namespace UnityEngine
                 return s_Main;
             }
         }
-        public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
-        public float fieldOfView { get; set; } = 60f;
-        public Color backgroundColor { get; set; }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
     }
 }

@@ -24,11 +24,7 @@ namespace UnityEngine
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     /// <summary>A texture with real pixels (blank white unless set).</summary>
@@ -40,7 +36,6 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public override int width { get; set; }
         public override int height { get; set; }
-        public bool isReadable { get { return true; } }
         public void Resize(int w, int h)
         {
             width = w; height = h;
@@ -49,9 +44,6 @@ namespace UnityEngine
         private int Index(int x, int y) { return Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1); }
         public Color GetPixel(int x, int y) { return m_Pixels[Index(x, y)]; }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[Index(x, y)] = c; }
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-        public void SetPixels(Color[] colors) { Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length)); }
-        public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * width), (int)(v * height)); }
         public int AppliedCount { get; private set; }
         public void Apply() { AppliedCount++; }
         public void Apply(bool updateMipmaps) { Apply(); }
@@ -63,21 +55,12 @@ namespace UnityEngine
         public Rect rect { get { return new Rect(0, 0, texture.width, texture.height); } }
         public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; set; } = new Vector2(50, 50);
-        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0)); } }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, pivot = pivot, name = texture?.name }; }
-    }
-
-    public struct Bounds
-    {
-        public Vector3 center, extents;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 size { get { return extents * 2; } }
     }
 
     public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
     }
 
     public class Material : Object
@@ -88,18 +71,12 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; foreach (var v in source.m_Values) m_Values[v.Key] = v.Value; }
         public Shader shader { get; set; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public void SetFloat(string name, float value) { m_Values[name] = value; }
         public float GetFloat(string name) { return m_Values.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public void SetInt(string name, int value) { m_Values[name] = (float)value; }
         public void SetColor(string name, Color value) { m_Values[name] = value; }
         public Color GetColor(string name) { return m_Values.TryGetValue(name, out object v) && v is Color c ? c : Color.white; }
         public void SetTexture(string name, Texture value) { m_Values[name] = value; }
         public Texture GetTexture(string name) { return m_Values.TryGetValue(name, out object v) ? v as Texture : null; }
-        public void SetVector(string name, Vector4 value) { m_Values[name] = value; }
-        public bool HasProperty(string name) { return m_Values.ContainsKey(name); }
-        public void EnableKeyword(string keyword) { }
-        public void DisableKeyword(string keyword) { }
     }
 
     public class AudioClip : Object
@@ -114,7 +91,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
         public float time { get; set; }
@@ -122,7 +98,6 @@ namespace UnityEngine
         public void Play() { isPlaying = clip != null; time = 0; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
         public void PlayOneShot(AudioClip clip) { LastOneShot = clip; }
         public void PlayOneShot(AudioClip clip, float volumeScale) { LastOneShot = clip; }
     }
@@ -148,8 +123,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material material { get; set; } = new Material();
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public int sortingOrder { get; set; }
     }
 
     public class LineRenderer : Renderer
@@ -160,22 +133,9 @@ namespace UnityEngine
             get { return m_Positions.Length; }
             set { Array.Resize(ref m_Positions, value); }
         }
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
-        public bool useWorldSpace { get; set; } = true;
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
         public Vector3 GetPosition(int index) { return m_Positions[index]; }
         public void SetPositions(Vector3[] positions) { positionCount = positions.Length; Array.Copy(positions, m_Positions, positions.Length); }
-        public int GetPositions(Vector3[] positions) { Array.Copy(m_Positions, positions, Math.Min(positions.Length, m_Positions.Length)); return m_Positions.Length; }
-    }
-
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     internal static class AssetFiles
@@ -241,7 +201,6 @@ namespace UnityEngine
             EngineHost.RemoveRoot(prefab.transform);
             s_Prefabs[bundleName + "/" + prefab.name] = prefab;
         }
-        public static void ClearPrefabs() { s_Prefabs.Clear(); }
 
         public static AssetBundle LoadFromFile(string path)
         {
@@ -261,10 +220,8 @@ namespace UnityEngine
             return bundle;
         }
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) }; }
-        public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in s_Loaded.ToArray()) b.Unload(unloadAllObjects); }
 
         public bool Contains(string name) { return LoadAsset(name, typeof(Object)) != null; }
-        public string[] GetAllAssetNames() { return Directory.GetFiles(m_Folder).Select(Path.GetFileNameWithoutExtension).ToArray(); }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public Object LoadAsset(string name, Type type) { return m_Destroyed ? null : AssetFiles.Load(m_Folder, name, type, name == null ? null : this.name); }
@@ -285,7 +242,6 @@ namespace UnityEngine
     public class AssetBundleRequest : AsyncOperation
     {
         public Object asset { get; internal set; }
-        public Object[] allAssets { get { return asset == null ? new Object[0] : new[] { asset }; } }
     }
 
     /// <summary>A real HTTP GET. WELROLIO_HOSTS ("name=address:port,...") maps a host name to an address on this machine.</summary>

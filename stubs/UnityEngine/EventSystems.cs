@@ -1,22 +1,8 @@
 // Stand-in for Unity's UnityEngine.EventSystems: pointer data, handler interfaces, raycast results
 // and an EventSystem that sends a tap or a drag at a screen point to the top-most handler, as the
 // device's input module would.
-using System;
 using System.Collections.Generic;
 using System.Linq;
-
-namespace UnityEngine
-{
-    [Serializable]
-    public class RectOffset
-    {
-        public int left, right, top, bottom;
-        public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-        public int horizontal { get { return left + right; } }
-        public int vertical { get { return top + bottom; } }
-    }
-}
 
 namespace UnityEngine.EventSystems
 {
@@ -29,12 +15,9 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
     public class BaseEventData
     {
@@ -42,7 +25,6 @@ namespace UnityEngine.EventSystems
         public EventSystem currentInputModule { get; }
         public bool used { get; private set; }
         public void Use() { used = true; }
-        public GameObject selectedObject { get; set; }
     }
 
     public class PointerEventData : BaseEventData
@@ -54,18 +36,10 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
-        public int clickCount { get; set; } = 1;
-        public float clickTime { get; set; }
         public bool dragging { get; set; }
-        public bool eligibleForClick { get; set; } = true;
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
         public Camera pressEventCamera { get { return null; } }
-        public Camera enterEventCamera { get { return null; } }
     }
 
     public struct RaycastResult
@@ -75,12 +49,8 @@ namespace UnityEngine.EventSystems
         public float distance;
         public float index;
         public int depth;
-        public int sortingLayer;
-        public int sortingOrder;
         public Vector3 worldPosition;
-        public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public bool isValid { get { return module != null && gameObject != null; } }
     }
 
     public abstract class BaseRaycaster : UIBehaviour
@@ -101,9 +71,6 @@ namespace UnityEngine.EventSystems
             }
             set { s_Current = value; }
         }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public bool alreadySelecting { get { return false; } }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 
         /// <summary>Asks every raycaster in the scene, top-most hit first.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)

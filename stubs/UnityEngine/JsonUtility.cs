@@ -35,15 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json)) return;
-            using (JsonDocument doc = JsonDocument.Parse(json))
-            {
-                ReadObject(doc.RootElement, ref objectToOverwrite);
-            }
-        }
-
         private static IEnumerable<FieldInfo> Fields(Type type)
         {
             var fields = new List<FieldInfo>();
