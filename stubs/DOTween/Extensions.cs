@@ -19,31 +19,16 @@ namespace DG.Tweening
             return t;
         }
         public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween { if (t != null) t.m_AutoKill = autoKill; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { if (t != null) t.m_Delay = t.m_DelayLeft = delay; return t; }
-        public static T SetId<T>(this T t, object id) where T : Tween { if (t != null) t.id = id; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { if (t != null) t.target = target; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { if (t != null) t.m_IgnoreTimeScale = isIndependentUpdate; return t; }
-        public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate = false) where T : Tween { return t.SetUpdate(isIndependentUpdate); }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onPlay = action; return t; }
         public static T OnPause<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onPause = action; return t; }
         public static T OnRewind<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onRewind = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onUpdate = action; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStart = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onKill = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStepComplete = action; return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { s.Insert(s.m_Duration, t); return s; }
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            float at = s.m_Children.Count > 0 ? s.m_Children[s.m_Children.Count - 1].Key : 0;
-            s.Insert(at, t);
-            return s;
-        }
         public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Insert(atPosition, t); return s; }
         public static Sequence AppendInterval(this Sequence s, float interval) { s.m_Duration += interval; return s; }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.InsertCallback(s.m_Duration, callback); return s; }
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { s.InsertCallback(atPosition, callback); return s; }
     }
 
     public static class TweenExtensions
@@ -113,13 +98,6 @@ namespace DG.Tweening
             t.Kill();
             DOTween.Remove(t);
         }
-        public static void Goto(this Tween t, float to, bool andPlay = false)
-        {
-            if (t == null || !t.m_Active) return;
-            t.Goto(to, true);
-            if (andPlay) t.Play(); else t.Pause();
-        }
-        public static bool IsActive(this Tween t) { return t != null && t.m_Active; }
     }
 
     /// <summary>The DO* shortcuts on engine objects; the tween's target is the object.</summary>
@@ -130,10 +108,6 @@ namespace DG.Tweening
         public static Tweener DOFade(this Graphic g, float endValue, float duration)
         {
             return Make(g, duration, () => { float a = g.color.a; return p => { Color c = g.color; c.a = a + (endValue - a) * p; g.color = c; }; });
-        }
-        public static Tweener DOFade(this AudioSource s, float endValue, float duration)
-        {
-            return Make(s, duration, () => { float a = s.volume; return p => s.volume = a + (endValue - a) * p; });
         }
         public static Tweener DOColor(this Graphic g, Color endValue, float duration)
         {
@@ -263,7 +237,6 @@ namespace DG.Tweening
         public static int DOKill(this Component c, bool complete = false) { return DOTween.Kill(c, complete); }
         public static int DOKill(this Material m, bool complete = false) { return DOTween.Kill(m, complete); }
         public static int DOComplete(this Component c, bool withCallbacks = false) { return DOTween.Complete(c); }
-        public static int DOComplete(this Material m, bool withCallbacks = false) { return DOTween.Complete(m); }
         public static int DOPause(this Component c) { return DOTween.Pause(c); }
         public static int DOPlayForward(this Component c)
         {

@@ -12,16 +12,14 @@ namespace DG.Tweening
     public enum LoopType { Restart, Yoyo, Incremental }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
     public enum ScrambleMode { None, All, Uppercase, Lowercase, Numerals, Custom }
-    public enum UpdateType { Normal, Late, Fixed, Manual }
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
 
     public abstract class Tween
     {
         public object target;
         public object id;
         public float timeScale = 1f;
-        public TweenCallback onComplete, onPlay, onPause, onRewind, onUpdate, onStart, onKill, onStepComplete;
+        public TweenCallback onComplete, onPlay, onPause, onRewind, onUpdate, onStart, onKill;
 
         internal float m_Duration;
         internal int m_Loops = 1;
@@ -239,7 +237,6 @@ namespace DG.Tweening
         internal static void Remove(Tween t) { s_Tweens.Remove(t); }
         internal static IEnumerable<Tween> ByTarget(object target) { return s_Tweens.Where(t => t.m_Active && (Equals(t.target, target) || Equals(t.id, target))).ToArray(); }
 
-        public static void Init() { Hook(); }
         public static Sequence Sequence() { return new Sequence(); }
         public static int Kill(object targetOrId, bool complete = false) { return ByTarget(targetOrId).Count(t => { if (complete) t.Complete(); t.Kill(); return true; }); }
         public static int Pause(object targetOrId) { return ByTarget(targetOrId).Count(t => { t.Pause(); return true; }); }

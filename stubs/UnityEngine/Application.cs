@@ -43,7 +43,6 @@ namespace UnityEngine
         }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-        public static string version { get; set; } = "1.0";
         /// <summary>WELROLIO_LANGUAGE (a SystemLanguage name), default English.</summary>
         public static SystemLanguage systemLanguage { get; set; } =
             Enum.TryParse(Environment.GetEnvironmentVariable("WELROLIO_LANGUAGE"), out SystemLanguage l) ? l : SystemLanguage.English;
@@ -88,7 +87,7 @@ namespace UnityEngine
         public static float dpi { get; set; } = 326f;
     }
 
-    /// <summary>The host sets the pointer; the scripts read it.</summary>
+    /// <summary>The host sets the pointer and buttons; the scripts read them.</summary>
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
@@ -100,16 +99,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(message, LogType.Log); }
-        public static void Log(object message, Object context) { Write(message, LogType.Log); }
         public static void LogWarning(object message) { Write(message, LogType.Warning); }
-        public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
-        public static void LogError(object message, Object context) { Write(message, LogType.Error); }
         public static void LogException(Exception e) { Write(e, LogType.Exception); }
-        public static void Assert(bool condition) { if (!condition) Write("Assertion failed", LogType.Assert); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(message, LogType.Assert); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
         private static void Write(object message, LogType type)
         {

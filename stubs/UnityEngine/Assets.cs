@@ -17,7 +17,6 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; } = string.Empty;
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
     }
 
     public class Texture : Object
@@ -44,9 +43,7 @@ namespace UnityEngine
         private int Index(int x, int y) { return Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1); }
         public Color GetPixel(int x, int y) { return m_Pixels[Index(x, y)]; }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[Index(x, y)] = c; }
-        public int AppliedCount { get; private set; }
-        public void Apply() { AppliedCount++; }
-        public void Apply(bool updateMipmaps) { Apply(); }
+        public void Apply() { }
     }
 
     public class Sprite : Object
@@ -54,41 +51,23 @@ namespace UnityEngine
         public Texture2D texture { get; set; } = new Texture2D(100, 100);
         public Rect rect { get { return new Rect(0, 0, texture.width, texture.height); } }
         public Rect textureRect { get { return rect; } }
-        public Vector2 pivot { get; set; } = new Vector2(50, 50);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, pivot = pivot, name = texture?.name }; }
-    }
-
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
     public class Material : Object
     {
         private readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; foreach (var v in source.m_Values) m_Values[v.Key] = v.Value; }
-        public Shader shader { get; set; }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetFloat(string name, float value) { m_Values[name] = value; }
         public float GetFloat(string name) { return m_Values.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public void SetColor(string name, Color value) { m_Values[name] = value; }
-        public Color GetColor(string name) { return m_Values.TryGetValue(name, out object v) && v is Color c ? c : Color.white; }
         public void SetTexture(string name, Texture value) { m_Values[name] = value; }
-        public Texture GetTexture(string name) { return m_Values.TryGetValue(name, out object v) ? v as Texture : null; }
     }
 
-    public class AudioClip : Object
-    {
-        public float length { get; set; } = 1f;
-    }
+    public class AudioClip : Object { }
 
     /// <summary>Plays nothing: keeps the state a real source would have.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
@@ -96,34 +75,18 @@ namespace UnityEngine
         public float time { get; set; }
         public AudioClip LastOneShot { get; private set; }
         public void Play() { isPlaying = clip != null; time = 0; }
-        public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip) { LastOneShot = clip; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { LastOneShot = clip; }
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
+    public class AudioListener : Behaviour { }
 
-    public class AnimationClip : Object { }
     public class Animation : Behaviour
     {
-        public AnimationClip clip { get; set; }
-        public string LastPlayed { get; private set; }
-        public bool isPlaying { get { return false; } }
-        public bool Play() { LastPlayed = clip?.name; return true; }
-        public bool Play(string animation) { LastPlayed = animation; return true; }
-        public void Stop() { }
+        public bool Play() { return true; }
     }
 
-    public class Renderer : Component
-    {
-        public bool enabled { get; set; } = true;
-        public Material material { get; set; } = new Material();
-    }
+    public class Renderer : Component { }
 
     public class LineRenderer : Renderer
     {
@@ -178,7 +141,6 @@ namespace UnityEngine
             get { return Environment.GetEnvironmentVariable("WELROLIO_RESOURCES_PATH") ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
         }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type)
         {
             if (type == typeof(TextAsset) || type == typeof(Object)) return AssetFiles.Load(Folder, path, typeof(TextAsset), null);
@@ -221,12 +183,9 @@ namespace UnityEngine
         }
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) }; }
 
-        public bool Contains(string name) { return LoadAsset(name, typeof(Object)) != null; }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public Object LoadAsset(string name, Type type) { return m_Destroyed ? null : AssetFiles.Load(m_Folder, name, type, name == null ? null : this.name); }
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest { asset = LoadAsset<T>(name) }; }
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { asset = LoadAsset(name, type) }; }
         public void Unload(bool unloadAllLoadedObjects)
         {
             s_Loaded.Remove(this);
@@ -277,7 +236,6 @@ namespace UnityEngine
         public string url { get; }
         public bool isDone { get { return m_Error != null || m_Task.IsCompleted; } }
         public override bool keepWaiting { get { return !isDone; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public string error
         {
             get
@@ -305,11 +263,7 @@ namespace UnityEngine
     {
         public string ClassName { get; }
         public AndroidJavaObject(string className, params object[] args) { ClassName = className; Debug.Log("[Android] new " + className); }
-        public void Call(string methodName, params object[] args) { Debug.Log("[Android] " + ClassName + "." + methodName); }
         public T Call<T>(string methodName, params object[] args) { Debug.Log("[Android] " + ClassName + "." + methodName); return default(T); }
-        public void CallStatic(string methodName, params object[] args) { Debug.Log("[Android] " + ClassName + "." + methodName); }
-        public T CallStatic<T>(string methodName, params object[] args) { Debug.Log("[Android] " + ClassName + "." + methodName); return default(T); }
-        public T Get<T>(string fieldName) { Debug.Log("[Android] " + ClassName + "." + fieldName); return default(T); }
         public T GetStatic<T>(string fieldName)
         {
             Debug.Log("[Android] " + ClassName + "." + fieldName);

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop. Not part of Unity's API: the host (example/ and the tests) runs
-// frames through it. Each frame: Start for new behaviours, Update, Invoke timers, coroutines,
+// frames through it. Each frame: Start for new behaviours, Update, coroutines,
 // tweens, LateUpdate, then the objects destroyed during the frame, then time moves on.
 using System;
 using System.Collections;
@@ -51,10 +51,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
             {
                 if (mb.m_Destroyed) continue;
-                foreach (var inv in mb.m_Invokes.ToArray())
-                {
-                    if (inv.Value <= Time.time && mb.m_Invokes.Remove(inv)) Send(mb, inv.Key);
-                }
                 foreach (Coroutine co in mb.m_Coroutines.ToArray())
                 {
                     if (!co.m_Done) Guard(co.Step);
@@ -241,7 +237,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
         internal readonly string m_MethodName;
         internal bool m_Done;
         private readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
@@ -251,7 +246,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             m_Owner = owner;
-            m_Root = routine;
             m_MethodName = methodName;
             m_Stack.Push(routine);
         }
@@ -308,6 +302,5 @@ namespace UnityEngine
     {
         private readonly int m_DoneFrame = EngineHost.FrameCount + 1;
         public bool isDone { get { return EngineHost.FrameCount >= m_DoneFrame; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 }

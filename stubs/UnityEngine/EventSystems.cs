@@ -23,20 +23,14 @@ namespace UnityEngine.EventSystems
     {
         public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem; }
         public EventSystem currentInputModule { get; }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public int pointerId { get; set; } = -1;
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
-        public InputButton button { get; set; }
-        public bool dragging { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
         public Camera pressEventCamera { get { return null; } }
@@ -46,10 +40,8 @@ namespace UnityEngine.EventSystems
     {
         public GameObject gameObject;
         public BaseRaycaster module;
-        public float distance;
         public float index;
         public int depth;
-        public Vector3 worldPosition;
         public Vector2 screenPosition;
     }
 
@@ -77,13 +69,6 @@ namespace UnityEngine.EventSystems
         {
             raycastResults.Clear();
             foreach (BaseRaycaster r in FindObjectsOfType<BaseRaycaster>().Where(r => r.isActiveAndEnabled)) r.Raycast(eventData, raycastResults);
-        }
-        public bool IsPointerOverGameObject() { return IsPointerOverGameObject(-1); }
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            var results = new List<RaycastResult>();
-            RaycastAll(new PointerEventData(this) { position = Input.mousePosition }, results);
-            return results.Count > 0;
         }
 
         /// <summary>Host only: a tap at the screen point — down, up and click on the top-most handlers.</summary>

@@ -5,7 +5,6 @@ namespace UnityEngine
     public class GUIContent
     {
         public string text, tooltip;
-        public GUIContent(string text) { this.text = text; }
         public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
     }
     public class GUIStyleState { public Color textColor; }

@@ -10,7 +10,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public class UnityEvent
@@ -26,7 +25,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] private List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
         private List<UnityAction<T0>> Listeners { get { return m_Listeners ?? (m_Listeners = new List<UnityAction<T0>>()); } }
-        public void AddListener(UnityAction<T0> call) { Listeners.Add(call); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in Listeners.ToArray()) a(arg); }
     }
 }
@@ -47,7 +45,6 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(screenPoint);
             return true;
         }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) { return RectangleContainsScreenPoint(rect, screenPoint, null); }
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
             return rect.rect.Contains((Vector2)rect.InverseTransformPoint(screenPoint));
@@ -63,7 +60,6 @@ namespace UnityEngine.UI
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public bool raycastTarget { get; set; } = true;
         public virtual Material material { get; set; } = new Material();
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
         public virtual void SetNativeSize() { }
         /// <summary>True when the screen point lies inside the graphic's rectangle.</summary>
@@ -77,10 +73,8 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         private float m_FillAmount = 1f;
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
         /// <summary>Sizes the rectangle to the sprite's pixels.</summary>
         public override void SetNativeSize()
@@ -138,10 +132,7 @@ namespace UnityEngine.UI
     {
         public bool interactable { get; set; } = true;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public Graphic targetGraphic { get; set; }
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
         public bool IsInteractable() { return interactable && enabled; }
-        public virtual void Select() { }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -159,7 +150,6 @@ namespace UnityEngine.UI
         [Serializable] public class OnChangeEvent : Events.UnityEvent<string> { }
         private string m_Text = string.Empty;
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public Graphic placeholder { get; set; }
         public string text
         {
             get { return m_Text; }
@@ -169,13 +159,8 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        [Serializable] public class ScrollRectEvent : Events.UnityEvent<Vector2> { }
         public enum MovementType { Unrestricted, Elastic, Clamped }
         public MovementType movementType { get; set; } = MovementType.Elastic;
-        private Vector2 m_Normalized = new Vector2(0, 1);
-        public RectTransform content { get; set; }
-        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
-        public Vector2 normalizedPosition { get { return m_Normalized; } set { m_Normalized = value; onValueChanged.Invoke(value); } }
     }
 
     public class BaseMeshEffect : UIBehaviour { }
@@ -186,11 +171,9 @@ namespace UnityEngine.UI
     {
         public Vector2 referenceResolution { get; set; } = new Vector2(1136, 640);
         public float matchWidthOrHeight { get; set; }
-        public float scaleFactor { get; set; } = 1f;
     }
 
     public class RectMask2D : UIBehaviour { }
-    public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
 
     public class AspectRatioFitter : UIBehaviour
     {
