@@ -19,31 +19,16 @@ namespace DG.Tweening
             return t;
         }
         public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween { if (t != null) t.m_AutoKill = autoKill; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { if (t != null) t.m_Delay = t.m_DelayLeft = delay; return t; }
-        public static T SetId<T>(this T t, object id) where T : Tween { if (t != null) t.id = id; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { if (t != null) t.target = target; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { if (t != null) t.m_IgnoreTimeScale = isIndependentUpdate; return t; }
-        public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate = false) where T : Tween { return t.SetUpdate(isIndependentUpdate); }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onPlay = action; return t; }
         public static T OnPause<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onPause = action; return t; }
         public static T OnRewind<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onRewind = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onUpdate = action; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStart = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onKill = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStepComplete = action; return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { s.Insert(s.m_Duration, t); return s; }
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            float at = s.m_Children.Count > 0 ? s.m_Children[s.m_Children.Count - 1].Key : 0;
-            s.Insert(at, t);
-            return s;
-        }
         public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Insert(atPosition, t); return s; }
         public static Sequence AppendInterval(this Sequence s, float interval) { s.m_Duration += interval; return s; }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.InsertCallback(s.m_Duration, callback); return s; }
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { s.InsertCallback(atPosition, callback); return s; }
     }
 
     public static class TweenExtensions
@@ -65,7 +50,6 @@ namespace DG.Tweening
             t.onPause?.Invoke();
             return t;
         }
-        public static void TogglePause(this Tween t) { if (t == null) return; if (t.m_Playing) t.Pause(); else t.Play(); }
         public static void PlayForward(this Tween t)
         {
             if (t == null || !t.m_Active) return;
@@ -114,19 +98,6 @@ namespace DG.Tweening
             t.Kill();
             DOTween.Remove(t);
         }
-        public static void Goto(this Tween t, float to, bool andPlay = false)
-        {
-            if (t == null || !t.m_Active) return;
-            t.Goto(to, true);
-            if (andPlay) t.Play(); else t.Pause();
-        }
-        public static bool IsActive(this Tween t) { return t != null && t.m_Active; }
-        public static bool IsPlaying(this Tween t) { return t != null && t.m_Active && t.m_Playing; }
-        public static bool IsComplete(this Tween t) { return t != null && t.m_Complete; }
-        public static bool IsBackwards(this Tween t) { return t != null && t.m_Backwards; }
-        public static float Duration(this Tween t, bool includeLoops = true) { return t == null ? 0 : includeLoops ? t.FullDuration : t.m_Duration; }
-        public static float Elapsed(this Tween t, bool includeLoops = true) { return t == null ? 0 : t.m_Elapsed; }
-        public static float ElapsedPercentage(this Tween t, bool includeLoops = true) { return t == null || t.FullDuration <= 0 ? 1 : t.m_Elapsed / t.FullDuration; }
     }
 
     /// <summary>The DO* shortcuts on engine objects; the tween's target is the object.</summary>
@@ -137,14 +108,6 @@ namespace DG.Tweening
         public static Tweener DOFade(this Graphic g, float endValue, float duration)
         {
             return Make(g, duration, () => { float a = g.color.a; return p => { Color c = g.color; c.a = a + (endValue - a) * p; g.color = c; }; });
-        }
-        public static Tweener DOFade(this CanvasGroup g, float endValue, float duration)
-        {
-            return Make(g, duration, () => { float a = g.alpha; return p => g.alpha = a + (endValue - a) * p; });
-        }
-        public static Tweener DOFade(this AudioSource s, float endValue, float duration)
-        {
-            return Make(s, duration, () => { float a = s.volume; return p => s.volume = a + (endValue - a) * p; });
         }
         public static Tweener DOColor(this Graphic g, Color endValue, float duration)
         {
@@ -176,10 +139,6 @@ namespace DG.Tweening
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration, bool snapping = false)
         {
             return Make(t, duration, () => { Vector2 a = t.anchoredPosition; return p => t.anchoredPosition = Vector2.LerpUnclamped(a, endValue, p); });
-        }
-        public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration, bool snapping = false)
-        {
-            return Make(t, duration, () => { float a = t.anchoredPosition.x; return p => t.anchoredPosition = new Vector2(a + (endValue - a) * p, t.anchoredPosition.y); });
         }
         public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration, bool snapping = false)
         {
@@ -232,18 +191,6 @@ namespace DG.Tweening
                 }
             });
         }
-        public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            return Make(t, duration, () =>
-            {
-                Quaternion a = t.localRotation;
-                Vector3 ea = a.eulerAngles;
-                if (mode == RotateMode.FastBeyond360) return p => t.localRotation = Quaternion.Euler(Vector3.LerpUnclamped(ea, endValue, p));
-                if (mode == RotateMode.LocalAxisAdd || mode == RotateMode.WorldAxisAdd) return p => t.localRotation = a * Quaternion.Euler(endValue * p);
-                Quaternion b = Quaternion.Euler(endValue);
-                return p => t.localRotation = Quaternion.Slerp(a, b, p);
-            });
-        }
 
         /// <summary>Moves to the end value in numJumps hops of jumpPower height.</summary>
         public static Sequence DOLocalJump(this Transform t, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
@@ -292,20 +239,11 @@ namespace DG.Tweening
         public static int DOKill(this Component c, bool complete = false) { return DOTween.Kill(c, complete); }
         public static int DOKill(this Material m, bool complete = false) { return DOTween.Kill(m, complete); }
         public static int DOComplete(this Component c, bool withCallbacks = false) { return DOTween.Complete(c); }
-        public static int DOComplete(this Material m, bool withCallbacks = false) { return DOTween.Complete(m); }
         public static int DOPause(this Component c) { return DOTween.Pause(c); }
-        public static int DOPlay(this Component c) { return DOTween.Play(c); }
-        public static int DORestart(this Component c, bool includeDelay = true) { return DOTween.Restart(c); }
         public static int DOPlayForward(this Component c)
         {
             int n = 0;
             foreach (Tween t in DOTween.ByTarget(c)) { t.PlayForward(); n++; }
-            return n;
-        }
-        public static int DOPlayBackwards(this Component c)
-        {
-            int n = 0;
-            foreach (Tween t in DOTween.ByTarget(c)) { t.PlayBackwards(); n++; }
             return n;
         }
     }
