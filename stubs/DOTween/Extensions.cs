@@ -171,7 +171,8 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform t, float endValue, float duration) { return t.DOScale(new Vector3(endValue, endValue, endValue), duration); }
 
         /// <summary>Fast: the shortest way to the end angles; FastBeyond360: through every degree between them;
-        /// LocalAxisAdd/WorldAxisAdd: the end value is added to the start rotation.</summary>
+        /// LocalAxisAdd: each step adds its share of the end value to the rotation as it is, so tweens running at once add up;
+        /// WorldAxisAdd: the end value is added to the start rotation.</summary>
         public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             return Make(t, duration, () =>
