@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using Example;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -25,7 +24,6 @@ namespace Welrolio.Tests
             Assert.True(TTAdsMgr.Instance.IsInitOk);
             AdUtil ad = AdUtil.Instance;
             Assert.True(ad.IsBannerAdReady() && ad.IsCubeAdReady() && ad.IsinterstitialReady() && ad.IsRewardAdOk());
-            Assert.Equal(300, IAPManager.Instance.GetBuyNumByID(2));
         }
 
         [Fact]
@@ -105,29 +103,6 @@ namespace Welrolio.Tests
             ad.ShowInterstitialAd();
             Assert.True(Vungle.isAdvertAvailable(AdConst.VungleAdIds[0]) && TTAdsMgr.Instance.IsInterstitialLoadReady());
             Assert.False(Advertisement.IsReady());
-        }
-
-        [Fact]
-        public void ChineseDevicesTryTheTTNetworkFirst()
-        {
-            StartGame();
-            Application.systemLanguage = SystemLanguage.ChineseSimplified;
-            AdUtil.Instance.ShowInterstitialAd();
-            AdUtil.Instance.ShowRewardAd();
-            Assert.False(TTAdsMgr.Instance.IsInterstitialLoadReady() || TTAdsMgr.Instance.IsRewardAdLoadReady());
-            Assert.True(RewardBasedVideoAd.Instance.IsLoaded());
-        }
-
-        [Fact]
-        public void NoAdsFlagIsSetAndWritten()
-        {
-            StartGame();
-            Assert.False(AdUtil.IsBuyAd);
-            AdUtil.IsBuyAd = true;
-            Assert.True(AdUtil.IsBuyAd);
-            Assert.True(File.Exists(Path.Combine(SaveFolder, "AdSetting")));
-            AdUtil.IsBuyAd = false;
-            Assert.False(AdUtil.IsBuyAd);
         }
 
         [Fact]

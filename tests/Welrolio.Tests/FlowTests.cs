@@ -109,17 +109,29 @@ namespace Welrolio.Tests
         }
 
         [Fact]
-        public void ProgressSurvivesARestartUndoAndDeleteSave()
+        public void ProgressSurvivesARestartUndoAndDeleteSaveKeepsOnlyTheSound()
         {
             StartGame();
             GameDataManager.SaveQuidData("PickupHint");
             GameDataManager.SaveOperationData("AlInletGetTowel");
             GameDataManager.SaveOperationData("AlInletHandPanel");
+            Window_Bag.GetWindow().GetItem(GameDataManager.GetItemInfo("Welrolio_Inlet_Towel"), false);
+            GameDataManager.tipData.GetTipInfoByID(1002).unlock = true;
+            GameDataManager.SaveTipData(GameDataManager.tipData);
+            GameDataManager.AdCount = 3;
+            GameDataManager.IsOpenSound = false;
+            GameDataManager.Gold = 12;
+            GameDataManager.Language = 6;
             EngineHost.Reset();
             StartGame();
             Assert.True(GameDataManager.GetOpreationData("AlInletGetTowel"));
+            Assert.True(Window_Bag.GetWindow().HasItem("Welrolio_Inlet_Towel"));
+            Assert.True(GameDataManager.tipData.GetTipInfoByID(1002).unlock);
+            Assert.Equal(3, GameDataManager.AdCount);
+            Assert.Equal(12, GameDataManager.Gold);
+            Assert.Equal(6, GameDataManager.Language);
 
-            WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).GoBack();
+            Common.GoBack();
             Assert.False(GameDataManager.GetOpreationData("AlInletHandPanel"));
             Assert.True(GameDataManager.GetOpreationData("AlInletGetTowel"));
 
@@ -128,6 +140,10 @@ namespace Welrolio.Tests
             WindowManager.Instance.GetWindow<Window_CW>(WindowName.Window_CW).Btn_CWYes();
             Assert.Equal(-1, GameDataManager.LastMission);
             Assert.False(GameDataManager.GetOpreationData("AlInletGetTowel"));
+            Assert.False(GameDataManager.IsOpenSound);
+            Assert.Equal(9999999, GameDataManager.Gold);
+            Assert.Equal(0, GameDataManager.AdCount);
+            Assert.Empty(GameDataManager.m_BagData);
         }
 
         [Fact]
@@ -152,30 +168,6 @@ namespace Welrolio.Tests
             start.Btn_OpenConsolo();
             Assert.NotNull(GameManager.Instance.GetComponent<LogToScreen>());
             Assert.True(GameDataManager.GetSetttingData("Mission8", false));
-        }
-
-        [Fact]
-        public void BagHintsAndAdCountAreSavedAndDeleteSaveKeepsOnlyTheSound()
-        {
-            StartGame();
-            GameDataManager.SaveQuidData("PickupHint");
-            Window_Bag.GetWindow().GetItem(GameDataManager.GetItemInfo("Welrolio_Inlet_Towel"), false);
-            GameDataManager.tipData.GetTipInfoByID(1002).unlock = true;
-            GameDataManager.SaveTipData(GameDataManager.tipData);
-            GameDataManager.AdCount = 3;
-            GameDataManager.IsOpenSound = false;
-            EngineHost.Reset();
-            StartGame();
-            Assert.True(Window_Bag.GetWindow().HasItem("Welrolio_Inlet_Towel"));
-            Assert.True(GameDataManager.tipData.GetTipInfoByID(1002).unlock);
-            Assert.Equal(3, GameDataManager.AdCount);
-
-            GameDataManager.Gold = 7;
-            GameDataManager.DeleteSave();
-            Assert.False(GameDataManager.IsOpenSound);
-            Assert.Equal(9999999, GameDataManager.Gold);
-            Assert.Equal(0, GameDataManager.AdCount);
-            Assert.Empty(GameDataManager.m_BagData);
         }
     }
 }

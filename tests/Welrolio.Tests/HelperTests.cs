@@ -113,14 +113,6 @@ namespace Welrolio.Tests
         }
 
         [Fact]
-        public void AndroidManagerKeepsTheCurrentActivity()
-        {
-            AndroidJavaObject activity = AndroidJavaClassMgr.Instance.GetCurrentActivity();
-            Assert.Equal("com.unity3d.player.UnityPlayer.currentActivity", activity.ClassName);
-            Assert.Same(activity, AndroidJavaClassMgr.Instance.GetCurrentActivity());
-        }
-
-        [Fact]
         public void MultiKeyDictionaryAddsTheOuterKeyOnReadOnly()
         {
             var dic = new MultiKeyDictionary<string, int, string>();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Welrolio.Tests
@@ -75,37 +74,6 @@ namespace Welrolio.Tests
             Common.Btn_PopClose();
             Assert.False(pop.gameObject.activeSelf);
             Assert.False(UIRoot.Instance.m_PopCloseMask.enabled);
-        }
-
-        [Fact]
-        public void GuideWaitsForATapOnItsTargetAndTheFingerShowsWhenIdle()
-        {
-            StartGame();
-            Guide guide = UIRoot.Instance.m_Guide;
-            bool done = false;
-
-            guide.InitClick("514", new Vector2(0, 0), 40, "TestGuide", () => done = true);
-            Assert.True(guide.gameObject.activeSelf);
-            Assert.Equal(LanguageManager.Instance.GetText("514"), guide.m_Text.text);
-            Vector2 target = guide.transform.TransformPoint(Vector2.zero);
-            guide.OnPointerClick(new PointerEventData(EventSystem.current) { position = target + new Vector2(100, 0) });
-            Assert.False(done);
-            guide.OnPointerClick(new PointerEventData(EventSystem.current) { position = target + new Vector2(10, 0) });
-            Assert.True(done);
-            Assert.False(guide.gameObject.activeSelf);
-            Assert.True(GameDataManager.GetQuidData("TestGuide"));
-
-            FingerHint finger = UIRoot.Instance.m_fingerHint;
-            finger.setShowFinger();
-            EngineHost.RunSeconds(finger.m_WaitTime + 1);
-            Assert.True(finger.m_Finger.gameObject.activeSelf);
-            Input.ButtonsDown.Add(0);
-            EngineHost.Frame();
-            Input.ButtonsDown.Clear();
-            Assert.False(finger.m_Finger.gameObject.activeSelf);
-            finger.stopShowFinger();
-            EngineHost.RunSeconds(finger.m_WaitTime + 1);
-            Assert.False(finger.m_Finger.gameObject.activeSelf);
         }
 
         [Fact]

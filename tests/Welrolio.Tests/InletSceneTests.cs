@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Welrolio;
 using Xunit;
 
@@ -125,6 +126,51 @@ namespace Welrolio.Tests
             Assert.Equal(1, sign.m_Value);
             Assert.True(Bag.HasItem("Welrolio_Prisonroom_notebook"));
             Assert.False(Bag.HasItem("Welrolio_Clinic_blade"));
+        }
+
+        [Fact]
+        public void GuideLeadsFromThePenToTheSignatureTapByTapAndTheFingerShowsWhenIdle()
+        {
+            var inlet = ScenePrefab<MissionInlet>(MissionName.MissionInlet);
+            inlet.m_penTrans.localPosition = new Vector3(-200, 0, 0);
+            inlet.m_notebookTrans.localPosition = new Vector3(200, 0, 0);
+            var sign = Child<MissionInletSignature>(inlet);
+            sign.transform.localPosition = new Vector3(0, -200, 0);
+            sign.m_NeedSelectItemName = "Welrolio_Clinic_blade";
+            sign.m_FailedChatId = "10005";
+            inlet.m_signatureTrans = sign.transform;
+            StartGame();
+            EndChat();
+            Guide guide = UIRoot.Instance.m_Guide;
+            Assert.Equal(LanguageManager.Instance.GetText("514"), guide.m_Text.text);
+
+            TapAt(((MissionInlet)MissionManager.Instance.m_MissionNow).m_notebookTrans.position);
+            Assert.False(GameDataManager.GetQuidData("PickupPenGuide"));
+            foreach (string key in new[] { "PickupPenGuide", "PickupNotebookGuide", "PickupChooseGoods", "PickupSignature" })
+            {
+                TapAt(guide.m_Finger.position - new Vector3(0, 30, 0));
+                Assert.True(GameDataManager.GetQuidData(key));
+            }
+            // the last tap goes on to the signature, which asks for its item
+            Assert.False(guide.gameObject.activeSelf);
+            Assert.Equal(Line("10005"), Chat());
+            EndChat();
+
+            FingerHint finger = UIRoot.Instance.m_fingerHint;
+            EngineHost.RunSeconds(finger.m_WaitTime + 1);
+            Assert.True(finger.m_Finger.gameObject.activeSelf);
+            TapAt(Vector2.zero);
+            Assert.False(finger.m_Finger.gameObject.activeSelf);
+        }
+
+        /// <summary>A tap on the screen: the press the game reads and the click the event system sends.</summary>
+        static void TapAt(Vector2 point)
+        {
+            Input.mousePosition = point;
+            Input.ButtonsDown.Add(0);
+            EngineHost.Frame();
+            Input.ButtonsDown.Clear();
+            EventSystem.current.Tap(point);
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Example;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -9,53 +8,8 @@ using Xunit;
 
 namespace Welrolio.Tests
 {
-    public class LockTests : GameTest
+    public class LockTests : SceneTest
     {
-        internal static T Prefab<T>(string name) where T : Component
-        {
-            return EngineHost.BlankPrefab(name, typeof(T)).GetComponent<T>();
-        }
-
-        /// <summary>Trigger images with their buttons, as the lock prefabs hold them.</summary>
-        internal static Image[] Triggers(Component owner, int count)
-        {
-            Image[] triggers = EngineHost.Blanks<Image>(owner, "Trigger", count);
-            foreach (Image trigger in triggers) trigger.gameObject.AddComponent<Button>();
-            return triggers;
-        }
-
-        /// <summary>Registers the prefab and opens it as a bag popup for a frame; returns the opened copy.</summary>
-        internal static T OpenBagPop<T>(T prefab) where T : BagPopBase
-        {
-            AssetBundle.RegisterPrefab(Host.Prefabs, prefab.gameObject);
-            MissionManager.Instance.OpenBagPop(prefab.name);
-            EngineHost.Frame();
-            return MissionManager.Instance.m_PopPanel.Find(prefab.name + "(Clone)").GetComponent<T>();
-        }
-
-        internal static PointerEventData Pointer(Vector2 position)
-        {
-            return new PointerEventData(EventSystem.current) { position = position };
-        }
-
-        internal static void Click(Component target)
-        {
-            ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(target.gameObject, Pointer(Vector2.zero), (h, d) => h.OnPointerClick((PointerEventData)d));
-        }
-
-        internal static void Clicks(Image[] triggers, params int[] indexes)
-        {
-            foreach (int i in indexes) Click(triggers[i]);
-        }
-
-        /// <summary>Puts the item in the bag and selects it as a tap on it does.</summary>
-        internal static void Select(string itemName)
-        {
-            Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-            bag.GetItem(GameDataManager.GetItemInfo(itemName), false).Btn_ItemClick();
-        }
-
-
         [Fact]
         public void OpeningALockSavesGivesTakesShowsAndCloses()
         {
@@ -65,7 +19,7 @@ namespace Welrolio.Tests
             prefab.m_OpreationName = "CommonLock";
             prefab.m_OpreationCompleteName = new[] { "CommonLockDone" };
             prefab.m_Key = "0";
-            prefab.m_Triggers = Triggers(prefab, 1);
+            Triggers(prefab, 1);
             prefab.m_GetItemName = new[] { "Welrolio_Inlet_GateKey" };
             prefab.m_DeleteItemNames = new[] { "Welrolio_Inlet_Towel" };
             prefab.m_ShowImages = EngineHost.Blanks<Image>(prefab, "Show", 1);
@@ -107,42 +61,42 @@ namespace Welrolio.Tests
             LockClickBase prefab = Prefab<LockClickBase>("LockClick");
             prefab.m_OpreationName = "ClickLock";
             prefab.m_Key = "120";
-            prefab.m_Triggers = Triggers(prefab, 3);
+            Triggers(prefab, 3);
             LockClickBase lockPop = OpenBagPop(prefab);
 
-            Clicks(lockPop.m_Triggers, 1, 2, 1);
+            Tap(lockPop, 1, 2);
+            Click(lockPop.m_Triggers[1]);
             Assert.False(lockPop.m_Triggers[0].raycastTarget);
             EngineHost.RunSeconds(0.5f);
             Assert.True(lockPop.m_Triggers[0].raycastTarget);
             Assert.False(GameDataManager.GetOpreationData("ClickLock"));
-            Clicks(lockPop.m_Triggers, 1, 2, 0);
+            Tap(lockPop, 1, 2, 0);
             Assert.True(GameDataManager.GetOpreationData("ClickLock"));
             Assert.False(lockPop.m_Triggers[0].GetComponent<Button>().interactable);
         }
 
         [Fact]
-        public void ChessMoveLockSlidesPiecesIntoTheEmptyCell()
+        public void ChessMoveLockSlidesPiecesSidewaysDiagonallyOrDownIntoTheEmptyCellButNotWalls()
         {
             StartGame();
             LockChessMoveBase prefab = Prefab<LockChessMoveBase>("LockChessMove");
             prefab.m_OpreationName = "ChessLock";
-            prefab.m_Triggers = Triggers(prefab, 3);
-            prefab.m_MoveTrans = EngineHost.Blanks<RectTransform>(prefab, "Piece", 2);
+            Triggers(prefab, 6);
+            prefab.m_MoveTrans = EngineHost.Blanks<RectTransform>(prefab, "Piece", 4);
             prefab.m_ColCount = 3;
             prefab.m_Distance = new Vector2(100, 100);
-            prefab.m_MyKey = new[] { 0, 1, 2 };
-            prefab.m_Key = new[] { 1, 2, 0 };
+            prefab.m_MyKey = new[] { 0, 1, 2, -1, 3, 4 };
+            prefab.m_Key = new[] { 1, 4, 0, -1, 3, 2 };
             LockChessMoveBase lockPop = OpenBagPop(prefab);
-            Assert.Equal(new Vector2(100, 0), lockPop.m_MoveTrans[0].anchoredPosition);
+            Assert.Equal(new Vector2(200, -100), lockPop.m_MoveTrans[3].anchoredPosition);
 
-            Clicks(lockPop.m_Triggers, 0, 2);
-            Assert.Equal(new[] { 0, 1, 2 }, lockPop.m_MyKey);
-            Click(lockPop.m_Triggers[1]);
-            EngineHost.RunSeconds(0.2f);
-            Assert.Equal(new[] { 1, 0, 2 }, lockPop.m_MyKey);
-            Assert.Equal(Vector2.zero, lockPop.m_MoveTrans[0].anchoredPosition);
+            Tap(lockPop, 3, 5);
+            Assert.Equal(new[] { 0, 1, 2, -1, 3, 4 }, lockPop.m_MyKey);
+            Tap(lockPop, 1, 5);
+            Assert.Equal(new[] { 1, 4, 2, -1, 3, 0 }, lockPop.m_MyKey);
+            Assert.Equal(new Vector2(100, 0), lockPop.m_MoveTrans[3].anchoredPosition);
             Assert.False(GameDataManager.GetOpreationData("ChessLock"));
-            Click(lockPop.m_Triggers[2]);
+            Tap(lockPop, 2);
             Assert.True(GameDataManager.GetOpreationData("ChessLock"));
         }
 
@@ -280,7 +234,7 @@ namespace Welrolio.Tests
             StartGame();
             LockMazeBase prefab = Prefab<LockMazeBase>("LockMaze");
             prefab.m_OpreationName = "MazeLock";
-            prefab.m_Triggers = Triggers(prefab, 4);
+            Triggers(prefab, 4);
             prefab.m_ColDount = 2;
             prefab.m_FinishIndex = 3;
             prefab.m_OffsetDis = new Vector2(100, 100);
@@ -323,18 +277,18 @@ namespace Welrolio.Tests
             StartGame();
             LockMoveBase prefab = Prefab<LockMoveBase>("LockMove");
             prefab.m_OpreationName = "MoveLock";
-            prefab.m_Triggers = Triggers(prefab, 2);
+            Triggers(prefab, 2);
             prefab.m_MoveTrans = EngineHost.Blanks<RectTransform>(prefab, "Move", 2);
             prefab.m_MaxKey = 3;
             prefab.m_Key = new[] { 1, 2 };
             prefab.m_Distance = new Vector2(0, 50);
             LockMoveBase lockPop = OpenBagPop(prefab);
 
-            Clicks(lockPop.m_Triggers, 0, 0, 0, 0, 1);
+            Tap(lockPop, 0, 0, 0, 0, 1);
             EngineHost.RunSeconds(0.2f);
             Assert.Equal(new Vector2(0, 50), lockPop.m_MoveTrans[1].anchoredPosition);
             Assert.False(GameDataManager.GetOpreationData("MoveLock"));
-            Clicks(lockPop.m_Triggers, 1);
+            Tap(lockPop, 1);
             Assert.True(GameDataManager.GetOpreationData("MoveLock"));
             EngineHost.RunSeconds(0.2f);
             Assert.Equal(new Vector2(0, 100), lockPop.m_MoveTrans[1].anchoredPosition);
@@ -377,12 +331,12 @@ namespace Welrolio.Tests
             StartGame();
             LockRotateBase prefab = Prefab<LockRotateBase>("LockRotate");
             prefab.m_OpreationName = "RotateLock";
-            prefab.m_Triggers = Triggers(prefab, 2);
+            Triggers(prefab, 2);
             prefab.m_MaxKey = 4;
             prefab.m_Key = new[] { 1, 2 };
             LockRotateBase lockPop = OpenBagPop(prefab);
 
-            Clicks(lockPop.m_Triggers, 0, 1);
+            Tap(lockPop, 0, 1);
             EngineHost.RunSeconds(0.2f);
             Assert.Equal(270, lockPop.m_Triggers[1].rectTransform.localEulerAngles.z, 3);
             Assert.False(GameDataManager.GetOpreationData("RotateLock"));
@@ -398,7 +352,7 @@ namespace Welrolio.Tests
             StartGame();
             LockRotateTriggerBase prefab = Prefab<LockRotateTriggerBase>("LockRotateTrigger");
             prefab.m_OpreationName = "RotateTriggerLock";
-            prefab.m_Triggers = Triggers(prefab, 2);
+            Triggers(prefab, 2);
             prefab.m_Trans = EngineHost.Blanks<RectTransform>(prefab, "Dial", 2);
             prefab.m_MaxKey = 4;
             prefab.m_initKey = new[] { 1, 0 };
@@ -406,10 +360,10 @@ namespace Welrolio.Tests
             LockRotateTriggerBase lockPop = OpenBagPop(prefab);
             Assert.Equal(270, lockPop.m_Trans[0].localEulerAngles.z, 3);
 
-            Clicks(lockPop.m_Triggers, 1, 1);
+            Tap(lockPop, 1, 1);
             lockPop.LockReset();
             Assert.Equal(0, lockPop.m_Trans[1].localEulerAngles.z, 3);
-            Clicks(lockPop.m_Triggers, 0, 1);
+            Tap(lockPop, 0, 1);
             Assert.True(GameDataManager.GetOpreationData("RotateTriggerLock"));
             Assert.Equal(180, lockPop.m_Trans[0].localEulerAngles.z, 3);
             Assert.Equal(270, lockPop.m_Trans[1].localEulerAngles.z, 3);
@@ -421,16 +375,16 @@ namespace Welrolio.Tests
             StartGame();
             LockSelectBase prefab = Prefab<LockSelectBase>("LockSelect");
             prefab.m_OpreationName = "SelectLock";
-            prefab.m_Triggers = Triggers(prefab, 3);
+            Triggers(prefab, 3);
             prefab.m_Key = new List<int> { 0, 2 };
             LockSelectBase lockPop = OpenBagPop(prefab);
 
-            Clicks(lockPop.m_Triggers, 0, 1);
+            Tap(lockPop, 0, 1);
             Assert.Equal(Color.grey, lockPop.m_Triggers[1].color);
             Assert.False(GameDataManager.GetOpreationData("SelectLock"));
-            Clicks(lockPop.m_Triggers, 1);
+            Tap(lockPop, 1);
             Assert.Equal(Color.white, lockPop.m_Triggers[1].color);
-            Clicks(lockPop.m_Triggers, 2);
+            Tap(lockPop, 2);
             Assert.True(GameDataManager.GetOpreationData("SelectLock"));
         }
 
@@ -440,16 +394,16 @@ namespace Welrolio.Tests
             StartGame();
             LockSequenceBase prefab = Prefab<LockSequenceBase>("LockSequence");
             prefab.m_OpreationName = "SequenceLock";
-            prefab.m_Triggers = Triggers(prefab, 3);
+            Triggers(prefab, 3);
             prefab.m_Key = "201";
             LockSequenceBase lockPop = OpenBagPop(prefab);
 
-            Clicks(lockPop.m_Triggers, 2, 0);
+            Tap(lockPop, 2, 0);
             lockPop.Btn_StartClick();
-            Clicks(lockPop.m_Triggers, 2, 0, 1);
+            Tap(lockPop, 2, 0, 1);
             Assert.False(GameDataManager.GetOpreationData("SequenceLock"));
             lockPop.Btn_StartClick();
-            Clicks(lockPop.m_Triggers, 2, 0, 1);
+            Tap(lockPop, 2, 0, 1);
             lockPop.Btn_StartClick();
             Assert.True(GameDataManager.GetOpreationData("SequenceLock"));
         }
@@ -460,7 +414,7 @@ namespace Welrolio.Tests
             StartGame();
             LockSetItemBase prefab = Prefab<LockSetItemBase>("LockSetItem");
             prefab.m_OpreationName = "SetItemLock";
-            prefab.m_Triggers = Triggers(prefab, 2);
+            Triggers(prefab, 2);
             prefab.m_ItemNames = new[] { "Welrolio_Inlet_Towel", "Welrolio_Inlet_GateKey" };
             LockSetItemBase lockPop = OpenBagPop(prefab);
 
@@ -491,13 +445,13 @@ namespace Welrolio.Tests
             StartGame();
             LockSliderText prefab = Prefab<LockSliderText>("LockSliderText");
             prefab.m_OpreationName = "SliderLock";
-            prefab.m_Triggers = Triggers(prefab, 2);
+            Triggers(prefab, 2);
             prefab.m_ContentTrans = EngineHost.Blanks<RectTransform>(prefab, "Digits", 2);
             prefab.m_ItemSpace = 40;
             prefab.m_Key = new[] { 3, 1 };
             LockSliderText lockPop = OpenBagPop(prefab);
 
-            Clicks(lockPop.m_Triggers, 1, 0, 0, 0);
+            Tap(lockPop, 1, 0, 0, 0);
             EngineHost.RunSeconds(0.2f);
             Assert.True(GameDataManager.GetOpreationData("SliderLock"));
             Assert.Equal(120, lockPop.m_ContentTrans[0].anchoredPosition.y, 3);
@@ -509,17 +463,17 @@ namespace Welrolio.Tests
             StartGame();
             LockSpriteBase prefab = Prefab<LockSpriteBase>("LockSprite");
             prefab.m_OpreationName = "SpriteLock";
-            prefab.m_Triggers = Triggers(prefab, 2);
+            Triggers(prefab, 2);
             prefab.m_mainTrigger = EngineHost.Blanks<Image>(prefab, "Main", 1);
             prefab.m_Sprites = EngineHost.Blanks<Sprite>(prefab, "Face", 3);
             prefab.m_Key = new[] { 2, 1 };
             LockSpriteBase lockPop = OpenBagPop(prefab);
 
-            Clicks(lockPop.m_Triggers, 0, 1);
+            Tap(lockPop, 0, 1);
             Assert.Same(lockPop.m_Sprites[1], lockPop.m_mainTrigger[0].sprite);
             lockPop.LockReset();
             Assert.Same(lockPop.m_Sprites[0], lockPop.m_Triggers[1].sprite);
-            Clicks(lockPop.m_Triggers, 1, 0, 0);
+            Tap(lockPop, 1, 0, 0);
             Assert.True(GameDataManager.GetOpreationData("SpriteLock"));
             Assert.Same(lockPop.m_Sprites[2], lockPop.m_mainTrigger[0].sprite);
         }
@@ -530,18 +484,18 @@ namespace Welrolio.Tests
             StartGame();
             LockSwapBase prefab = Prefab<LockSwapBase>("LockSwap");
             prefab.m_OpreationName = "SwapLock";
-            prefab.m_Triggers = Triggers(prefab, 3);
+            Triggers(prefab, 3);
             prefab.m_Texts = EngineHost.Blanks<Text>(prefab, "Number", 3);
             prefab.m_Keys = new[] { "231", "312" };
             LockSwapBase lockPop = OpenBagPop(prefab);
 
-            Clicks(lockPop.m_Triggers, 0);
+            Tap(lockPop, 0);
             Assert.Equal(Color.grey, lockPop.m_Triggers[0].color);
-            Clicks(lockPop.m_Triggers, 1);
+            Tap(lockPop, 1);
             Assert.Equal("2", lockPop.m_Texts[0].text);
             Assert.Equal(Color.white, lockPop.m_Triggers[0].color);
             Assert.False(GameDataManager.GetOpreationData("SwapLock"));
-            Clicks(lockPop.m_Triggers, 2, 1);
+            Tap(lockPop, 2, 1);
             Assert.Equal("1", lockPop.m_Texts[2].text);
             Assert.True(GameDataManager.GetOpreationData("SwapLock"));
         }
@@ -552,12 +506,12 @@ namespace Welrolio.Tests
             StartGame();
             LockTextBase prefab = Prefab<LockTextBase>("LockText");
             prefab.m_OpreationName = "TextLock";
-            prefab.m_Triggers = Triggers(prefab, 2);
+            Triggers(prefab, 2);
             prefab.m_Texts = EngineHost.Blanks<Text>(prefab, "Digit", 2);
             prefab.m_Key = new[] { 1, 2 };
             LockTextBase lockPop = OpenBagPop(prefab);
 
-            Clicks(lockPop.m_Triggers, 1, 0, 1);
+            Tap(lockPop, 1, 0, 1);
             Assert.Equal("2", lockPop.m_Texts[1].text);
             Assert.True(GameDataManager.GetOpreationData("TextLock"));
         }
@@ -568,7 +522,7 @@ namespace Welrolio.Tests
             StartGame();
             LockTextSymbolBase prefab = Prefab<LockTextSymbolBase>("LockTextSymbol");
             prefab.m_OpreationName = "SymbolLock";
-            prefab.m_Triggers = Triggers(prefab, 5);
+            Triggers(prefab, 5);
             prefab.m_Texts = EngineHost.Blanks<Text>(prefab, "Symbol", 5);
             prefab.m_textSprite = new[] { "", "+", "-", "*", "/", "=" };
             prefab.m_MaxKey = 6;
@@ -577,13 +531,13 @@ namespace Welrolio.Tests
             LockTextSymbolBase lockPop = OpenBagPop(prefab);
 
             // 11-4/4-1=33/3 is false
-            Clicks(lockPop.m_Triggers, 0, 0, 1, 1, 1, 1, 2, 2, 3, 3, 3, 3, 3, 4, 4, 4, 4);
+            Tap(lockPop, 0, 0, 1, 1, 1, 1, 2, 2, 3, 3, 3, 3, 3, 4, 4, 4, 4);
             Assert.Equal("-", lockPop.m_Texts[2].text);
             Assert.False(GameDataManager.GetOpreationData("SymbolLock"));
             // through 11-4/4*1, 11-4/4/1, two "=" and a blank to 11-4/4+1=33/3
-            Clicks(lockPop.m_Triggers, 2, 2, 2, 2);
+            Tap(lockPop, 2, 2, 2, 2);
             Assert.False(GameDataManager.GetOpreationData("SymbolLock"));
-            Clicks(lockPop.m_Triggers, 2);
+            Tap(lockPop, 2);
             Assert.True(GameDataManager.GetOpreationData("SymbolLock"));
         }
 
@@ -609,31 +563,5 @@ namespace Welrolio.Tests
             Assert.Equal(new Vector2(100, 50), glass.m_trans.anchoredPosition);
             Assert.Equal(new Vector2(-200, -100), glass.m_BigPicTrans.anchoredPosition);
         }
-
-        [Fact]
-        public void ChessMovePiecesStepSidewaysUpDownOrDiagonallyIntoAnEmptyCellButNotIntoWalls()
-        {
-            StartGame();
-            LockChessMoveBase prefab = Prefab<LockChessMoveBase>("LockChessRules");
-            prefab.m_OpreationName = "ChessRules";
-            prefab.m_Triggers = Triggers(prefab, 6);
-            prefab.m_MoveTrans = EngineHost.Blanks<RectTransform>(prefab, "Piece", 4);
-            prefab.m_ColCount = 3;
-            prefab.m_Distance = new Vector2(100, 100);
-            prefab.m_MyKey = new[] { 1, 2, 3, 4, 0, -1 };
-            prefab.m_Key = new[] { 3, 0, 0, 0, 0, 0 };
-            LockChessMoveBase lockPop = OpenBagPop(prefab);
-
-            Clicks(lockPop.m_Triggers, 0);
-            Assert.Equal(new[] { 0, 2, 3, 4, 1, -1 }, lockPop.m_MyKey);
-            Clicks(lockPop.m_Triggers, 2);
-            Assert.Equal(new[] { 0, 2, 3, 4, 1, -1 }, lockPop.m_MyKey);
-            Clicks(lockPop.m_Triggers, 1);
-            Assert.Equal(new[] { 2, 0, 3, 4, 1, -1 }, lockPop.m_MyKey);
-            Clicks(lockPop.m_Triggers, 4);
-            EngineHost.RunSeconds(0.2f);
-            Assert.Equal(new[] { 2, 1, 3, 4, 0, -1 }, lockPop.m_MyKey);
-            Assert.Equal(new Vector2(100, 0), lockPop.m_MoveTrans[0].anchoredPosition);
-        }
-}
+    }
 }

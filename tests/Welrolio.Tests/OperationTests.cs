@@ -3,11 +3,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Welrolio;
 using Xunit;
-using static Welrolio.Tests.LockTests;
 
 namespace Welrolio.Tests
 {
-    public class OperationTests : GameTest
+    public class OperationTests : SceneTest
     {
         /// <summary>A bag popup holding one operation, opened as the bag opens it.</summary>
         static T OpenOperation<T>(string popName, System.Action<T> setup) where T : OperationBase
@@ -31,8 +30,6 @@ namespace Welrolio.Tests
         {
             return LanguageManager.Instance.GetText(GameDataManager.m_ChatParagraphDic[paragraphId].ChatIDS[0]);
         }
-
-        static Window_Chat Chat { get { return WindowManager.Instance.GetWindow<Window_Chat>(WindowName.Window_Chat); } }
 
         [Fact]
         public void OperationItemNeedsItsItemAndEarlierOperationThenSwapsItemsAndShows()
@@ -65,7 +62,7 @@ namespace Welrolio.Tests
             Assert.False(Bag.HasItem("Welrolio_Inlet_GateKey"));
             Assert.Equal(1, item.m_ShowImages[0].color.a);
             Assert.Equal(1, calls);
-            Assert.Equal(ChatText("10005"), Chat.m_ContentText.text);
+            Assert.Equal(ChatText("10005"), ChatWindow.m_ContentText.text);
         }
 
         [Fact]
@@ -162,17 +159,17 @@ namespace Welrolio.Tests
                 o.m_NeedPreOperation = "ChatPopBefore";
                 o.m_GetItemNames = new[] { "Welrolio_Inlet_Toothbrush" };
             });
-            EngineHost.RunUntil(() => { Chat.Btn_ContentClick(); return !Chat.gameObject.activeSelf; }, 300);
+            EngineHost.RunUntil(() => { ChatWindow.Btn_ContentClick(); return !ChatWindow.gameObject.activeSelf; }, 300);
 
             Click(chatOperation);
             EngineHost.Frame();
-            Assert.False(Chat.gameObject.activeSelf);
+            Assert.False(ChatWindow.gameObject.activeSelf);
             GameDataManager.SaveOperationData("ChatPopBefore");
             Click(chatOperation);
             EngineHost.RunSeconds(1);
-            Assert.Equal(ChatText("10006"), Chat.m_ContentText.text);
+            Assert.Equal(ChatText("10006"), ChatWindow.m_ContentText.text);
             Assert.False(Bag.HasItem("Welrolio_Inlet_Toothbrush"));
-            Assert.True(EngineHost.RunUntil(() => { Chat.Btn_ContentClick(); return !Chat.gameObject.activeSelf; }, 300));
+            Assert.True(EngineHost.RunUntil(() => { ChatWindow.Btn_ContentClick(); return !ChatWindow.gameObject.activeSelf; }, 300));
             Assert.Equal(1, chatOperation.m_Value);
             Assert.True(Bag.HasItem("Welrolio_Inlet_Toothbrush"));
         }

@@ -1,4 +1,5 @@
 using System;
+using Example;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -26,6 +27,20 @@ namespace Welrolio.Tests
             GameObject m = EngineHost.BlankPrefab(scene.ToString(), typeof(MissionBase).Assembly.GetType("Welrolio." + scene));
             AssetBundle.RegisterPrefab("welrolioprefabs", m);
             return m.GetComponent<T>();
+        }
+
+        protected static T Prefab<T>(string name) where T : Component
+        {
+            return EngineHost.BlankPrefab(name, typeof(T)).GetComponent<T>();
+        }
+
+        /// <summary>Registers the prefab and opens it as a bag popup for a frame; returns the opened copy.</summary>
+        protected static T OpenBagPop<T>(T prefab) where T : BagPopBase
+        {
+            AssetBundle.RegisterPrefab(Host.Prefabs, prefab.gameObject);
+            MissionManager.Instance.OpenBagPop(prefab.name);
+            EngineHost.Frame();
+            return MissionManager.Instance.m_PopPanel.Find(prefab.name + "(Clone)").GetComponent<T>();
         }
 
         /// <summary>A blank child of the prefab carrying the script T.</summary>
@@ -108,6 +123,16 @@ namespace Welrolio.Tests
         {
             foreach (int i in index) lk.m_Triggers[i].GetComponent<Button>().onClick.Invoke();
             EngineHost.RunSeconds(1);
+        }
+
+        protected static PointerEventData Pointer(Vector2 position)
+        {
+            return new PointerEventData(EventSystem.current) { position = position };
+        }
+
+        protected static void Click(Component target)
+        {
+            ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(target.gameObject, Pointer(Vector2.zero), (h, d) => h.OnPointerClick((PointerEventData)d));
         }
 
         protected static void Drag(Component c, Vector2 delta)

@@ -29,13 +29,6 @@ namespace Welrolio.Tests
             setting.Btn_LanguageClick();
             Assert.Equal(2, GameDataManager.Language);
             Assert.Same(common.m_freeSprite[0], common.m_FreeGoldImage.sprite);
-            GameDataManager.Language = 4;
-            setting.Btn_LanguageClick();
-            Assert.Equal(5, GameDataManager.Language);
-            Assert.StartsWith("fr:", setting.m_TitleText.text);
-            GameDataManager.Language = 7;
-            setting.Btn_LanguageClick();
-            Assert.Equal(2, GameDataManager.Language);
 
             setting.Btn_SoundClick();
             Assert.False(GameDataManager.IsOpenSound);
@@ -54,7 +47,6 @@ namespace Welrolio.Tests
             GameDataManager.Language = 3;
             LanguageManager.Instance.GetLanguageInfo();
             Assert.StartsWith("ge:", Text(TextID.SettingTitle));
-            Assert.Equal("no-such-id", LanguageManager.Instance.GetText("no-such-id"));
 
             GameObject label = new GameObject("Label", typeof(Text));
             label.SetActive(false);

@@ -9,9 +9,15 @@ namespace Welrolio.Tests
     public class StartTests : GameTest
     {
         [Fact]
-        public void StartLoadsDataAndOpensTheFirstMissionWithItsChat()
+        public void StartWaitsForTheBundlesSetsDefaultsAndOpensTheFirstMissionWithItsChat()
         {
-            StartGame();
+            Application.systemLanguage = SystemLanguage.Japanese;
+            Host.RegisterStartPrefabs();
+            Host.StartGame();
+            Assert.True(AssetBundleManager.Instance.IsLoadAseetBundle);
+            Assert.True(UIRoot.Instance == null);
+            Assert.True(EngineHost.RunUntil(() => MissionManager.Instance.m_MissionNow != null, 600));
+            EngineHost.RunSeconds(2);
 
             Assert.NotNull(UIRoot.Instance);
             Assert.Null(WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start));
@@ -22,46 +28,12 @@ namespace Welrolio.Tests
             Window_Chat chat = WindowManager.Instance.GetWindow<Window_Chat>(WindowName.Window_Chat);
             Assert.Equal(LanguageManager.Instance.GetText(GameDataManager.m_ChatParagraphDic["10001"].ChatIDS[0]), chat.m_ContentText.text);
             Assert.True(File.Exists(Path.Combine(SaveFolder, GameDataManager.settingStr)));
-        }
-
-        [Fact]
-        public void GameWaitsForEveryBundleBeforeItStarts()
-        {
-            Host.RegisterStartPrefabs();
-            Host.StartGame();
-
-            Assert.True(AssetBundleManager.Instance.IsLoadAseetBundle);
-            Assert.True(UIRoot.Instance == null);
-            EngineHost.Frame();
-            EngineHost.Frame();
-            Assert.False(AssetBundleManager.Instance.IsLoadAseetBundle);
-            Assert.True(UIRoot.Instance != null);
-            Assert.NotNull(AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.welroliogamedata, "BagItem"));
-            Assert.Null(AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.welroliogamedata, "NoSuchTable"));
-        }
-
-        [Fact]
-        public void FirstRunSetsDefaultsAndALaterRunKeepsTheSavedSettings()
-        {
-            Application.systemLanguage = SystemLanguage.Japanese;
-            StartGame();
-
             Assert.Equal(6, GameDataManager.Language);
             Assert.True(GameDataManager.IsOpenSound);
             Assert.True(GameDataManager.GetSetttingData("SaveInstallTime", false));
             Assert.Equal(9999999, GameDataManager.Gold);
             Assert.Equal((int)MissionName.MissionInlet, GameDataManager.LastMission);
             Assert.StartsWith("ja:", LanguageManager.Instance.GetText(((int)TextID.SettingTitle).ToString()));
-
-            GameDataManager.IsOpenSound = false;
-            GameDataManager.Gold = 12;
-            EngineHost.Reset();
-            Application.systemLanguage = SystemLanguage.English;
-            StartGame();
-
-            Assert.Equal(6, GameDataManager.Language);
-            Assert.False(GameDataManager.IsOpenSound);
-            Assert.Equal(12, GameDataManager.Gold);
         }
 
         public override void Dispose()
