@@ -26,6 +26,7 @@ namespace UnityEngine
 
         public static int FrameCount { get; private set; }
 
+        internal static IEnumerable<Transform> SceneRoots() { return s_Roots.Where(r => !r.gameObject.m_IsAsset && !r.m_Destroyed).ToArray(); }
         internal static void AddRoot(Transform t) { if (!s_Roots.Contains(t)) s_Roots.Add(t); }
         internal static void RemoveRoot(Transform t) { s_Roots.Remove(t); }
 

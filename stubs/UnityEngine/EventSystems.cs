@@ -1,6 +1,8 @@
-// Stand-in for Unity's UnityEngine.EventSystems: pointer data, handler interfaces, raycast results,
-// the scene's EventSystem and ExecuteEvents, which sends an event to a target's handlers.
+// Stand-in for Unity's UnityEngine.EventSystems: pointer data, handler interfaces, raycast results
+// and an EventSystem that sends a tap or a drag at a screen point to the top-most handler, as the
+// device's input module would.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
@@ -28,6 +30,9 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+        public RaycastResult pointerPressRaycast { get; set; }
         public Camera pressEventCamera { get { return null; } }
     }
 
@@ -57,6 +62,27 @@ namespace UnityEngine.EventSystems
                 return s_Current;
             }
             set { s_Current = value; }
+        }
+
+        /// <summary>Asks every raycaster in the scene, top-most hit first.</summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            foreach (BaseRaycaster r in FindObjectsOfType<BaseRaycaster>().Where(r => r.isActiveAndEnabled)) r.Raycast(eventData, raycastResults);
+        }
+
+        /// <summary>Host only: a tap at the screen point — down, up and click on the top-most handlers.</summary>
+        public GameObject Tap(Vector2 screenPoint)
+        {
+            var data = new PointerEventData(this) { position = screenPoint, pressPosition = screenPoint };
+            var results = new List<RaycastResult>();
+            RaycastAll(data, results);
+            if (results.Count == 0) return null;
+            data.pointerCurrentRaycast = data.pointerPressRaycast = results[0];
+            GameObject hit = results[0].gameObject;
+            ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(hit, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(hit, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+            return ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(hit, data, (h, d) => h.OnPointerClick((PointerEventData)d));
         }
     }
 

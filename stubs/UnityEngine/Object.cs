@@ -36,6 +36,10 @@ namespace UnityEngine
 
         /// <summary>Destroys the object at the end of the frame (or after t seconds).</summary>
         public static void Destroy(Object obj, float t = 0f) { if (!IsNull(obj)) EngineHost.QueueDestroy(obj, t); }
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return EngineHost.SceneRoots().SelectMany(r => r.GetComponentsInChildren<Component>(false)).OfType<T>().ToArray();
+        }
     }
 
     [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
