@@ -29,6 +29,9 @@ namespace Welrolio.Tests
             setting.Btn_LanguageClick();
             Assert.Equal(2, GameDataManager.Language);
             Assert.Same(common.m_freeSprite[0], common.m_FreeGoldImage.sprite);
+            GameDataManager.Language = 4;
+            setting.Btn_LanguageClick();
+            Assert.Equal(5, GameDataManager.Language);
 
             setting.Btn_SoundClick();
             Assert.False(GameDataManager.IsOpenSound);
