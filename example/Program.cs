@@ -15,10 +15,10 @@ namespace Example
             Host.StartGame();
             EngineHost.RunSeconds(seconds);
             MissionBase mission = MissionManager.Instance.m_MissionNow;
-            Window_Chat chat = WindowManager.Instance.GetWindow<Window_Chat>(WindowName.Window_Chat);
-            Debug.Log("[Host] after " + seconds + "s: mission " + (mission == null ? "none" : mission.m_MissionName.ToString())
-                      + ", chat '" + (chat == null ? string.Empty : chat.m_ContentText.text) + "', gold " + GameDataManager.Gold);
-            return mission == null ? 1 : 0;
+            Window_Start title = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+            Debug.Log("[Host] after " + seconds + "s: title window " + (title == null ? "closed" : "open")
+                      + ", mission " + (mission == null ? "none" : mission.m_MissionName.ToString()) + ", gold " + GameDataManager.Gold);
+            return title == null && mission == null ? 1 : 0;
         }
     }
 }

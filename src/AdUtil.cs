@@ -2,6 +2,7 @@ using UnityEngine;
 using GoogleMobileAds.Api;
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 
 public class AdUtil : MonoBehaviour
 {
@@ -20,7 +21,7 @@ public class AdUtil : MonoBehaviour
 
     Action<bool> handleFinished;
     Action handleFailed;
-    private Queue<Action> callbackQueue = new Queue<Action>();
+    private ConcurrentQueue<Action> callbackQueue = new ConcurrentQueue<Action>();
 
 
 #region Admob更新
@@ -79,7 +80,7 @@ public class AdUtil : MonoBehaviour
     public bool IsinterstitialReady()
     {
         bool ok = false;
-        if (m_MobInterstitial.IsLoaded())
+        if (m_MobInterstitial != null && m_MobInterstitial.IsLoaded())
         {
             ok = true;
         }
@@ -108,7 +109,8 @@ public class AdUtil : MonoBehaviour
     {
         while (callbackQueue != null && callbackQueue.Count > 0)
         {
-            var item = callbackQueue.Dequeue();
+            Action item;
+            callbackQueue.TryDequeue(out item);
             Debug.Log("--------callbackQueue--NUll------1----");
             if (item != null)
             {
@@ -894,7 +896,7 @@ public class AdUtil : MonoBehaviour
         {
             if (handleFinished != null)
             {
-                handleFinished(true);
+                handleFinished(arg.IsCompletedView);
             }
             CloseRewardAd();
         }
@@ -921,7 +923,7 @@ public class AdUtil : MonoBehaviour
         }
         if (handleFinished != null)
         {
-            handleFinished(true);
+            handleFinished(isSuc);
         }
         handleFinished = null;
         CloseRewardAd();

@@ -57,7 +57,10 @@ public class DelayCallAction : MonoBehaviour
 
     IEnumerator Delay(int Frame, Action Action)
     {
-        yield return Frame;
+        for (int i = 0; i < Frame; i++)
+        {
+            yield return null;
+        }
         Action();
     }
 

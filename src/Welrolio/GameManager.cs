@@ -91,7 +91,6 @@ namespace Welrolio
         /// <param name="MissionIndex"></param>
         public void StartMission(int MissionIndex)
         {
-            MissionIndex = GameDataManager.LastMission;
             if (MissionIndex == -1)
             {
                 MissionIndex = 0;

@@ -37,6 +37,11 @@ namespace Welrolio
             windowRect = new Rect(0, 0, Screen.width, Screen.height / 4);
         }
 
+        void OnDestroy()
+        {
+            Application.logMessageReceived -= HandleLog;
+        }
+
         private void OnGUI()
         {
             GUI.skin.label.fontSize = 30;

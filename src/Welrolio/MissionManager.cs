@@ -175,7 +175,7 @@ namespace Welrolio
         {
             Debug.Log("2020-----Welrolio---ClosePanel--------3");
             PanelBase PanelBase = m_PanelCloseStacks.Pop();
-            if (PanelBase.m_IsDrakOpenClose[0])
+            if (PanelBase.m_IsDrakOpenClose[1])
             {
                 UIRoot.Instance.ShowBlack(false, () =>
                 {
@@ -205,9 +205,11 @@ namespace Welrolio
         public void OpenPop(PopBase PopBase)
         {
             Debug.Log("2020-----Welrolio---OpenPop--------1");
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            jo.Call<string>("fullVideo", System.Convert.ToInt32(0));
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                jo.Call<string>("fullVideo", System.Convert.ToInt32(0));
+            }
 
             if (!m_PopDic.ContainsKey(PopBase.name))
             {

@@ -48,7 +48,7 @@ namespace Welrolio
                     Destroy(gameObject);
                     break;
                 case PlayFrameEndType.Show:
-                    m_MyImage.Hide();
+                    m_MyImage.Show();
                     break;
             }
         }
@@ -83,7 +83,7 @@ namespace Welrolio
                         if (i > m_SpriteList.Length - 1 || i < 0)
                         {
                             direction = -direction;
-                            i += 2 * direction;
+                            i = Mathf.Clamp(i + 2 * direction, 0, m_SpriteList.Length - 1);
                             --time2;
                         }
                         yield return new WaitForSeconds(m_PlaySpd);

@@ -89,7 +89,7 @@ namespace Welrolio
 				clip = AssetBundleManager.Instance.LoadAsset<AudioClip>(AssetBundleNames.welroliosounds, SoundName.ToString());
 				m_ACDic.Add(SoundName, clip);
 			}
-			m_ASBGM.PlayOneShot(clip);
+			m_ASEffect.PlayOneShot(clip);
 		}
 
 		public void PlayBGM()

@@ -252,7 +252,10 @@ namespace Welrolio
             m_LoadingBg.color = Color.black;
             m_LoadingBg.raycastTarget = true;
 
-            m_LoadingSignTweener.Restart();
+            if (ShowLoadIcon)
+            {
+                m_LoadingSignTweener.Restart();
+            }
 
         }
         /// <summary>
@@ -329,7 +332,10 @@ namespace Welrolio
                 m_PopPanel.sizeDelta = Size;
                 m_PopFgTrans.sizeDelta = Size + new Vector2(80, 80);
             }
-            m_PopFgTrans.sizeDelta = new Vector2(714, 394);
+            else
+            {
+                m_PopFgTrans.sizeDelta = new Vector2(714, 394);
+            }
             if (iphoneXMoveY > 0)
             {
                 m_PopFgTrans.anchoredPosition = point + (new Vector2(0, iphoneXMoveY));

@@ -315,6 +315,10 @@ namespace Welrolio
 
 
             m_ItemCount--;
+            if (m_LastItemSelect == Item)
+            {
+                m_LastItemSelect = null;
+            }
             Item.Clear();
             if (m_ItemCount >= ItemCount)
             {

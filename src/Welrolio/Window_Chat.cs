@@ -88,6 +88,7 @@ namespace Welrolio
             Window_Chat window = WindowManager.Instance.OpenWindow<Window_Chat>(WindowName.Window_Chat);
             window.m_MaskImage.sprite = BgSprite;
             window.m_MaskImage.color = Color.white;
+            m_FinishedCallBack = null;
             window.StartChat(ParagraphId, chatData.ChatIDS, IsSave);
             return true;
         }

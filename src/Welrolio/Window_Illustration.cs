@@ -107,9 +107,13 @@ namespace Welrolio
                 if (m_NowIndex >= m_IllustrationImage.Length - 1)
                 {
                     string txtId = getSubtitleText();
-                    if (txtId != null && txtId.Length > 0)
+                    if (txtId == null || txtId.Length == 0)
                     {
                         Close();
+                    }
+                    else
+                    {
+                        SetContentText();
                     }
                 }
                 else

@@ -44,7 +44,6 @@ namespace Welrolio
         public override void Init(WindowName Name)
 		{
             Debug.Log("2020-----Welrolio--Init-");
-            GoGame();
             base.Init(Name);
             if (GameDataManager.LastMission != -1)
             {

@@ -86,6 +86,7 @@ namespace Welrolio
             {
                 return;
             }
+            m_NowLanguage = GameDataManager.Language;
             m_TitleText.SetText(TextID.TipTitle);
             m_TitleText2.text = m_TitleText.text;
             for (int i = 0; i < m_TipItemPool.Count; i++)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Example;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -24,6 +25,19 @@ namespace Welrolio.Tests
             Assert.True(TTAdsMgr.Instance.IsInitOk);
             AdUtil ad = AdUtil.Instance;
             Assert.True(ad.IsBannerAdReady() && ad.IsCubeAdReady() && ad.IsinterstitialReady() && ad.IsRewardAdOk());
+        }
+
+        [Fact]
+        public void WithoutAnAdMobInterstitialIdTheInterstitialIsReadyFromTheNextNetwork()
+        {
+            string resources = Path.Combine(SaveFolder, "Resources");
+            Directory.CreateDirectory(resources);
+            foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "Resources")))
+                File.WriteAllText(Path.Combine(resources, Path.GetFileName(file)), File.ReadAllText(file).Replace("admob-inter-1", ""));
+            System.Environment.SetEnvironmentVariable("WELROLIO_RESOURCES_PATH", resources);
+            StartGame();
+
+            Assert.True(AdUtil.Instance.IsinterstitialReady());
         }
 
         [Fact]
@@ -109,13 +123,13 @@ namespace Welrolio.Tests
         public void NetworkCheckShowsTheOverlayOfflineInTheDeviceLanguageAndExits()
         {
             Application.systemLanguage = SystemLanguage.Japanese;
-            StartGame();
+            StartTitle();
             AdManager ads = AdManager.Instance;
             Application.internetReachability = NetworkReachability.NotReachable;
             EngineHost.RunSeconds(4);
             Assert.False(ads.NoNetWorkTipObj.activeSelf);
 
-            NorvarioSDK.Instance.StartNetWorkCheck = true;
+            Title.Btn_OpenMissionPanel();
             EngineHost.RunSeconds(4);
             Assert.True(ads.NoNetWorkTipObj.activeSelf);
             Assert.Equal("ネットワークエラー", ads.m_Title.text);
@@ -158,6 +172,7 @@ namespace Welrolio.Tests
             Application.logMessageReceived -= OnLog;
             Application.systemLanguage = SystemLanguage.English;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            System.Environment.SetEnvironmentVariable("WELROLIO_RESOURCES_PATH", null);
             base.Dispose();
         }
     }

@@ -64,6 +64,18 @@ namespace Welrolio.Tests
             Bag.Btn_BigIconClick();
             Assert.False(Bag.HasItem("Welrolio_Part_Whole"));
             Assert.True(Bag.HasItem("Welrolio_Part_Left") && Bag.HasItem("Welrolio_Part_Right"));
+
+            // 用掉放大过的道具后, 选别的道具再选组合道具
+            Bag.m_SelectedItem.Btn_ItemClick();
+            BagItem towel = Pick("Welrolio_Inlet_Towel");
+            Bag.GetItem("Welrolio_Part_Left", out left);
+            left.Btn_ItemClick();
+            Bag.UseItem();
+            towel.Btn_ItemClick();
+            Bag.GetItem("Welrolio_Part_Right", out right);
+            right.Btn_ItemClick();
+            Assert.True(Bag.IsSelect("Welrolio_Part_Right"));
+            Assert.Equal("Welrolio_Part_Right_Big", Bag.m_CSIcon.sprite.name);
         }
 
         [Fact]

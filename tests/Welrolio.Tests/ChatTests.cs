@@ -32,6 +32,12 @@ namespace Welrolio.Tests
             Assert.True(Window_Bag.GetWindow().HasItem("Welrolio_Inlet_Towel"));
             EngineHost.RunSeconds(1.5f);
 
+            // 换背景图的对话不再调用上一段的结束回调
+            finished = false;
+            Assert.True(Window_Chat.ChargeStartChat2("90002", null, false));
+            FlowTests.ClickThroughChat();
+            Assert.False(finished);
+
             // 看过的对话不再放; 不存档的可以再放
             Assert.False(Window_Chat.ChargeStartChat("90001"));
             Assert.True(Window_Chat.ChargeStartChatNoSave("90002"));

@@ -26,19 +26,18 @@ namespace Welrolio.Tests
         [Fact]
         public void FirstNewGameTypesText541ThenPlaysTheIntroAndOpensMissionZero()
         {
-            StartGame();
-            ClickThroughChat();
-            Window_Start start = BackToTitle();
+            StartTitle();
+            // 存档停在餐厅, 新游戏仍从第 0 关开始
+            GameDataManager.LastMission = (int)MissionName.MissionDiningRoom;
+            Window_Start start = Title;
 
-            start.GoStartGame();
+            start.Btn_OpenMissionPanel();
             start.m_StartAnim.AnimEnd();
             EngineHost.RunSeconds(1.5f);
             Assert.StartsWith(start.m_typeText.text, LanguageManager.Instance.GetText("541"));
             Assert.NotEqual("", start.m_typeText.text);
-            // 标题窗口 Init 里的 GoGame 一秒后就关掉它 (留作原样), 开场动画在自己的对象上放
-            bool ended = false;
-            FirstStartAnim cg = Object.Instantiate(EngineHost.BlankPrefab("CG", typeof(FirstStartAnim))).GetComponent<FirstStartAnim>();
-            cg.ShowAnim(() => ended = true);
+            FirstStartAnim cg = start.m_CGAnim;
+            Assert.True(EngineHost.RunUntil(() => !start.m_shadeImage.raycastTarget, 3000));
             EngineHost.RunSeconds(2);
             ClickThroughChat();
             cg.m_PayMoney.AnimEnd();
@@ -48,9 +47,8 @@ namespace Welrolio.Tests
             cg.m_EndState.AnimEnd();
             ClickThroughChat();
             EngineHost.RunSeconds(2);
-            Assert.True(GameDataManager.GetWatchChat("10193"));
-            Assert.True(ended);
             Assert.Equal(MissionName.MissionInlet, MissionManager.Instance.m_MissionNow.m_MissionName);
+            Assert.Equal(LanguageManager.Instance.GetText("10001_1"), WindowManager.Instance.GetWindow<Window_Chat>(WindowName.Window_Chat).m_ContentText.text);
         }
 
         [Fact]

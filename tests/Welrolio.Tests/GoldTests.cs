@@ -110,7 +110,7 @@ namespace Welrolio.Tests
             Assert.Equal(AppConst.LikeUrl, Application.OpenedUrls[Application.OpenedUrls.Count - 1]);
             Assert.True(WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).gameObject.activeSelf);
             Assert.Null(MissionManager.Instance.m_MissionNow);
-            EngineHost.RunSeconds(2);
+            ContinueFromTitle();
 
             GameDataManager.SaveOperationData("AlInletGetTowel");
             Open<Window_CW>(WindowName.Window_CW).ShowGameOver();

@@ -66,6 +66,13 @@ namespace Welrolio.Tests
             Assert.Equal(new[] { "Frame0", "Frame1", "Frame2", "Frame1", "Frame0" }, shown);
             Assert.False(go.activeSelf);
 
+            image.color = Color.clear;
+            play.m_EndType = PlayFrameEndType.Show;
+            go.SetActive(true);
+            EngineHost.RunSeconds(2);
+            Assert.Equal(1f, image.color.a);
+            go.SetActive(false);
+
             play.m_PlayType = PlayFrameType.Forward;
             play.m_EndType = PlayFrameEndType.Destroy;
             play.m_RepeatTime = 1;
@@ -129,11 +136,13 @@ namespace Welrolio.Tests
         {
             var calls = new List<string>();
             DelayCallAction.Instance.DelayStart(1f, () => calls.Add("second"));
-            DelayCallAction.Instance.DelayStart(1, () => calls.Add("frame"));
+            DelayCallAction.Instance.DelayStart(3, () => calls.Add("frame"));
             DelayCallAction.Instance.AddCoroutine("k", Later(calls, "old"));
             DelayCallAction.Instance.AddCoroutine("k", Later(calls, "new"));
             DelayCallAction.Instance.AddCoroutine("gone", Later(calls, "gone"));
             DelayCallAction.Instance.RemoveCoroutine("gone");
+            EngineHost.RunFrames(2);
+            Assert.Empty(calls);
             EngineHost.RunSeconds(0.9f);
             Assert.Equal(new[] { "frame", "new" }, calls);
             EngineHost.RunSeconds(0.2f);

@@ -114,6 +114,7 @@ namespace Welrolio.Tests
             root.ShowPops(true, new Vector2(300, 200), Vector2.zero);
             Assert.True(root.m_PopFg.enabled);
             Assert.Equal(new Vector2(300, 200), root.m_PopPanel.sizeDelta);
+            Assert.Equal(new Vector2(380, 280), root.m_PopFg.rectTransform.sizeDelta);
             root.HidePops();
             Assert.False(root.m_PopCloseMask.enabled);
 

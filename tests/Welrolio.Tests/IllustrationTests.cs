@@ -36,8 +36,7 @@ namespace Welrolio.Tests
         {
             StartGame();
             FlowTests.ClickThroughChat();
-            // 最后一张图不带字幕: 带字幕时点一下就关 (留作原样)
-            Window_Illustration panel = Panel<Window_Illustration>(new[] { "10001_1", "10002_1" }, new string[0]);
+            Window_Illustration panel = Panel<Window_Illustration>(new[] { "10001_1" }, new[] { "10002_1", "10005_1" });
             bool done = false;
             panel.SetCompleteAction(() => done = true);
 
@@ -45,6 +44,7 @@ namespace Welrolio.Tests
             Assert.False(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).gameObject.activeSelf);
             Read(panel, "10001_1");
             Read(panel, "10002_1");
+            Read(panel, "10005_1");
             EngineHost.RunSeconds(3);
             Assert.Equal(1f, panel.m_IllustrationImage[1].m_image.color.a);
             Assert.True(done);

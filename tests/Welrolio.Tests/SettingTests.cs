@@ -69,12 +69,12 @@ namespace Welrolio.Tests
             Assert.Equal(SoundName.gameBg.ToString(), sound.m_ASBGM.clip.name);
             Assert.True(sound.m_ASBGM.isPlaying);
             sound.PlayEffect(SoundName.pickup);
-            Assert.Equal(SoundName.pickup.ToString(), sound.m_ASBGM.LastOneShot.name);
+            Assert.Equal(SoundName.pickup.ToString(), sound.m_ASEffect.LastOneShot.name);
 
             GameDataManager.IsOpenSound = false;
             sound.PauseBGM();
             sound.PlayEffect(SoundName.button);
-            Assert.Equal(SoundName.pickup.ToString(), sound.m_ASBGM.LastOneShot.name);
+            Assert.Equal(SoundName.pickup.ToString(), sound.m_ASEffect.LastOneShot.name);
             sound.PlayBGM(SoundName.manBgm);
             Assert.False(sound.m_ASBGM.isPlaying);
             Assert.Equal(SoundName.manBgm.ToString(), sound.m_ASBGM.clip.name);
