@@ -34,6 +34,7 @@ namespace Welrolio
 
         public Image m_redImage;
         public Image m_blackImage;
+        Sequence m_alarmSeq;//红色警报
 
         //开启弹窗
         public override void Open()
@@ -47,11 +48,14 @@ namespace Welrolio
         public override void Close()
         {
 
-            // Stops every item timer so no pending timeout can fire after the popup closes.
+            // Stops every item timer so no pending timeout can fire after the popup closes, and the
+            // red alarm, whose end would start the chat and arm the timers again.
             for (int i = 0; i < m_monitorItems.Length; i++)
             {
                 m_monitorItems[i].StopTime();
             }
+            m_alarmSeq.Kill();
+            m_redImage.SetActive(false);
             base.Close();
             UIRoot.Instance.HideSkipBtn();
             SoundManager.Instance.PlayBGM(SoundName.gameBg);
@@ -185,8 +189,10 @@ namespace Welrolio
             {
                 m_monitorItems[i].StopTime();
             }
+            // Play starts again from round 0, also when the popup is closed during the alarm.
+            m_randIndex = 0;
             //播放红色警报界面3次。//重置
-            Sequence seq = DOTween.Sequence();
+            Sequence seq = m_alarmSeq = DOTween.Sequence();
 
             seq.AppendCallback(delegate ()
             {

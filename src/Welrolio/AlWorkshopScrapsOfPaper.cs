@@ -129,6 +129,10 @@ namespace Welrolio
                 m_chooseIndex = index;
                 m_penColor[m_chooseIndex].rectTransform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
             }
+            else
+            {
+                m_chooseIndex = -1;
+            }
 
         }
 

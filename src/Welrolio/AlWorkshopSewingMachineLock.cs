@@ -97,6 +97,7 @@ namespace Welrolio
             string key = m_dotKey[m_chooseIndex] + m_dotKey[index];
             if (isMyKeyCheck(key, m_keyIndex))
             {
+                m_chooseIndex = -1;
                 return;
             }
 
@@ -142,7 +143,10 @@ namespace Welrolio
                     }
                     else
                     {
-                        CoroutineManager.Instance.DelayStart(1f, ClearLine);
+                        // Clears only the finished pattern's lines; lines drawn within the second stay.
+                        List<Image> lines = new List<Image>(m_lineList);
+                        m_lineList.Clear();
+                        CoroutineManager.Instance.DelayStart(1f, () => lines.ForEach(l => Destroy(l.gameObject)));
                     }
                 }
             }

@@ -129,7 +129,7 @@ namespace Welrolio
                 {
                     for (int i = 0; i < m_myKey.Length; i++)
                     {
-                        if (m_Key[index].Contains(m_myKey[i].ToString()))
+                        if (m_Key[index][i] == m_myKey[i])
                         {
                             isfind = true;
                         }
@@ -370,7 +370,7 @@ namespace Welrolio
                 {
                     for (int i = 0; i < m_myKey.Length; i++)
                     {
-                        if (m_Key[index].Contains(m_myKey[i].ToString()))
+                        if (m_Key[index][i] == m_myKey[i])
                         {
                             isfind = true;
                         }
@@ -436,6 +436,10 @@ namespace Welrolio
                         return false;
                     }
                 }
+                else
+                {
+                    return false;
+                }
                 if (screenPos.y < 125)
                 {
                     if (screenPos.y > 75)
@@ -468,6 +472,10 @@ namespace Welrolio
                     {
                         return false;
                     }
+                }
+                else
+                {
+                    return false;
                 }
                 return true;
 

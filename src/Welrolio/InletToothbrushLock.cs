@@ -85,7 +85,7 @@ namespace Welrolio
         {
             if (chooseIndex != -1)
             {
-                m_Triggers[chooseIndex].ShowColour(new Color(255f, 255f, 255f, 255f));
+                m_Triggers[chooseIndex].ShowColour(new Color(1f, 1f, 1f, 1));
             }
 
             for (int i = 0; i < m_Triggers.Length; i++)

@@ -57,7 +57,10 @@ namespace Welrolio
 
 		protected override void OpenInit()
 		{
-			m_SetTrigger.raycastTarget = false;
+			if (m_NeedToSet)
+			{
+				m_SetTrigger.raycastTarget = false;
+			}
 			int rowIndex = m_FinishIndex / m_ColDount;
 			int colIndex = m_FinishIndex % m_ColDount;
 			m_ItemImage.rectTransform.anchoredPosition = new Vector2(colIndex * m_OffsetDis.x, -rowIndex * m_OffsetDis.y) + m_RegionPos;

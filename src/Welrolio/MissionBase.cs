@@ -76,6 +76,7 @@ namespace Welrolio
         {
             if (m_ChapterIndex != GameDataManager.ChapterIndex)
             {
+                m_ChapterIndex = GameDataManager.ChapterIndex;
                 InitOperation();
 
             }

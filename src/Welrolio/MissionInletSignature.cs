@@ -56,6 +56,7 @@ namespace Welrolio
                 }
                 m_Value = 1;
                 CompleteTween();
+                UIRoot.Instance.m_LoadingBg.raycastTarget = false;
             });
         }
     }

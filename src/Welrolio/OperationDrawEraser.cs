@@ -108,6 +108,11 @@ namespace Welrolio
 
         public virtual void OnPointerDown(PointerEventData data)
         {
+            // A completed operation takes no more strokes.
+            if (m_Value == 1)
+            {
+                return;
+            }
             if (!string.IsNullOrEmpty(m_NeedSelectItemName) && !m_Bag.IsSelect(m_NeedSelectItemName))
             {
                 if (!string.IsNullOrEmpty(m_FailedTopTextId))
@@ -127,6 +132,10 @@ namespace Welrolio
 
         public virtual void OnPointerUp(PointerEventData data)
         {
+            if (m_Value == 1)
+            {
+                return;
+            }
             if (!string.IsNullOrEmpty(m_NeedSelectItemName) && !m_Bag.IsSelect(m_NeedSelectItemName))
             {
                 return;

@@ -100,7 +100,7 @@ namespace Welrolio
             for (int i = 0; i < m_roatateTrans.Length; i++)
             {
                 Debug.Log(i + "m_roatateTrans[i].localRotation" + m_roatateTrans[i].localRotation + "==" + m_roatateTrans[i].rotation + "ii=" + m_roatateTrans[i].eulerAngles);
-                m_MyKey[i] = (int)m_roatateTrans[i].eulerAngles.z / m_Power;
+                m_MyKey[i] = Mathf.RoundToInt(m_roatateTrans[i].eulerAngles.z) / m_Power % m_MaxKey;  //取整度数，浮点误差不退一格，360度即0
                 m_roatateTrans[i].DORotate(new Vector3(0, 0, m_MyKey[i] * m_Power), m_rotateTime[i] / 10, RotateMode.Fast).OnComplete(CheckUpLock);
                 Debug.Log(i + "imykey" + m_MyKey[i]);
             }
@@ -125,7 +125,7 @@ namespace Welrolio
         {
             for (int i = 0; i < m_roatateTrans.Length; i++)
             {
-                m_MyKey[i] = 0;
+                m_MyKey[i] = m_initKey[i];
                 m_roatateTrans[i].DORotate(new Vector3(0, 0, m_Power * m_initKey[i]), 0.2f, RotateMode.Fast);
             }
 

@@ -124,6 +124,7 @@ namespace Welrolio.Tests
             sign.OnPointerClick(null);
             EngineHost.RunSeconds(4);
             Assert.Equal(1, sign.m_Value);
+            Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
             Assert.True(Bag.HasItem("Welrolio_Prisonroom_notebook"));
             Assert.False(Bag.HasItem("Welrolio_Clinic_blade"));
         }

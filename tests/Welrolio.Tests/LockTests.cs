@@ -262,6 +262,11 @@ namespace Welrolio.Tests
             Assert.True(GameDataManager.GetOpreationData("MazeLock"));
             Assert.Equal(new Vector2(100, -100), lockPop.m_ItemImage.rectTransform.anchoredPosition);
             Assert.Equal(1, lockPop.m_ItemImage.color.a);
+            // a solved maze that needs no item and has no set trigger opens at its end
+            prefab.name = "LockMazeNoItem";
+            prefab.m_NeedToSet = false;
+            prefab.m_SetTrigger = null;
+            Assert.Equal(new Vector2(100, -100), OpenBagPop(prefab).m_ItemImage.rectTransform.anchoredPosition);
         }
 
         static MazePointInfo Moves(params int[] open)

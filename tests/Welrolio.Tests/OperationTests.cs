@@ -115,7 +115,7 @@ namespace Welrolio.Tests
         }
 
         [Fact]
-        public void OperationDrawEraserEndsEachStrokeAndCompletesWhenMostIsErased()
+        public void OperationDrawEraserEndsEachStrokeAndCompletesOnceWhenMostIsErasedOrDrawn()
         {
             StartGame();
             OperationDrawEraser eraser = OpenOperation<OperationDrawEraser>("EraserPop", o =>
@@ -147,6 +147,22 @@ namespace Welrolio.Tests
             Assert.Equal(1, eraser.m_Value);
             Assert.False(eraser.GetComponent<Image>().enabled);
             Assert.True(Bag.HasItem("Welrolio_Inlet_Toothbrush"));
+
+            // a drawn picture stays clickable: a stroke after it is done gives no second toothbrush
+            eraser = OpenOperation<OperationDrawEraser>("DrawPop", o =>
+            {
+                o.gameObject.AddComponent<Image>().sprite = EngineHost.Blanks<Sprite>(o, "Ink", 1)[0];
+                o.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(100, 100);
+                o.m_DrawType = OperationDrawEraser.DrawType.Draw;
+                o.m_GetItemNames = new[] { "Welrolio_Inlet_Toothbrush" };
+            });
+            centre = eraser.transform.position;
+            stroke(new[] { Vector2.zero });
+            Assert.Equal(0, eraser.m_Value);
+            stroke(new[] { new Vector2(-30, -30), Vector2.zero, new Vector2(30, 30) });
+            Assert.Equal(1, eraser.m_Value);
+            stroke(new[] { Vector2.zero });
+            Assert.Equal(2, InBag("Welrolio_Inlet_Toothbrush"));
         }
 
         [Fact]

@@ -53,8 +53,8 @@ namespace Welrolio.Tests
             box.transform.parent.GetComponent<MissionSuperintendentRoom>().m_safeBox = box;
             box.m_OpreationName = "SuperintendentRoomSafeBox";
             box.m_MaxKey = 8;
-            box.m_Key = new[] { 2, 0, 0, 0 };
-            box.m_MyKey = new int[4];
+            box.m_Key = new[] { 2, 0, 0, 2 };
+            box.m_MyKey = new[] { 0, 0, 0, 2 };
             box.m_roatateTrans = EngineHost.Blanks<RectTransform>(box, "Gear", 4);
             StartGame();
             EndChat();
@@ -65,10 +65,14 @@ namespace Welrolio.Tests
             box.TouchGearTurn(0);
             box.CheckUpLock();
             Assert.False(Saved("SuperintendentRoomSafeBox"));
+            // a held wing let go at once stays on its step (wing 3 at 90° reads just under it)
+            box.TouchGearTurn(3);
+            box.TouchExitGearTurn(3);
+            Assert.Equal(new[] { 0, 0, 0, 2 }, box.m_MyKey);
             box.TouchGearTurn(1);
             EngineHost.RunSeconds(2.15f);
             box.TouchExitGearTurn(1);
-            Assert.Equal(new[] { 2, 0, 0, 0 }, box.m_MyKey);
+            Assert.Equal(new[] { 2, 0, 0, 2 }, box.m_MyKey);
             EngineHost.RunSeconds(2);
             Assert.True(Saved("SuperintendentRoomSafeBox"));
         }

@@ -131,6 +131,8 @@ namespace Welrolio.Tests
             fridge = Open<BrigRoomRefrigeratorLock>(MissionName.MissionBrigRoom);
             Stroke(fridge, 1, 4, 7, 4, 5);
             Assert.False(Saved("BrigRoomRefrigeratorLock"));
+            Stroke(fridge, 1, 4, 1, 4, 1, 4);
+            Assert.False(Saved("BrigRoomRefrigeratorLock"));
             Stroke(fridge, 1, 4, 7, 4, 5, 8);
             Assert.True(Saved("BrigRoomRefrigeratorLock"));
             Next("10200");
