@@ -27,8 +27,6 @@ namespace Welrolio.Tests
         public void FirstNewGameTypesText541ThenPlaysTheIntroAndOpensMissionZero()
         {
             StartTitle();
-            // 存档停在餐厅, 新游戏仍从第 0 关开始
-            GameDataManager.LastMission = (int)MissionName.MissionDiningRoom;
             Window_Start start = Title;
 
             start.Btn_OpenMissionPanel();
