@@ -20,7 +20,7 @@ namespace Welrolio.Tests
         private static Window_Start BackToTitle()
         {
             GameManager.Instance.BackToStart();
-            return WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+            return Title;
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace Welrolio.Tests
             StartGame();
 
             WindowManager.Instance.OpenWindow<Window_Aprise>(WindowName.Window_Aprise).Btn_Aprise();
-            Window_Start start = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+            Window_Start start = Title;
             Assert.True(start.gameObject.activeSelf);
             Assert.Null(MissionManager.Instance.m_MissionNow);
             Assert.False(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).gameObject.activeSelf);

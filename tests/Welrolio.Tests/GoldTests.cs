@@ -108,7 +108,7 @@ namespace Welrolio.Tests
             Open<Window_CW>(WindowName.Window_CW).ShowCongratulation(null);
             cw.Btn_CWYes();
             Assert.Equal(AppConst.LikeUrl, Application.OpenedUrls[Application.OpenedUrls.Count - 1]);
-            Assert.True(WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).gameObject.activeSelf);
+            Assert.True(Title.gameObject.activeSelf);
             Assert.Null(MissionManager.Instance.m_MissionNow);
             ContinueFromTitle();
 
@@ -116,8 +116,8 @@ namespace Welrolio.Tests
             Open<Window_CW>(WindowName.Window_CW).ShowGameOver();
             Assert.Equal(LanguageManager.Instance.GetText("600"), cw.m_CWContent.text);
             cw.Btn_CWYes();
-            Assert.True(WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).gameObject.activeSelf);
-            WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).Btn_DeleteMissionInfo();
+            Assert.True(Title.gameObject.activeSelf);
+            Title.Btn_DeleteMissionInfo();
             Assert.Equal(LanguageManager.Instance.GetText(((int)TextID.DeleteSaveContent).ToString()), cw.m_CWContent.text);
             cw.Btn_CWCancel();
             Assert.True(GameDataManager.GetOpreationData("AlInletGetTowel"));

@@ -21,7 +21,7 @@ namespace Welrolio.Tests
             StartGame();
             SceneAdManager();
             GameManager.Instance.BackToStart();
-            Window_Start start = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+            Window_Start start = Title;
 
             start.Btn_OpenConsolo();
             Window_Pause pause = WindowManager.Instance.GetWindow<Window_Pause>(WindowName.Window_Pause);

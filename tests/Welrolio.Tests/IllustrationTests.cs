@@ -81,7 +81,7 @@ namespace Welrolio.Tests
             Assert.Equal(LanguageManager.Instance.GetText("10281"), comic.m_hintText.text);
             Assert.True(comic.m_buttonObject.gameObject.activeSelf);
             comic.Btn_Home();
-            Assert.True(WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).gameObject.activeSelf);
+            Assert.True(Title.gameObject.activeSelf);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Welrolio.Tests
 
             GameDataManager.SaveSetting("FirstAnim", "1");
             ContinueFromTitle();
-            Assert.Null(WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start));
+            Assert.Null(Title);
             Assert.True(WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).gameObject.activeSelf);
             Assert.True(WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).gameObject.activeSelf);
             Assert.Equal(MissionName.MissionInlet, MissionManager.Instance.m_MissionNow.m_MissionName);
