@@ -63,7 +63,7 @@ public class AdConst
 
     public static readonly string UnityRewardPlaceId = "rewardedVideo";
 
-    //穿几
+    //穿山甲
     public static string TT_AdId { get { return m_AdConfig.TT_AdId_Android; } }
     public static string TT_AppName { get { return m_AdConfig.TT_AppName_Android; } }
     public static string TT_BannerCodeID { get { return m_AdConfig.TT_BannerCodeID_Android; } }

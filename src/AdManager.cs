@@ -83,18 +83,18 @@ public class AdManager : MonoBehaviour
             string title = "Network error";
             string content = "Please enable network and try again, indie game development is not easy, please understand" +
                 " and support us!";
-            string BtnTtext = "Exit";
+            string btnText = "Exit";
             if (GetNowLanguage() == 1)
             {
                 title = "网络错误";
                 content = "请打开网络后重启游戏，独立游戏不易，广告是我们唯一的收入来源，还请支持与理解，谢谢！";
-                BtnTtext = "退出游戏";
+                btnText = "退出游戏";
             }
             else if (GetNowLanguage() == 6)
             {
                 title = "ネットワークエラー";
                 content = "ネットを開けってゲームを再開してください、ゲームの開発をサポートしてありがとうございます。";
-                BtnTtext = "クローズ";
+                btnText = "クローズ";
 
             }
 
@@ -104,7 +104,7 @@ public class AdManager : MonoBehaviour
                 NoNetWorkTipObj.SetActive(true);
                 m_Title.text = title;
                 m_Content.text = content;
-                m_BtnText.text = BtnTtext;
+                m_BtnText.text = btnText;
 
                 RectTransform tran = transform as RectTransform;
 

@@ -77,7 +77,7 @@ public class AdUtil : MonoBehaviour
         return ok;
     }
 
-    public bool IsinterstitialReady()
+    public bool IsInterstitialReady()
     {
         bool ok = false;
         if (m_MobInterstitial != null && m_MobInterstitial.IsLoaded())
@@ -100,7 +100,7 @@ public class AdUtil : MonoBehaviour
     }
 
 
-    void RestInterstitialTime()
+    void ResetInterstitialTime()
     {
         attackTimer = Time.time + AdConst.NormalAdCd;
     }
@@ -132,7 +132,7 @@ public class AdUtil : MonoBehaviour
 
     public void Init()
     {
-        RestInterstitialTime();
+        ResetInterstitialTime();
         InitAdBuyData();
         if (UnityEngine.Advertisements.Advertisement.isSupported && !AdConst.UnityAdId.IsNull())
         {
@@ -460,7 +460,7 @@ public class AdUtil : MonoBehaviour
                 return;
             }
             interstitialOK = false;
-            RestInterstitialTime();
+            ResetInterstitialTime();
         }
         else
         {
@@ -498,7 +498,7 @@ public class AdUtil : MonoBehaviour
                 return;
             }
             interstitialOK = false;
-            RestInterstitialTime();
+            ResetInterstitialTime();
         }
     }
 
@@ -877,7 +877,7 @@ public class AdUtil : MonoBehaviour
     }
     #endregion
 
-    #region vugle代码
+    #region Vungle代码
     public void onVungleInitializeEvent()
     {
         Vungle.loadAd(AdConst.VungleAdIds[0]);

@@ -24,7 +24,7 @@ namespace Welrolio.Tests
             Assert.Same(UIRoot.Instance.m_Canvas.transform, AdManager.Instance.transform.parent);
             Assert.True(TTAdsMgr.Instance.IsInitOk);
             AdUtil ad = AdUtil.Instance;
-            Assert.True(ad.IsBannerAdReady() && ad.IsCubeAdReady() && ad.IsinterstitialReady() && ad.IsRewardAdOk());
+            Assert.True(ad.IsBannerAdReady() && ad.IsCubeAdReady() && ad.IsInterstitialReady() && ad.IsRewardAdOk());
         }
 
         [Fact]
@@ -37,7 +37,7 @@ namespace Welrolio.Tests
             System.Environment.SetEnvironmentVariable("WELROLIO_RESOURCES_PATH", resources);
             StartGame();
 
-            Assert.True(AdUtil.Instance.IsinterstitialReady());
+            Assert.True(AdUtil.Instance.IsInterstitialReady());
         }
 
         [Fact]
