@@ -125,10 +125,10 @@ namespace Welrolio
         }
         private void SmokingAnim()
         {
-            Sequence m_OpenSequence = DOTween.Sequence();
-            m_OpenSequence.Append(m_smokingImage.DOFade(1, 1));
-            m_OpenSequence.AppendInterval(0.5f);
-            m_OpenSequence.AppendCallback(()=> {
+            Sequence seq = DOTween.Sequence();
+            seq.Append(m_smokingImage.DOFade(1, 1));
+            seq.AppendInterval(0.5f);
+            seq.AppendCallback(()=> {
                 m_smokingImage.Hide();
                 HideTestTube();
                 m_touchTestTube.raycastTarget = true;

@@ -113,10 +113,10 @@ namespace Welrolio
                 }
             }
 
-            Sequence m_OpenSequence = DOTween.Sequence();
-            m_OpenSequence.Append(m_fuzzyGraphImage.Hide(0.5f));
-            m_OpenSequence.Append(m_fuzzyGraphImage.Show(0.3f));
-            m_OpenSequence.AppendCallback(()=> {
+            Sequence seq = DOTween.Sequence();
+            seq.Append(m_fuzzyGraphImage.Hide(0.5f));
+            seq.Append(m_fuzzyGraphImage.Show(0.3f));
+            seq.AppendCallback(()=> {
 
                 base.LockOpen();
             });

@@ -26,11 +26,11 @@ namespace Welrolio
         /// Current round, used as the index into m_randNumber.
         /// </summary>
         int m_randIndex = 0;//数组下标
-        int m_maxMoitorNumber;
+        int m_maxMonitorNumber;
         /// <summary>
-        /// Monitors completed in the current round, counted against m_maxMoitorNumber.
+        /// Monitors completed in the current round, counted against m_maxMonitorNumber.
         /// </summary>
-        int m_currMoitorNumber = 0;
+        int m_currMonitorNumber = 0;
 
         public Image m_redImage;
         public Image m_blackImage;
@@ -40,7 +40,7 @@ namespace Welrolio
         public override void Open()
         {
             base.Open();
-            RandMoitor();
+            RandMonitor();
             Skip();
             SoundManager.Instance.PlayBGM(SoundName.monitoring);
         }
@@ -64,12 +64,12 @@ namespace Welrolio
         /// <summary>
         /// 监控
         /// </summary>
-        void RandMoitor()
+        void RandMonitor()
         {
             // Resets the count so a failed or finished round's progress never carries over.
-            m_currMoitorNumber = 0;
-            m_maxMoitorNumber = m_randNumber[m_randIndex];
-            int[] indexNumber = GetRandomSequence(m_monitorItems.Length, m_maxMoitorNumber);
+            m_currMonitorNumber = 0;
+            m_maxMonitorNumber = m_randNumber[m_randIndex];
+            int[] indexNumber = GetRandomSequence(m_monitorItems.Length, m_maxMonitorNumber);
             Debug.Log("indexNumber .zlength" + indexNumber.Length);
             for (int i = 0; i < indexNumber.Length; i++)
             {
@@ -121,8 +121,8 @@ namespace Welrolio
         {
             // Each item raises this only once per arming, because it calls StopTime before
             // invoking.
-            m_currMoitorNumber++;
-            if (m_currMoitorNumber >= m_maxMoitorNumber)
+            m_currMonitorNumber++;
+            if (m_currMonitorNumber >= m_maxMonitorNumber)
             {
                 m_randIndex++;
 
@@ -143,7 +143,7 @@ namespace Welrolio
                 }
                 else
                 {
-                    RandMoitor();
+                    RandMonitor();
                 }
 
             }
@@ -214,7 +214,7 @@ namespace Welrolio
                 System.Action restart = () =>
                 {
                     m_randIndex = 0;
-                    RandMoitor();
+                    RandMonitor();
                 };
                 if (!Window_Chat.ChargeStartChat("10156", restart))
                 {

@@ -65,7 +65,7 @@ namespace Welrolio
             for (int i = index * 5; i < index * 5 + 5; i++)
             {
                 m_MyKey[i] = -1;
-                m_colorImage[i].color = new Color(1, 1, 1, 1);
+                m_colorImage[i].color = Color.white;
             }
         }
         private void SetKey(int index)
@@ -108,46 +108,46 @@ namespace Welrolio
                     }
                 }
             }
-            if (!isCheckUpLenght())
+            if (!isCheckUpLength())
             {
                 return false;
             }
             return true;
         }
-        private bool isCheckUpLenght()
+        private bool isCheckUpLength()
         {
             for (int i = 0; i < 5; i++)
             {
-                if (GetKeyLenght(i) != GetMyKeyLenght(i))
+                if (GetKeyLength(i) != GetMyKeyLength(i))
                 {
                     return false;
                 }
             }
             return true;
         }
-        private int GetKeyLenght(int index)
+        private int GetKeyLength(int index)
         {
-            int a = 0;
+            int count = 0;
             for (int i = index * 5; i < index * 5 + 5; i++)
             {
                 if (m_Key[i] >= 0)
                 {
-                    a++;
+                    count++;
                 }
             }
-            return a;
+            return count;
         }
-        private int GetMyKeyLenght(int index)
+        private int GetMyKeyLength(int index)
         {
-            int a = 0;
+            int count = 0;
             for (int i = index * 5; i < index * 5 + 5; i++)
             {
                 if (m_MyKey[i] >= 0)
                 {
-                    a++;
+                    count++;
                 }
             }
-            return a;
+            return count;
         }
         private bool isHaveKey(int index,int key)
         {

@@ -11,30 +11,30 @@ namespace Welrolio
         public override void Open()
         {
             base.Open();
-            StartAinmation();
+            StartAnimation();
         }
-        private void StartAinmation()
+        private void StartAnimation()
         {
             WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).gameObject.SetActive(false);
             WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).gameObject.SetActive(false);
-            Window_Bag m_bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-            Sequence m_OpenSequence = DOTween.Sequence();
-            m_OpenSequence.Append(m_handImage.Show());
-            m_OpenSequence.AppendInterval(0.5f);
-            m_OpenSequence.Append(m_handImage.Hide());
-            m_OpenSequence.Append(m_soapImage.Show());
-            m_OpenSequence.AppendCallback(()=> {
+            Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+            Sequence seq = DOTween.Sequence();
+            seq.Append(m_handImage.Show());
+            seq.AppendInterval(0.5f);
+            seq.Append(m_handImage.Hide());
+            seq.Append(m_soapImage.Show());
+            seq.AppendCallback(()=> {
                 Window_Chat.ChargeStartChat("10008", () =>
                 {
                     Close();
                     MissionManager.Instance.OpenMission(MissionName.MissionRoom);
                 });
                 SaveOperation();
-                GameDataManager.LastMission = 1;
-                m_bag.DeleteItem(ItemName.Welrolio_Inlet_Towel);
-                m_bag.DeleteItem(ItemName.Welrolio_Inlet_Toothbrush);
-                m_bag.DeleteItem(ItemName.Welrolio_Inlet_ToiletSoap);
-                m_bag.GetItem(GameDataManager.GetItemInfo(ItemName.Welrolio_Inlet_ToiletKeySoap));
+                GameDataManager.LastMission = (int)MissionName.MissionRoom;
+                bag.DeleteItem(ItemName.Welrolio_Inlet_Towel);
+                bag.DeleteItem(ItemName.Welrolio_Inlet_Toothbrush);
+                bag.DeleteItem(ItemName.Welrolio_Inlet_ToiletSoap);
+                bag.GetItem(GameDataManager.GetItemInfo(ItemName.Welrolio_Inlet_ToiletKeySoap));
                 WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).gameObject.SetActive(true);
                 WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).gameObject.SetActive(true);
             });

@@ -14,21 +14,15 @@ namespace Welrolio{
 
 			Sequence seq = DOTween.Sequence ();
 			seq.AppendCallback(()=>{
-				int value = 853;
-				float times = 1;
-				SetActionBlink(value,times);
+				SetActionBlink(853, 1);
 			});			
 			seq.AppendInterval (1f);
 			seq.AppendCallback(()=>{
-				int value = 0;
-				float times = 1;
-				SetActionBlink(value,times);
+				SetActionBlink(0, 1);
 			});	
 			seq.AppendInterval (1f);
 			seq.AppendCallback(()=>{
-				int value = 853;
-				float times = 1;
-				SetActionBlink(value,times);			
+				SetActionBlink(853, 1);
 			});	
 			seq.AppendInterval (0.5f);
 			seq.AppendCallback (()=>{
@@ -59,10 +53,10 @@ namespace Welrolio{
 			SetActionBlink (0,0);
 		}
 
-		private void SetActionBlink(int value,float times){
-			m_blinkImage.rectTransform.DOSizeDelta(new Vector2(m_blinkImage.rectTransform.sizeDelta.x,value),times);
-			m_keepOutImage [0].rectTransform.DOLocalMoveY(value/2,times);
-			m_keepOutImage [1].rectTransform.DOLocalMoveY(-value/2,times);
+		private void SetActionBlink(int value,float duration){
+			m_blinkImage.rectTransform.DOSizeDelta(new Vector2(m_blinkImage.rectTransform.sizeDelta.x,value),duration);
+			m_keepOutImage [0].rectTransform.DOLocalMoveY(value/2,duration);
+			m_keepOutImage [1].rectTransform.DOLocalMoveY(-value/2,duration);
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace Welrolio
 
         public void OnClickOppositeRoom()
         {
-            Window_Bag m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+            Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
 
             if (GameDataManager.GetOpreationData("AlPrisonroomUseWoodchipround") &&
                 GameDataManager.GetOpreationData("AlPrisonroomUseWoodchipSquare") &&
@@ -52,10 +52,10 @@ namespace Welrolio
             {
                 UIRoot.Instance.m_LoadingBg.raycastTarget = true;
                 GameDataManager.SaveOperationData("AlPrisonroomGetBloodPaperShow");
-                Sequence sk = DOTween.Sequence();
-                sk.Append(m_eyeImage.Show());
-                sk.AppendInterval(1);
-                sk.AppendCallback(() =>
+                Sequence seq = DOTween.Sequence();
+                seq.Append(m_eyeImage.Show());
+                seq.AppendInterval(1);
+                seq.AppendCallback(() =>
                 {
                     m_bloodHandImage.Show();
                     m_bloodPaperImage.Show();
@@ -82,34 +82,34 @@ namespace Welrolio
             }
 
 
-            if (m_Bag.IsSelect("Welrolio_Clinic_dispensedDrugs"))
+            if (bag.IsSelect("Welrolio_Clinic_dispensedDrugs"))
             {
-                m_Bag.UseItem();
+                bag.UseItem();
                 m_eyeImage.InVisiable();
                 m_bloodPaperImage.InVisiable();
                 m_bloodHandImage.InVisiable();
                 GameDataManager.SaveOperationData("AlClinicUseDispensedDrugs");
-                Sequence sk = DOTween.Sequence();
-                sk.Append(m_eyeImage.Show());
-                sk.AppendInterval(1);
+                Sequence seq = DOTween.Sequence();
+                seq.Append(m_eyeImage.Show());
+                seq.AppendInterval(1);
                 
-                sk.AppendCallback(delegate()
+                seq.AppendCallback(delegate()
                 {
-                    Window_Chat.ChargeStartChat("10028", delegate() { m_Bag.GetItem(GameDataManager.GetItemInfo("Welrolio_Workshop_Button")); }, false);
+                    Window_Chat.ChargeStartChat("10028", delegate() { bag.GetItem(GameDataManager.GetItemInfo("Welrolio_Workshop_Button")); }, false);
                 });
             }
-            else if (m_Bag.IsSelect("Welrolio_Guardhouse_Bone"))
+            else if (bag.IsSelect("Welrolio_Guardhouse_Bone"))
             {
-                m_Bag.UseItem();
+                bag.UseItem();
                 GameDataManager.SaveOperationData("WelrolioGuardhouseUseBone");
-                Window_Chat.ChargeStartChat("10035", delegate() { m_Bag.GetItem(GameDataManager.GetItemInfo("Welrolio_Workshop_FingerprintPaperRed")); }, true);
+                Window_Chat.ChargeStartChat("10035", delegate() { bag.GetItem(GameDataManager.GetItemInfo("Welrolio_Workshop_FingerprintPaperRed")); }, true);
             }
-            else if (m_Bag.IsSelect("Welrolio_Warden_Keystrings"))
+            else if (bag.IsSelect("Welrolio_Warden_Keystrings"))
             {
                 if (GameDataManager.GetOpreationData("AlComputerMonitor") &&
                     GameDataManager.GetOpreationData("AlSuperintendentFM"))
                 {
-                    m_Bag.UseItem();
+                    bag.UseItem();
                     GameDataManager.SaveOperationData("AlGameOver");
                     Window_Chat.ChargeStartChatNoSave("10161");
                 }

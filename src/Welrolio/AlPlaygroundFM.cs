@@ -77,17 +77,17 @@ namespace Welrolio
 
 		private void SetKey(){
 			m_Key = new int[4];
-			int[] index = new int[4]{ 5,2,1,4 };
+			int[] defaultKey = new int[4]{ 5,2,1,4 };
 			for (int i = 0; i < m_Key.Length; i++) {
-				m_Key [i] = GameDataManager.GetMissionMyKey ("AlSuperintendentFMMyKey" + i, index [i]);
+				m_Key [i] = GameDataManager.GetMissionMyKey ("AlSuperintendentFMMyKey" + i, defaultKey [i]);
 			}
 		}
 
 		private void GetMyKey(){
 			m_MyKey = new int[4];
-			int[] index = new int[4]{ 3,1,6,2 };
+			int[] defaultKey = new int[4]{ 3,1,6,2 };
 			for (int i = 0; i < m_MyKey.Length; i++) {
-				m_MyKey [i] = GameDataManager.GetMissionMyKey (m_OpreationName + "MyKey" + i, index [i]);
+				m_MyKey [i] = GameDataManager.GetMissionMyKey (m_OpreationName + "MyKey" + i, defaultKey [i]);
 			}
 		}
 

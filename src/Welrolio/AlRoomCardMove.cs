@@ -17,8 +17,8 @@ namespace Welrolio{
 		public override void Init ()
 		{
 			if (m_Value == 1) {
-				RectTransform temp = (RectTransform)transform;
-				temp.anchoredPosition = m_targetPoint;
+				RectTransform rect = (RectTransform)transform;
+				rect.anchoredPosition = m_targetPoint;
 				isMove = false;
 			}
 		}
@@ -39,23 +39,23 @@ namespace Welrolio{
 			{
 				Vector3 mousePos = Input.mousePosition;
 				Vector3 worldMousePos = Camera.main.ScreenToWorldPoint(mousePos);
-				Vector3 localMousePos = transform.parent.transform.InverseTransformPoint(worldMousePos);
+				Vector3 localMousePos = transform.parent.InverseTransformPoint(worldMousePos);
 				localMousePos.x = Mathf.Clamp(localMousePos.x, m_MinPos.x,m_MaxPos.x );
 				localMousePos.y = Mathf.Clamp(localMousePos.y, m_MinPos.y, m_MaxPos.y);
-				RectTransform temp = (RectTransform)transform;
-				temp.anchoredPosition = (Vector2)localMousePos;
+				RectTransform rect = (RectTransform)transform;
+				rect.anchoredPosition = localMousePos;
 			}
 		}
 		public void OnEndDrag(PointerEventData eventData)
 		{
 			dragging = false;
-			RectTransform temp = (RectTransform)transform;
+			RectTransform rect = (RectTransform)transform;
 			if (isMove) {
-				if(temp.anchoredPosition.x<=m_targetPoint.x+m_excursion){
-					if(temp.anchoredPosition.x>=m_targetPoint.x-m_excursion){
-						if(temp.anchoredPosition.y<m_targetPoint.y+m_excursion){
-							if(temp.anchoredPosition.y>m_targetPoint.y-m_excursion && page == 3){
-								temp.anchoredPosition = m_targetPoint;
+				if(rect.anchoredPosition.x<=m_targetPoint.x+m_excursion){
+					if(rect.anchoredPosition.x>=m_targetPoint.x-m_excursion){
+						if(rect.anchoredPosition.y<m_targetPoint.y+m_excursion){
+							if(rect.anchoredPosition.y>m_targetPoint.y-m_excursion && page == 3){
+								rect.anchoredPosition = m_targetPoint;
 								isMove = false;
 								CompleteTween();
 								m_Value = 1;

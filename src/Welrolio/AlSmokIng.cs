@@ -9,7 +9,7 @@ namespace Welrolio
         public Image m_sparkImage;
         public PlayFrameBySprites m_smokingImage;
 
-        Sequence somkSeq;
+        Sequence smokeSeq;
 
         void OnEnable()
         {
@@ -18,29 +18,29 @@ namespace Welrolio
 
         void OnDisable()
         {
-            somkSeq.Kill(false);
+            smokeSeq.Kill(false);
         }
 
 
         public void SmokingAction()
         {
-            somkSeq.Kill(false);
-            somkSeq = DOTween.Sequence();
-            somkSeq.Append(m_sparkImage.Show());
-            somkSeq.AppendInterval(1);
-            somkSeq.Append(m_sparkImage.Hide());
-            somkSeq.AppendCallback(delegate ()
+            smokeSeq.Kill(false);
+            smokeSeq = DOTween.Sequence();
+            smokeSeq.Append(m_sparkImage.Show());
+            smokeSeq.AppendInterval(1);
+            smokeSeq.Append(m_sparkImage.Hide());
+            smokeSeq.AppendCallback(delegate ()
             {
                 m_smokingImage.Show();
             });
 
-            somkSeq.AppendInterval(1);
-            somkSeq.AppendCallback(delegate ()
+            smokeSeq.AppendInterval(1);
+            smokeSeq.AppendCallback(delegate ()
             {
                 m_smokingImage.Play();
             });
-            somkSeq.AppendInterval(5);
-            somkSeq.SetLoops(-1);
+            smokeSeq.AppendInterval(5);
+            smokeSeq.SetLoops(-1);
         }
     }
 }

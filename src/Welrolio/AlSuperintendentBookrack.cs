@@ -48,11 +48,11 @@ namespace Welrolio
         {
             if (m_LastSelect != -1)
             {
-                string tmpStr = m_BookSign[m_LastSelect];
+                string lastSign = m_BookSign[m_LastSelect];
 
                 // For example, after index 0 ("01"), index 4 ("45") shares neither 0 nor 1, so
                 // everything resets; index 6 ("30") shares 0 and is accepted.
-                if (!m_BookSign[index].Contains(tmpStr[0].ToString()) && !m_BookSign[index].Contains(tmpStr[1].ToString()))
+                if (!m_BookSign[index].Contains(lastSign[0].ToString()) && !m_BookSign[index].Contains(lastSign[1].ToString()))
                 {
                     for (int i = 0; i < m_Triggers.Length; i++)
                     {

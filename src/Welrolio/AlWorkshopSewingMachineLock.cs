@@ -120,14 +120,14 @@ namespace Welrolio
             {
 
                 string[] tmpMyKey = GetMyKeyForIndex(m_keyIndex);
-                int keyIndex = isKeyCheckForIndex(key, m_keyIndex);
+                int keyIndex = findKeyIndex(key, m_keyIndex);
                 tmpMyKey[keyIndex] = key;
                 m_drawIndex++;
 
                 tmpImage.sprite = m_lineSprite[2];
 
                 string[] tmpKey = GetKeyForIndex(m_keyIndex);
-                int i = getMyKeyLenght(tmpMyKey);
+                int i = getMyKeyLength(tmpMyKey);
 
                 if (m_drawIndex == tmpKey.Length && !m_isErrorLine)
                 {
@@ -188,7 +188,7 @@ namespace Welrolio
             return false;
         }
 
-        private int isKeyCheckForIndex(string key, int index)
+        private int findKeyIndex(string key, int index)
         {
             int tmpIndex = 0;
 
@@ -258,17 +258,17 @@ namespace Welrolio
             }
         }
 
-        private int getMyKeyLenght(string[] tmpKey)
+        private int getMyKeyLength(string[] tmpKey)
         {
-            int index = 0;
+            int count = 0;
             for (int i = 0; i < tmpKey.Length; i++)
             {
                 if (tmpKey[i] != null && tmpKey[i].Length > 0)
                 {
-                    index++;
+                    count++;
                 }
             }
-            return index;
+            return count;
         }
 
         private void ClearLine()
