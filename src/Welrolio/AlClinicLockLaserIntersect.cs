@@ -38,7 +38,7 @@ namespace Welrolio
 
         public void DragMove(AlClinicLockIntersectItem Item, Vector2 Delta)
         {
-            if (m_LockOpend)
+            if (m_LockOpened)
             {
                 return;
             }
@@ -50,7 +50,7 @@ namespace Welrolio
 
         public void DragEnd(AlClinicLockIntersectItem Item)
         {
-            if (m_LockOpend)
+            if (m_LockOpened)
             {
                 return;
             }

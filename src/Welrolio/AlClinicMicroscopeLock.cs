@@ -44,7 +44,7 @@ namespace Welrolio
         }
         public override void Btn_TriggerClick(int index)
         {
-            if (m_LockOpend)
+            if (m_LockOpened)
             {
                 return;
             }
@@ -96,7 +96,7 @@ namespace Welrolio
 
         public override void LockOpen()
         {
-            m_LockOpend = true;
+            m_LockOpened = true;
             for (int i = 0; i < m_Triggers.Length; i++)
             {
                 m_Triggers[i].raycastTarget = false;

@@ -81,7 +81,7 @@ namespace Welrolio
 
         public override void Btn_TriggerClick(int index)
         {
-            if (m_LockOpend)
+            if (m_LockOpened)
             {
                 return;
             }

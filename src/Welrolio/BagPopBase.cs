@@ -11,12 +11,12 @@ namespace Welrolio
         public string m_BagItemName { get; protected set; }
         public OperationBase[] m_Operations;
         protected bool m_IsDelete;
-        public override void Init(params string[] paramter)
+        public override void Init(params string[] parameters)
         {
-            base.Init(paramter);
-            if (paramter.Length > 0)
+            base.Init(parameters);
+            if (parameters.Length > 0)
             {
-                m_BagItemName = paramter[0];
+                m_BagItemName = parameters[0];
             }
 
             for (int i = 0; i < m_Operations.Length; i++)

@@ -26,9 +26,9 @@ namespace Welrolio
         {
             m_bag=WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
         }
-        public override void Init(params string[] paramter)
+        public override void Init(params string[] parameters)
         {
-            base.Init(paramter);
+            base.Init(parameters);
             initData();
         }
         public override  void Open()

@@ -56,7 +56,7 @@ namespace Welrolio
        
         public void OnBeginDrag(PointerEventData eventData)
         {
-            if (m_LockOpend)
+            if (m_LockOpened)
             {
                 return;
             }
@@ -105,14 +105,14 @@ namespace Welrolio
                 }
                 m_lightImage[pos-1].Show();
 				string value = m_Values[key];
-				Vector3 pos1 = m_Line.GetPosition(m_myKey.Length) + new Vector3(offsetX * 100, offsetY * 100, 0);
+				Vector3 linePoint = m_Line.GetPosition(m_myKey.Length) + new Vector3(offsetX * 100, offsetY * 100, 0);
                 m_preX = x;
                 m_preY = y;
                 m_prePos = pos;
                 m_myKey += value;
                 Debug.Log("OnDrag =" + value +" m_myKey="+m_myKey+"x ="+x+"y="+y+"pos" + pos+"offsetX ="+ offsetX+"offsetY ="+offsetY);
 				m_Line.positionCount = m_myKey.Length + 1;
-				m_Line.SetPosition(m_myKey.Length, pos1);
+				m_Line.SetPosition(m_myKey.Length, linePoint);
             }
         }
         public void OnEndDrag(PointerEventData eventData)
@@ -122,7 +122,7 @@ namespace Welrolio
                 return;
             }
             int index = 0;
-            bool isfind = false;
+            bool found = false;
             for (; index < m_Key.Length; index++)
             {
                 if (m_myKey.Length == m_Key[index].Length)
@@ -131,21 +131,21 @@ namespace Welrolio
                     {
                         if (m_Key[index][i] == m_myKey[i])
                         {
-                            isfind = true;
+                            found = true;
                         }
                         else
                         {
-                            isfind = false;
+                            found = false;
                             break;
                         }
                     }
-                    if (isfind)
+                    if (found)
                     {
                         break;
                     }
                 }
             }
-            Debug.Log("isfind"+isfind);
+            Debug.Log("found"+found);
             m_myKey = string.Empty;
             m_StartDraw = false;
 			m_Line.positionCount = 1;
@@ -155,7 +155,7 @@ namespace Welrolio
                 m_lightImage[i].Hide();
             }
 
-            if(isfind)
+            if(found)
             {
                 LockOpen();
             }
@@ -346,14 +346,14 @@ namespace Welrolio
                 }
                 m_lightImage[pos-1].Show();
 				string value = m_Values[key];
-				Vector3 pos1 = m_Line.GetPosition(m_myKey.Length) + new Vector3(offsetX * 100, offsetY * 100, 0);
+				Vector3 linePoint = m_Line.GetPosition(m_myKey.Length) + new Vector3(offsetX * 100, offsetY * 100, 0);
                 m_preX = x;
                 m_preY = y;
                 m_prePos = pos;
                 m_myKey += value;
                 Debug.Log("OnDrag =" + value +" m_myKey="+m_myKey+"x ="+x+"y="+y+"pos" + pos+"offsetX ="+ offsetX+"offsetY ="+offsetY);
 				m_Line.positionCount = m_myKey.Length + 1;
-				m_Line.SetPosition(m_myKey.Length, pos1);
+				m_Line.SetPosition(m_myKey.Length, linePoint);
             }
         }
         public void OnEndDrag(PointerEventData eventData)
@@ -363,7 +363,7 @@ namespace Welrolio
                 return;
             }
             int index = 0;
-            bool isfind = false;
+            bool found = false;
             for (; index < m_Key.Length; index++)
             {
                 if (m_myKey.Length == m_Key[index].Length)
@@ -372,21 +372,21 @@ namespace Welrolio
                     {
                         if (m_Key[index][i] == m_myKey[i])
                         {
-                            isfind = true;
+                            found = true;
                         }
                         else
                         {
-                            isfind = false;
+                            found = false;
                             break;
                         }
                     }
-                    if (isfind)
+                    if (found)
                     {
                         break;
                     }
                 }
             }
-            Debug.Log("isfind"+isfind);
+            Debug.Log("found"+found);
             m_myKey = string.Empty;
             m_StartDraw = false;
 			m_Line.positionCount = 1;

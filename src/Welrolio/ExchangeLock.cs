@@ -61,13 +61,13 @@ namespace Welrolio
                 // Clicking the selected tile again just deselects it.
                 if (chooseIndex != index)
                 {
-                    Sprite _tigSprite = m_Triggers[chooseIndex].sprite;
+                    Sprite chosenSprite = m_Triggers[chooseIndex].sprite;
                     m_Triggers[chooseIndex].sprite = m_Triggers[index].sprite;
-                    m_Triggers[index].sprite = _tigSprite;
+                    m_Triggers[index].sprite = chosenSprite;
 
-                    int _keyIndex = m_MyKey[chooseIndex];
+                    int chosenKey = m_MyKey[chooseIndex];
                     m_MyKey[chooseIndex] = m_MyKey[index];
-                    m_MyKey[index] = _keyIndex;
+                    m_MyKey[index] = chosenKey;
                 }
 
                 chooseIndex = -1;

@@ -25,7 +25,7 @@ namespace Welrolio
             chooseIndex = -1;
             for (int i = 0; i < m_Triggers.Length; i++)
             {
-                m_Triggers[i].rectTransform.Find("numberText").gameObject.GetComponent<Text>().text = m_MyKey[i].ToString();
+                m_Triggers[i].rectTransform.Find("numberText").GetComponent<Text>().text = m_MyKey[i].ToString();
             }
             m_initKey = new int[m_MyKey.Length];
             m_MyKey.CopyTo(m_initKey, 0);
@@ -46,7 +46,7 @@ namespace Welrolio
                 m_Triggers[chooseIndex].rectTransform.Find("numberText").GetComponent<Text>().text = m_MyKey[index].ToString();
                 m_Triggers[index].rectTransform.Find("numberText").GetComponent<Text>().text = temp.ToString();
 
-                m_Triggers[chooseIndex].ShowColour(new Color(1f, 1f, 1f, 1));
+                m_Triggers[chooseIndex].ShowColour(Color.white);
                 m_MyKey[chooseIndex] = m_MyKey[index];
                 m_MyKey[index] = temp;
                 chooseIndex = -1;
@@ -66,7 +66,7 @@ namespace Welrolio
         public override void LockReset()
         {
             if (chooseIndex != -1)
-                m_Triggers[chooseIndex].ShowColour(new Color(1f, 1f, 1f, 1));
+                m_Triggers[chooseIndex].ShowColour(Color.white);
 
             chooseIndex = -1;
 
@@ -77,7 +77,7 @@ namespace Welrolio
 
             for (int i = 0; i < m_Triggers.Length; i++)
             {
-                m_Triggers[i].rectTransform.Find("numberText").gameObject.GetComponent<Text>().text = m_MyKey[i].ToString();
+                m_Triggers[i].rectTransform.Find("numberText").GetComponent<Text>().text = m_MyKey[i].ToString();
             }
         }
 
@@ -85,7 +85,7 @@ namespace Welrolio
         {
             if (chooseIndex != -1)
             {
-                m_Triggers[chooseIndex].ShowColour(new Color(1f, 1f, 1f, 1));
+                m_Triggers[chooseIndex].ShowColour(Color.white);
             }
 
             for (int i = 0; i < m_Triggers.Length; i++)

@@ -64,7 +64,7 @@ namespace Welrolio
 		/// </summary>
 		public Text[] m_hideTexts;
 
-		internal bool m_LockOpend;
+		internal bool m_LockOpened;
 
 		/// <summary>
 		/// 隐藏的物体
@@ -146,13 +146,13 @@ namespace Welrolio
 			}
 			for (int i = 0; i < m_hideObject.Length; i++)
 			{
-				m_hideObject[i].gameObject.SetActive(false);
+				m_hideObject[i].SetActive(false);
 			}
 			for (int i = 0; i < m_showObject.Length; i++)
 			{
-				m_showObject[i].gameObject.SetActive(true);
+				m_showObject[i].SetActive(true);
 			}
-			m_LockOpend = true;
+			m_LockOpened = true;
 		}
         //关闭的时候的初始化
 		protected virtual void CloseInit()
@@ -177,13 +177,13 @@ namespace Welrolio
 				Button btn = m_Triggers[i].GetComponent<Button>();
 				if (btn)
 				{
-					ColorBlock ColorBlock = new ColorBlock();
-					ColorBlock.normalColor = btn.colors.normalColor;
-					ColorBlock.highlightedColor = btn.colors.highlightedColor;
-					ColorBlock.pressedColor = btn.colors.pressedColor;
-					ColorBlock.disabledColor = Color.white;
-					ColorBlock.colorMultiplier = btn.colors.colorMultiplier;
-					btn.colors = ColorBlock;
+					ColorBlock colorBlock = new ColorBlock();
+					colorBlock.normalColor = btn.colors.normalColor;
+					colorBlock.highlightedColor = btn.colors.highlightedColor;
+					colorBlock.pressedColor = btn.colors.pressedColor;
+					colorBlock.disabledColor = Color.white;
+					colorBlock.colorMultiplier = btn.colors.colorMultiplier;
+					btn.colors = colorBlock;
 				}
 				m_Triggers[i].GetComponent<Button>().interactable = false;
 			}
@@ -199,7 +199,7 @@ namespace Welrolio
 		public override void Open()
 		{
 			base.Open();
-			if (!m_LockOpend)
+			if (!m_LockOpened)
 			{
 				UIRoot.Instance.ShowResetBtn(LockReset);
 			}
@@ -213,7 +213,7 @@ namespace Welrolio
         //打开
 		public virtual void LockOpen()
 		{
-			if (m_soundName > 0)
+			if (m_soundName > SoundName.nullbgm)
 			{
 				SoundManager.Instance.PlayEffect(m_soundName);
 			}
@@ -263,11 +263,11 @@ namespace Welrolio
 			}
 			for (int i = 0; i < m_hideObject.Length; i++)
 			{
-				m_hideObject[i].gameObject.SetActive(false);
+				m_hideObject[i].SetActive(false);
 			}
 			for (int i = 0; i < m_showObject.Length; i++)
 			{
-				m_showObject[i].gameObject.SetActive(true);
+				m_showObject[i].SetActive(true);
 			}
 			for (int i = 0; i < m_VisiableImages.Length; i++)
 			{
@@ -285,7 +285,7 @@ namespace Welrolio
 			{
 				m_RayCastFalseImages[i].raycastTarget = false;
 			}
-			m_LockOpend = true;
+			m_LockOpened = true;
 
 			if (!string.IsNullOrEmpty(m_finishTextId))
 			{

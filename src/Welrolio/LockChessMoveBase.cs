@@ -31,9 +31,9 @@ namespace Welrolio
 				{
 					continue;
 				}
-				int rowIndex = pieceIndex % (m_ColCount - 1) + 1;
-				int colIndex = pieceIndex / (m_ColCount - 1);
-				m_MoveTrans[pieceIndex].anchoredPosition = new Vector2(rowIndex * m_Distance.x,-colIndex * m_Distance.y) + m_RegionPos;
+				int colIndex = pieceIndex % (m_ColCount - 1) + 1;
+				int rowIndex = pieceIndex / (m_ColCount - 1);
+				m_MoveTrans[pieceIndex].anchoredPosition = new Vector2(colIndex * m_Distance.x,-rowIndex * m_Distance.y) + m_RegionPos;
 				pieceIndex++;
 			}
 		}
@@ -56,10 +56,10 @@ namespace Welrolio
 			{
 				return;
 			}
-			int colIndex = index / m_ColCount;
-			int rowIndex = index % m_ColCount;
+			int rowIndex = index / m_ColCount;
+			int colIndex = index % m_ColCount;
 			int nextKey = -1;
-			if(rowIndex == 0)
+			if(colIndex == 0)
 			{
 				if(m_MyKey[index + 1] == 0)
 				{
@@ -67,33 +67,33 @@ namespace Welrolio
 				}
 				else
 				{
-					int temp = index + m_ColCount;
-					int temp1 = index - m_ColCount;
-					if(temp < m_MyKey.Length)
+					int belowIndex = index + m_ColCount;
+					int aboveIndex = index - m_ColCount;
+					if(belowIndex < m_MyKey.Length)
 					{
-						if(m_MyKey[temp] == 0)
+						if(m_MyKey[belowIndex] == 0)
 						{
-							nextKey = temp;
+							nextKey = belowIndex;
 						}
-						else if(m_MyKey[temp + 1] == 0)
+						else if(m_MyKey[belowIndex + 1] == 0)
 						{
-							nextKey = temp + 1;
+							nextKey = belowIndex + 1;
 						}
 					}
-					if(temp1 >= 0)
+					if(aboveIndex >= 0)
 					{
-						if(m_MyKey[temp1] == 0)
+						if(m_MyKey[aboveIndex] == 0)
 						{
-							nextKey = temp1;
+							nextKey = aboveIndex;
 						}
-						else if(m_MyKey[temp1 + 1] == 0)
+						else if(m_MyKey[aboveIndex + 1] == 0)
 						{
-							nextKey = temp1 + 1;
+							nextKey = aboveIndex + 1;
 						}
 					}
 				}
 			}
-			else if(rowIndex == m_ColCount - 1)
+			else if(colIndex == m_ColCount - 1)
 			{
 				if(m_MyKey[index - 1] == 0)
 				{
@@ -101,28 +101,28 @@ namespace Welrolio
 				}
 				else
 				{
-					int temp = index + m_ColCount;
-					int temp1 = index - m_ColCount;
-					if(temp < m_MyKey.Length)
+					int belowIndex = index + m_ColCount;
+					int aboveIndex = index - m_ColCount;
+					if(belowIndex < m_MyKey.Length)
 					{
-						if(m_MyKey[temp] == 0)
+						if(m_MyKey[belowIndex] == 0)
 						{
-							nextKey = temp;
+							nextKey = belowIndex;
 						}
-						else if(m_MyKey[temp - 1] == 0)
+						else if(m_MyKey[belowIndex - 1] == 0)
 						{
-							nextKey = temp - 1;
+							nextKey = belowIndex - 1;
 						}
 					}
-					if(temp1 >= 0)
+					if(aboveIndex >= 0)
 					{
-						if(m_MyKey[temp1] == 0)
+						if(m_MyKey[aboveIndex] == 0)
 						{
-							nextKey = temp1;
+							nextKey = aboveIndex;
 						}
-						else if(m_MyKey[temp1 - 1] == 0)
+						else if(m_MyKey[aboveIndex - 1] == 0)
 						{
-							nextKey = temp1 - 1;
+							nextKey = aboveIndex - 1;
 						}
 					}
 				}
@@ -139,36 +139,36 @@ namespace Welrolio
 				}
 				else
 				{
-					int temp = index + m_ColCount;
-					int temp1 = index - m_ColCount;
-					if(temp < m_MyKey.Length)
+					int belowIndex = index + m_ColCount;
+					int aboveIndex = index - m_ColCount;
+					if(belowIndex < m_MyKey.Length)
 					{
-						if(m_MyKey[temp] == 0)
+						if(m_MyKey[belowIndex] == 0)
 						{
-							nextKey = temp;
+							nextKey = belowIndex;
 						}
-						else if(m_MyKey[temp - 1] == 0)
+						else if(m_MyKey[belowIndex - 1] == 0)
 						{
-							nextKey = temp - 1;
+							nextKey = belowIndex - 1;
 						}
-						else if(m_MyKey[temp + 1] == 0)
+						else if(m_MyKey[belowIndex + 1] == 0)
 						{
-							nextKey = temp + 1;
+							nextKey = belowIndex + 1;
 						}
 					}
-					if(temp1 >= 0)
+					if(aboveIndex >= 0)
 					{
-						if(m_MyKey[temp1] == 0)
+						if(m_MyKey[aboveIndex] == 0)
 						{
-							nextKey = temp1;
+							nextKey = aboveIndex;
 						}
-						else if(m_MyKey[temp1 - 1] == 0)
+						else if(m_MyKey[aboveIndex - 1] == 0)
 						{
-							nextKey = temp1 - 1;
+							nextKey = aboveIndex - 1;
 						}
-						else if(m_MyKey[temp1 + 1] == 0)
+						else if(m_MyKey[aboveIndex + 1] == 0)
 						{
-							nextKey = temp1 + 1;
+							nextKey = aboveIndex + 1;
 						}
 					}
 				}
@@ -178,9 +178,9 @@ namespace Welrolio
 			{
 				return;
 			}
-			colIndex = nextKey / m_ColCount;
-			rowIndex = nextKey % m_ColCount;
-			m_MoveTrans[m_MyKey[index] - 1].DOAnchorPos(new Vector2(rowIndex * m_Distance.x,-colIndex * m_Distance.y) + m_RegionPos,0.1f);
+			rowIndex = nextKey / m_ColCount;
+			colIndex = nextKey % m_ColCount;
+			m_MoveTrans[m_MyKey[index] - 1].DOAnchorPos(new Vector2(colIndex * m_Distance.x,-rowIndex * m_Distance.y) + m_RegionPos,0.1f);
 			m_MyKey[nextKey] = m_MyKey[index];
 			m_MyKey[index] = 0;
 
@@ -203,9 +203,9 @@ namespace Welrolio
 				{
 					continue;
 				}
-				int rowIndex = pieceIndex % (m_ColCount - 1) + 1;
-				int colIndex = pieceIndex / (m_ColCount - 1);
-				m_MoveTrans[pieceIndex].anchoredPosition = new Vector2(rowIndex * m_Distance.x,-colIndex * m_Distance.y) + m_RegionPos;
+				int colIndex = pieceIndex % (m_ColCount - 1) + 1;
+				int rowIndex = pieceIndex / (m_ColCount - 1);
+				m_MoveTrans[pieceIndex].anchoredPosition = new Vector2(colIndex * m_Distance.x,-rowIndex * m_Distance.y) + m_RegionPos;
 				pieceIndex++;
 			}
 			base.LockOpen();
@@ -221,10 +221,10 @@ namespace Welrolio
 				{
 					continue;
 				}
-				int rowIndex = pieceIndex % (m_ColCount - 1) + 1;
-				int colIndex = pieceIndex / (m_ColCount - 1);
-				Debug.Log("i " + i + "rowIndex" + rowIndex + "colIndex" + colIndex + "m_initKey[i]" + m_initKey[i]);
-				m_MoveTrans[m_initKey[i] - 1].anchoredPosition = new Vector2(rowIndex * m_Distance.x,-colIndex * m_Distance.y) + m_RegionPos;
+				int colIndex = pieceIndex % (m_ColCount - 1) + 1;
+				int rowIndex = pieceIndex / (m_ColCount - 1);
+				Debug.Log("i " + i + "colIndex" + colIndex + "rowIndex" + rowIndex + "m_initKey[i]" + m_initKey[i]);
+				m_MoveTrans[m_initKey[i] - 1].anchoredPosition = new Vector2(colIndex * m_Distance.x,-rowIndex * m_Distance.y) + m_RegionPos;
 				pieceIndex++;
 			}
 		}

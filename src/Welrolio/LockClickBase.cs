@@ -25,9 +25,9 @@ namespace Welrolio
 					for (int i = 0; i < m_Triggers.Length; i++)
 					{
 						m_Triggers[i].raycastTarget = false;
-						int temp = i;
+						int triggerIndex = i;
 						m_Triggers[i].DOColor(Color.black, 0.1f).SetLoops(4,LoopType.Yoyo).OnComplete(delegate {
-							m_Triggers[temp].raycastTarget = true;
+							m_Triggers[triggerIndex].raycastTarget = true;
 						});
 					}
 				}

@@ -46,8 +46,8 @@ namespace Welrolio
 			for (int i = 0; i < m_Infos.Length; i++)
 			{
 				Vector2 pos = m_Infos[i].m_VerticalLayout.position;
-				Vector2 tempScale = m_Infos[i].m_VerticalLayout.sizeDelta;
-				Vector2 offset = new Vector2(tempScale.x * scale.x * 0.5f,m_Infos[i].m_VerticalLayout.sizeDelta.y * scale.y * 0.75f);
+				Vector2 size = m_Infos[i].m_VerticalLayout.sizeDelta;
+				Vector2 offset = new Vector2(size.x * scale.x * 0.5f,m_Infos[i].m_VerticalLayout.sizeDelta.y * scale.y * 0.75f);
 
 				m_Infos[i].m_MinPos = pos - offset;
 				m_Infos[i].m_MaxPos = pos + offset;

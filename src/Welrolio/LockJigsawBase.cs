@@ -26,14 +26,14 @@ namespace Welrolio
 			Init();
 		}
 
-		public override void Init(params string[] paramter)
+		public override void Init(params string[] parameters)
 		{
 			m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
 			for (int i = 0; i < m_Parts.Length; i++)
 			{
 				m_Parts[i].Init();
 			}
-			base.Init(paramter);
+			base.Init(parameters);
 		}
 
 		protected override void OpenInit()

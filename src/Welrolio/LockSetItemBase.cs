@@ -16,8 +16,7 @@ namespace Welrolio
             m_MyKey = new int[m_Triggers.Length];
             for (int i = 0; i < m_MyKey.Length; i++)
             {
-                int temp = GameDataManager.GetMissionData(m_OpreationName + "Set" + i, -1);
-                m_MyKey[i] = temp;
+                m_MyKey[i] = GameDataManager.GetMissionData(m_OpreationName + "Set" + i, -1);
             }
             if (m_CanGet)
             {
@@ -54,18 +53,18 @@ namespace Welrolio
                 {
                     return;
                 }
-                string temp = m_Bag.m_SelectedItem.m_Info.m_ItemName;
+                string selectedName = m_Bag.m_SelectedItem.m_Info.m_ItemName;
                 int i = 0;
-                bool isEqule = false;
+                bool found = false;
                 for (; i < m_ItemNames.Length; i++)
                 {
-                    if (m_ItemNames[i] == temp)
+                    if (m_ItemNames[i] == selectedName)
                     {
-                        isEqule = true;
+                        found = true;
                         break;
                     }
                 }
-                if (!isEqule)
+                if (!found)
                 {
                     return;
                 }

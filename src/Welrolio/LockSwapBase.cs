@@ -56,14 +56,14 @@ namespace Welrolio
                 m_Texts[index].text = m_MyKey[index].ToString();
                 m_Triggers[m_NowSelect].color = Color.white;
                 m_NowSelect = -1;
-                string m_key = string.Empty;
+                string key = string.Empty;
                 for (int i = 0; i < m_MyKey.Length; i++)
                 {
-                    m_key += m_MyKey[i];
+                    key += m_MyKey[i];
                 }
                 for (int i = 0; i < m_Keys.Length; i++)
                 {
-                    if (m_Keys[i] == m_key)
+                    if (m_Keys[i] == key)
                     {
                         LockOpen();
                         return;

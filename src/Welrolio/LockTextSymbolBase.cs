@@ -80,8 +80,7 @@ namespace Welrolio
                         i++;
                     }
                     i--;
-                    double temp = Convert.ToDouble(str);
-                    m.Push(temp);
+                    m.Push(Convert.ToDouble(str));
 
                 }
                 else if (s.Count.Equals(0) || s.Peek().Equals('(')) //运算符栈为空||栈顶元素是“（”
@@ -93,8 +92,7 @@ namespace Welrolio
                     double num2 = m.Pop();
                     double num1 = m.Pop();
                     Char oper = s.Pop();
-                    double temp = Operat(num1, num2, oper);
-                    m.Push(temp);
+                    m.Push(Operat(num1, num2, oper));
                     i--;
                 }
             }
@@ -188,36 +186,36 @@ namespace Welrolio
                 }
 
             }
-            string[] s = exp.Split('=');
+            string[] sides = exp.Split('=');
 
-            if (s.Length == 2)
+            if (sides.Length == 2)
             {
-                double a=0;
-                double b=0;
-                if (isNumber(s[0]))
+                double left=0;
+                double right=0;
+                if (isNumber(sides[0]))
                 {
-                    a = double.Parse(s[0]);
+                    left = double.Parse(sides[0]);
                 }
                 else
                 {
-                    Read(s[0]);
-                    double r = PopStack();
-                    a = double.Parse(r.ToString());
+                    Read(sides[0]);
+                    double leftResult = PopStack();
+                    left = double.Parse(leftResult.ToString());
                 }
-                Debug.Log(a);
-                if (isNumber(s[1]))
+                Debug.Log(left);
+                if (isNumber(sides[1]))
                 {
-                    b = double.Parse(s[1]);
+                    right = double.Parse(sides[1]);
                 }
                 else
                 {
-                    Read(s[1]);
-                    int cc = -1;
-                    int.TryParse(PopStack().ToString(),out cc);
-                    b = cc;
+                    Read(sides[1]);
+                    int rightResult = -1;
+                    int.TryParse(PopStack().ToString(),out rightResult);
+                    right = rightResult;
                 }
-                Debug.Log(b);
-                if (b==a)
+                Debug.Log(right);
+                if (right==left)
                 {
                     return true;
                 }

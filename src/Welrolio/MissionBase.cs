@@ -108,9 +108,9 @@ namespace Welrolio
             MissionManager.Instance.ClosePanel();
         }
 
-        public void Btn_GoToMission(int Missionindex)
+        public void Btn_GoToMission(int MissionIndex)
         {
-            GameManager.Instance.GoTo(Missionindex, true);
+            GameManager.Instance.GoTo(MissionIndex, true);
         }
 
         public void Btn_DeleteItemName(string itemName)

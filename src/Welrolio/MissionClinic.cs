@@ -87,8 +87,8 @@ namespace Welrolio
             if (m_Bag.IsSelect(ItemName.Welrolio_Clinic_Thermometer))
             {
                 m_Bag.UseItem(true);
-                float a = GameDataManager.GetMissionData("WelrolioClinicThermometer", 0f);
-                if (a > 37.9f && a < 40.1f)
+                float temperature = GameDataManager.GetMissionData("WelrolioClinicThermometer", 0f);
+                if (temperature > 37.9f && temperature < 40.1f)
                 {
                     GameDataManager.SaveOperationData(OperationName.AlClinicUsedThermometer);
                     Window_Chat.ChargeStartChat("10014", () =>
@@ -102,7 +102,7 @@ namespace Welrolio
                         m_upGlassDoorChat.raycastTarget = false;
                         m_reagentChat.raycastTarget = true;
                     }, false);
-                }else if(a >36.49f && a < 38.1f)
+                }else if(temperature >36.49f && temperature < 38.1f)
                 {
                     GameDataManager.SaveOperationData(OperationName.AlClinicUsedThermometer);
                     Window_Chat.ChargeStartChat("10056", () =>
@@ -117,7 +117,7 @@ namespace Welrolio
                         m_reagentChat.raycastTarget = true;
                     }, false);
                 }
-                else if (a >= 40.1f)
+                else if (temperature >= 40.1f)
                 {
                     Window_Chat.ChargeStartChat("10049", ()=> {
                         GameDataManager.SaveMissionData("WelrolioClinicThermometer", "0.1");

@@ -17,7 +17,7 @@ namespace Welrolio
         /// </summary>
         public string m_OpenPopName = string.Empty;
 
-        public virtual void Init(params string[] paramter)
+        public virtual void Init(params string[] parameters)
         {
             gameObject.SetActive(false);
         }

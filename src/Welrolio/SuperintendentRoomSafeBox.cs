@@ -108,7 +108,7 @@ namespace Welrolio
 
         public void CheckUpLock()
         {
-            if (!m_LockOpend)
+            if (!m_LockOpened)
             {
                 for (int i = 0; i < m_MyKey.Length; i++)
                 {
