@@ -65,7 +65,7 @@ namespace Welrolio
                 m_roomDoorImage.raycastTarget = true;
                 m_comeUpEnterChat.raycastTarget = false;
                 m_diningEnterChat.raycastTarget = false;
-                if (!GameDataManager.GetOpreationData("WatchChat" + 10024))
+                if (!GameDataManager.GetOpreationData("WatchChat10024"))
                 {
                     m_opposite.Btn_Open();
                     Window_Chat.ChargeStartChat("10024", () =>
@@ -465,7 +465,7 @@ namespace Welrolio
 
         public void OnClickOpenOppositeRoom()
         {
-            if (!GameDataManager.GetOpreationData("WatchChat" + 10024))
+            if (!GameDataManager.GetOpreationData("WatchChat10024"))
             {
                 UIRoot.Instance.ShowTop("531");
             }

@@ -69,11 +69,11 @@ namespace Welrolio
             }
             for (int i = 0; i < m_activeTrue.Length; i++)
             {
-                m_activeTrue[i].gameObject.SetActive(true);
+                m_activeTrue[i].SetActive(true);
             }
             for (int i = 0; i < m_activeFlase.Length; i++)
             {
-                m_activeFlase[i].gameObject.SetActive(false);
+                m_activeFlase[i].SetActive(false);
             }
         }
 
@@ -114,11 +114,11 @@ namespace Welrolio
             }
             for (int i = 0; i < m_activeTrue.Length; i++)
             {
-                m_activeTrue[i].gameObject.SetActive(true);
+                m_activeTrue[i].SetActive(true);
             }
             for (int i = 0; i < m_activeFlase.Length; i++)
             {
-                m_activeFlase[i].gameObject.SetActive(false);
+                m_activeFlase[i].SetActive(false);
             }
 
             if (m_isClosePane)

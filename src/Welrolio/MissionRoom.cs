@@ -26,14 +26,14 @@ namespace Welrolio{
 				} else {
 					RepairLadder();
 				}
-			} else if (GameDataManager.GetOpreationData ("AlRoomLadderUp") && !GameDataManager.GetOpreationData ("WatchChat" + 10009)) {
+			} else if (GameDataManager.GetOpreationData ("AlRoomLadderUp") && !GameDataManager.GetOpreationData ("WatchChat10009")) {
 				RepairLadder();
 			} else if (GameDataManager.GetOpreationData ("WelrolioClinicGetBlade") && !GameDataManager.GetOpreationData ("RoomNoteBookPanelStar")) {
 				m_doorAnyChat.raycastTarget = false;
 				Window_Chat.ChargeStartChat ("10091", null, true);
-			} else if (GameDataManager.GetOpreationData ("WatchChat" + 10018)) {
+			} else if (GameDataManager.GetOpreationData ("WatchChat10018")) {
 				m_doorImage.Visiable ();
-			} else if (GameDataManager.GetOpreationData ("WatchChat" + 10009)) {
+			} else if (GameDataManager.GetOpreationData ("WatchChat10009")) {
 				if (GameDataManager.GetOpreationData ("WelrolioClinicGetBlade") && !GameDataManager.GetOpreationData ("WelrolioUseWorkshopKey")) {
 					m_doorImage.InVisiable ();
 					m_doorAnyChat.raycastTarget = false;
@@ -48,17 +48,17 @@ namespace Welrolio{
 		}
 
 		public void OnClickStar(){
-			Window_Chat.ChargeStartChat ("10017", new System.Action(() => {
+			Window_Chat.ChargeStartChat ("10017", () => {
 				RepairLadder ();
-			}), false);
+			}, false);
 		}
 
 		public void OnClickShade(){
 			UIRoot.Instance.m_shadeImage.Hide ();
 			CoroutineManager.Instance.DelayStart (1f, () => {
-				Window_Chat.ChargeStartChat ("10018", new System.Action (() => {
+				Window_Chat.ChargeStartChat ("10018", () => {
 					UIRoot.Instance.m_shadeImage.raycastTarget = false;
-				}), false);
+				}, false);
 			});
 		}
 
@@ -104,22 +104,22 @@ namespace Welrolio{
 				WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).gameObject.SetActive (true);
 				if (GameDataManager.GetOpreationData ("AlAWorkshopStoveGetKey")) {
 					Debug.Log ("2020---MissionRoom----RepairLadderOver-----6");
-					Window_Chat.ChargeStartChat ("10074", new System.Action (() => {
+					Window_Chat.ChargeStartChat ("10074", () => {
 						m_doorImage.Hide ();
 						m_doorAnyChat.raycastTarget = false;
-					}), true);
+					}, true);
 				} else if (GameDataManager.GetOpreationData ("WelrolioClinicGetBlade")) {
 					Debug.Log ("2020---MissionRoom----RepairLadderOver-----7");
-					Window_Chat.ChargeStartChat ("10018", new System.Action (() => {
+					Window_Chat.ChargeStartChat ("10018", () => {
 						m_doorImage.Show ();
 						m_doorAnyChat.raycastTarget = true;
-					}), true);
+					}, true);
 				} else {
 					Debug.Log ("2020---MissionRoom----RepairLadderOver-----8");
-					Window_Chat.ChargeStartChat ("10009", new System.Action (() => {
+					Window_Chat.ChargeStartChat ("10009", () => {
 						m_doorImage.Show ();
 						m_doorAnyChat.raycastTarget = true;
-					}), true);
+					}, true);
 				}
 			};
 		}
@@ -133,9 +133,9 @@ namespace Welrolio{
 					} else if(m_Bag.IsSelect ("Welrolio_Workshop_Key")){
 						m_Bag.DeleteItem ("Welrolio_Workshop_Key");
 						GameDataManager.SaveOperationData ("AlRoomUseWorkshopKey");
-						Window_Chat.ChargeStartChat ("10088", new System.Action (() => {
+						Window_Chat.ChargeStartChat ("10088", () => {
 							base.Btn_OnClickBack (missionName);
-						}), true);
+						}, true);
 					}else{
 						UIRoot.Instance.ShowTop ("533");
 					}

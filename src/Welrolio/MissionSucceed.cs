@@ -15,13 +15,13 @@ namespace Welrolio
     public class MissionSucceed : MissionBase
     {
         /// <summary>
-        /// Two waveform strips scrolled together; BeginRecor's reset puts strip 1 exactly one
+        /// Two waveform strips scrolled together; BeginRecord's reset puts strip 1 exactly one
         /// strip-0 width to the right of strip 0.
         /// </summary>
         public Image[] m_recordWaveformImage;
         public Image m_recordImage;
         /// <summary>
-        /// Kept so StopRecor can kill the endless loop; it stays null until BeginRecor has run.
+        /// Kept so StopRecord can kill the endless loop; it stays null until BeginRecord has run.
         /// </summary>
         public Sequence recorSeq;
 
@@ -62,7 +62,7 @@ namespace Welrolio
         }
 
 
-        void BeginRecor()
+        void BeginRecord()
         {
             m_recordImage.SetActive(true);
             // Each loop slides strip 0 left by its own width and strip 1 to x = 0 over 10 seconds,
@@ -88,11 +88,11 @@ namespace Welrolio
                 m_recordWaveformImage[1].rectTransform.DOLocalMoveX(
                     m_recordWaveformImage[0].rectTransform.sizeDelta.x, 0).SetEase(Ease.Linear);
             });
-            // -1 loops forever, so StopRecor must be called to end it.
+            // -1 loops forever, so StopRecord must be called to end it.
             recorSeq.SetLoops(-1, LoopType.Restart);
         }
 
-        void StopRecor()
+        void StopRecord()
         {
             // Kill(false) stops without jumping to the end, so the strips stay where they were
             // when the panel hides.
@@ -124,10 +124,10 @@ namespace Welrolio
                 // and stops in its callback.
                 Window_Chat.ChargeStartChat("10197", () =>
                 {
-                    BeginRecor();
+                    BeginRecord();
                     Window_Chat.ChargeStartChat("10198", () =>
                     {
-                        StopRecor();
+                        StopRecord();
                         Window_Chat.ChargeStartChat("10199", () =>
                         {
 
@@ -201,9 +201,9 @@ namespace Welrolio
                     // A final fade-in; the mission flags are saved only once it completes.
                     m_shadeImage.Show().OnComplete(() =>
                     {
-                        // Clears the last-mission record and stores the pass flag before the
-                        // game-over panel appears.
-                        GameDataManager.LastMission = 0;
+                        // Points the last-mission record back at the inlet and stores the pass
+                        // flag before the game-over panel appears.
+                        GameDataManager.LastMission = (int)MissionName.MissionInlet;
                         GameDataManager.SaveSetting("AlPassMission", "1");
                         // ShowGameOver fades the shade in again and activates the panel only when
                         // that fade completes.

@@ -30,10 +30,10 @@ namespace Welrolio
         {
             for (int i = 0; i < m_MoveTrans.Length; i++)
             {
-                Vector2 distance = (float)m_Key[i] * -m_Distance;
+                Vector2 distance = m_Key[i] * -m_Distance;
                 if (i >= m_MoveTrans.Length / 2)
                 {
-                    distance = (float)m_Key[i] * m_Distance;
+                    distance = m_Key[i] * m_Distance;
                 }
 
                 m_MoveTrans[i].anchoredPosition += distance;
@@ -142,10 +142,10 @@ namespace Welrolio
                 }
                 else
                 {
-                    Vector2 distance = (float)m_MyKey[i] * -m_Distance;
+                    Vector2 distance = m_MyKey[i] * -m_Distance;
                     if (i >= m_MoveTrans.Length / 2)
                     {
-                        distance = (float)m_MyKey[i] * m_Distance;
+                        distance = m_MyKey[i] * m_Distance;
                     }
 
                     m_MoveTrans[i].DOAnchorPos(m_RegionPos[i] + distance, 0.1f);
@@ -166,10 +166,10 @@ namespace Welrolio
             if (m_MyKey[index] == 0)
             {
                 m_MyKey[index] = ++m_MyKey[index] % m_MaxKey;
-                Vector2 distance = (float)m_MyKey[index] * -m_Distance;
+                Vector2 distance = m_MyKey[index] * -m_Distance;
                 if (index >= m_MoveTrans.Length / 2)
                 {
-                    distance = (float)m_MyKey[index] * m_Distance;
+                    distance = m_MyKey[index] * m_Distance;
                 }
 
                 m_MoveTrans[index].DOAnchorPos(m_RegionPos[index] + distance, 0.1f);
@@ -193,10 +193,10 @@ namespace Welrolio
                 }
                 else
                 {
-                    Vector2 distance = (float)m_MyKey[i] * -m_Distance;
+                    Vector2 distance = m_MyKey[i] * -m_Distance;
                     if (i >= m_MoveTrans.Length / 2)
                     {
-                        distance = (float)m_Key[i] * m_Distance;
+                        distance = m_Key[i] * m_Distance;
                     }
 
                     m_MoveTrans[i].DOAnchorPos(m_RegionPos[i] + distance, 0.1f);

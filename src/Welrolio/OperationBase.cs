@@ -138,7 +138,7 @@ namespace Welrolio
         
         public virtual void CompleteTween()
         {
-            if (m_beginSound > 0)
+            if (m_beginSound > SoundName.nullbgm)
             {
                 SoundManager.Instance.PlayEffect(m_beginSound);
             }

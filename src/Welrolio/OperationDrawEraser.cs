@@ -36,7 +36,7 @@ namespace Welrolio
 
         /// <summary>
         /// Brush size in texture pixels; InitTex halves it into m_radius, so the default 80 gives
-        /// radius 40 and m_sqrtRadius 1600.
+        /// radius 40 and m_sqrRadius 1600.
         /// </summary>
         public int m_BrushScale = 80;
 
@@ -56,7 +56,7 @@ namespace Welrolio
 
         protected int m_halfRadius;
 
-        protected int m_sqrtRadius;
+        protected int m_sqrRadius;
 
         /// <summary>
         /// Sum of alpha over every pixel of the source texture, built up in InitTex; it is the 100%
@@ -145,9 +145,9 @@ namespace Welrolio
             // 10000, a Draw sum of 8000 gives 0.8, above 0.75, and completes; an Eraser sum of
             // 2000 gives 0.2, below 0.25, and completes.
             float alpha = 0;
-            for (int i = 0; i < this.m_nowTex.width; i++)
+            for (int i = 0; i < m_nowTex.width; i++)
             {
-                for (int j = 0; j < this.m_nowTex.height; j++)
+                for (int j = 0; j < m_nowTex.height; j++)
                 {
                     alpha += m_nowTex.GetPixel(i, j).a;
                 }
@@ -216,7 +216,7 @@ namespace Welrolio
         {
             m_radius = m_BrushScale / 2;
             m_halfRadius = m_radius / 2;
-            m_sqrtRadius = m_radius * m_radius;
+            m_sqrRadius = m_radius * m_radius;
             m_trans = transform as RectTransform;
             m_halfSizedelta = m_trans.sizeDelta / 2;
             m_canvas = UIRoot.Instance.m_Canvas;
@@ -231,16 +231,16 @@ namespace Welrolio
             // The opposite method fills the starting texture: Eraser copies every pixel with alpha
             // 0, so Draw mode starts blank, while Draw copies it whole, so Eraser mode starts
             // full.
-            DrawTypeDelegate p_def;
+            DrawTypeDelegate fillMethod;
             if (m_DrawType == DrawType.Draw)
             {
                 m_DrawTypeMethod = Draw;
-                p_def = Eraser;
+                fillMethod = Eraser;
             }
             else
             {
                 m_DrawTypeMethod = Eraser;
-                p_def = Draw;
+                fillMethod = Draw;
             }
             m_Image = GetComponent<Image>();
             m_regionTex = m_Image.sprite.texture;
@@ -253,7 +253,7 @@ namespace Welrolio
                 {
                     Color color = m_regionTex.GetPixel(i, j);
                     m_maxAlpha += color.a;
-                    p_def(ref i, ref j, color);
+                    fillMethod(ref i, ref j, color);
                 }
             }
 
@@ -289,14 +289,14 @@ namespace Welrolio
             // -128 maps to column 0.
             int centerX = (int)((position.x + m_halfSizedelta.x) * m_Ratio.x);
             int centerY = (int)((position.y + m_halfSizedelta.y) * m_Ratio.y);
-            int separateX = m_nowTex.width - 1;
+            int lastColumn = m_nowTex.width - 1;
             for (int x = -m_radius; x <= m_radius; x++)
             {
                 int posX = centerX + x;
                 // Column 0 and the last column are never painted, because of the check below and
                 // posX > 0. Row 0 is skipped too, because posY > 0. Only pixels with x squared
-                // plus y squared below m_sqrtRadius are changed.
-                if (posX >= separateX)
+                // plus y squared below m_sqrRadius are changed.
+                if (posX >= lastColumn)
                 {
                     break;
                 }
@@ -304,7 +304,7 @@ namespace Welrolio
                 {
                     for (int y = -m_radius; y <= m_radius; y++)
                     {
-                        if (x * x + y * y < m_sqrtRadius)
+                        if (x * x + y * y < m_sqrRadius)
                         {
                             int posY = centerY + y;
                             if (posY >= m_nowTex.height)
@@ -331,12 +331,12 @@ namespace Welrolio
         {
             int centerX = (int)((position.x + m_halfSizedelta.x) * m_Ratio.x);
             int centerY = (int)((position.y + m_halfSizedelta.y) * m_Ratio.y);
-            int separateX = m_nowTex.width - 1;
+            int lastColumn = m_nowTex.width - 1;
             for (int x = centerX - m_radius; x <= centerX + m_radius; x++)
             {
                 for (int y = centerY - m_radius; y <= centerY + m_radius; y++)
                 {
-                    if (x >= separateX || y >= m_nowTex.height)
+                    if (x >= lastColumn || y >= m_nowTex.height)
                     {
                         break;
                     }

@@ -40,9 +40,9 @@ namespace Welrolio
         public override void OnDrag(PointerEventData eventData)
         {
             base.OnDrag(eventData);
-            Vector2 offse = m_NowPos - m_RegionPos;
-            float absX = Mathf.Abs(offse.x);
-            float absY = Mathf.Abs(offse.y);
+            Vector2 offset = m_NowPos - m_RegionPos;
+            float absX = Mathf.Abs(offset.x);
+            float absY = Mathf.Abs(offset.y);
             if (absX > m_MinMoveDis || absY > m_MinMoveDis)
             {
                 if (absX > absY)
@@ -58,9 +58,9 @@ namespace Welrolio
         }
         public override void OnEndDrag(PointerEventData eventData)
         {
-            Vector2 offse = m_NowPos - m_RegionPos;
-            float absX = Mathf.Abs(offse.x);
-            float absY = Mathf.Abs(offse.y);
+            Vector2 offset = m_NowPos - m_RegionPos;
+            float absX = Mathf.Abs(offset.x);
+            float absY = Mathf.Abs(offset.y);
             if (absX > absY)
             {
                 if (absX < m_MinMoveDis)
@@ -72,7 +72,7 @@ namespace Welrolio
                 }
                 else
                 {
-                    if (offse.x > 0)
+                    if (offset.x > 0)
                     {
                         ++m_NowColIndex;
                         m_RegionPos.x += m_OffsetDis;
@@ -102,7 +102,7 @@ namespace Welrolio
                 }
                 else
                 {
-                    if (offse.y > 0)
+                    if (offset.y > 0)
                     {
                         --m_NowRowIndex;
                         m_RegionPos.y += m_OffsetDis;

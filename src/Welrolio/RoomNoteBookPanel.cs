@@ -18,14 +18,14 @@ namespace Welrolio {
 				m_card.gameObject.SetActive (true);
 			}
 		}
-		private void allPagePanel(){
+		private void HideAllPagePanels(){
 			for (int i = 0; i < m_pagePanel.Length; i++) {
 				m_pagePanel [i].SetActive (false);
 			}
 		}
 		public void OnClickUpPage(){
 			if (m_pageIndex > 0) {
-				allPagePanel ();
+				HideAllPagePanels ();
 				m_pageIndex--;
 				m_pagePanel [m_pageIndex].SetActive (true);
 				UpdatePage ();
@@ -34,7 +34,7 @@ namespace Welrolio {
 
 		public void OnClickNextPage(){
 			if (m_pageIndex < m_pagePanel.Length -1 ) {
-				allPagePanel ();
+				HideAllPagePanels ();
 				m_pageIndex++;
 				m_pagePanel [m_pageIndex].SetActive (true);
 				UpdatePage ();
@@ -56,22 +56,22 @@ namespace Welrolio {
 		}
 
 		public void OnClickStar(){
-			Window_Bag temp = WindowManager.Instance.GetWindow<Window_Bag> (WindowName.Window_Bag);
-			temp.DeleteItem ("Welrolio_Prisonroom_notebook");
+			Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag> (WindowName.Window_Bag);
+			bag.DeleteItem ("Welrolio_Prisonroom_notebook");
 			((MissionRoom)MissionManager.Instance.m_MissionNow).OnClickStar ();
 		}
 
 		public void OnClickNotItemTip(){
-			Window_Bag temp = WindowManager.Instance.GetWindow<Window_Bag> (WindowName.Window_Bag);
-			if (temp.IsSelect ("Welrolio_Prisonroom_paper")) {
-				temp.DeleteItem ("Welrolio_Prisonroom_paper");
+			Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag> (WindowName.Window_Bag);
+			if (bag.IsSelect ("Welrolio_Prisonroom_paper")) {
+				bag.DeleteItem ("Welrolio_Prisonroom_paper");
 				GameDataManager.SaveOperationData ("AlRoomUseCardPaper");
 				m_notItemTip.raycastTarget = false;
 				m_card.gameObject.SetActive (true);
 			} else {
 				int index = Random.Range (0, 3);
-				string[] strings = new string[] { "10078", "10079", "10080" };
-				Window_Chat.ChargeStartChatNoSave (strings [index]);
+				string[] chatIds = new string[] { "10078", "10079", "10080" };
+				Window_Chat.ChargeStartChatNoSave (chatIds [index]);
 			}
 		}
 	}

@@ -21,7 +21,7 @@ namespace Welrolio
 
         public void OnClickOverlookPop(int index)
         {
-            if (GameDataManager.GetOpreationData("WatchChat" + 10024))
+            if (GameDataManager.GetOpreationData("WatchChat10024"))
             {
                 m_overLock[index].Btn_Open();
             }
