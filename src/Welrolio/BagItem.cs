@@ -50,7 +50,7 @@ namespace Welrolio
         {
             m_Trigger.sprite = m_bgSprite[0];
             m_OutLine.enabled = false;
-            m_IconTrans.localScale = new Vector3(1, 1, 1);
+            m_IconTrans.localScale = Vector3.one;
         }
 
         public void Select()

@@ -44,7 +44,7 @@ namespace Welrolio
 				int tempKey = m_MyKey[chooseIndex];
 				m_Triggers[chooseIndex].sprite = m_spriste [m_MyKey [index]];
 				m_Triggers[index].sprite = m_spriste [m_MyKey [chooseIndex]];
-				m_Triggers[chooseIndex].ShowColour(new Color (1,1, 1, 1));
+				m_Triggers[chooseIndex].ShowColour(Color.white);
 
 				m_FullTriggers[chooseIndex].sprite = m_spriste [m_MyKey [index]];
 				m_FullTriggers[index].sprite = m_spriste [m_MyKey [chooseIndex]];
@@ -66,7 +66,7 @@ namespace Welrolio
 
 		public override void LockReset ()
 		{
-			if(chooseIndex!=-1){m_Triggers[chooseIndex].ShowColour(new Color (1, 1, 1, 1));}
+			if(chooseIndex!=-1){m_Triggers[chooseIndex].ShowColour(Color.white);}
 			chooseIndex = -1;
 			if (m_initKey != null) {
 				m_initKey.CopyTo (m_MyKey, 0);

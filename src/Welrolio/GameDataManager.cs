@@ -80,9 +80,9 @@ namespace Welrolio
             set
             {
                 SaveSetting("Gold", value.ToString());
-                Window_Common window_Common = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
-                if (window_Common != null)
-                    window_Common.RefreshToalGold();
+                Window_Common common = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
+                if (common != null)
+                    common.RefreshToalGold();
             }
         }
 
@@ -213,7 +213,7 @@ namespace Welrolio
             InitBagItemDic();
             InitChatsData();
             InitTipData();
-            IniSkipData();
+            InitSkipData();
         }
 
         /// <summary>
@@ -297,10 +297,10 @@ namespace Welrolio
         /// </summary>
         public static void InitSettingData()
         {
-            SerializationDictionary<string, string> m_SettingObj = null;
+            SerializationDictionary<string, string> _SettingObj = null;
             try
             {
-                m_SettingObj = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileUtils.ReadFile(settingStr));
+                _SettingObj = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileUtils.ReadFile(settingStr));
             }
             catch (Exception e)
             {
@@ -308,13 +308,13 @@ namespace Welrolio
                 UIRoot.Instance.ShowFloatingText("设置存档损坏！", true);
             }
 
-            if (m_SettingObj == null)
+            if (_SettingObj == null)
             {
                 m_SettingDic = new Dictionary<string, string>();
             }
             else 
             {
-                m_SettingDic = m_SettingObj.ToDictionary();
+                m_SettingDic = _SettingObj.ToDictionary();
             }
         }
 
@@ -348,8 +348,8 @@ namespace Welrolio
             {
                 m_SettingDic.Add(Key, Value);
             }
-            string m_Json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_SettingDic));
-            FileUtils.WriteFile(settingStr, m_Json);
+            string _Json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_SettingDic));
+            FileUtils.WriteFile(settingStr, _Json);
         }
 
         /// <summary>
@@ -387,10 +387,10 @@ namespace Welrolio
         /// </summary>
         public static void InitBagData()
         {
-            SerializationList<string> m_ItemStr = null;
+            SerializationList<string> _BagList = null;
             try
             {
-                m_ItemStr = JsonUtility.FromJson<SerializationList<string>>(FileUtils.ReadFile(m_BagFileName));
+                _BagList = JsonUtility.FromJson<SerializationList<string>>(FileUtils.ReadFile(m_BagFileName));
             }
             catch (Exception e)
             {
@@ -398,13 +398,13 @@ namespace Welrolio
                 UIRoot.Instance.ShowFloatingText("道具存档信息损坏！", true);
             }
 
-            if (m_ItemStr == null)
+            if (_BagList == null)
             {
                 m_BagData = new List<string>();
             }
             else
             {
-                m_BagData = m_ItemStr.ToList();
+                m_BagData = _BagList.ToList();
             }
         }
         /// <summary>
@@ -413,8 +413,8 @@ namespace Welrolio
         public static void SaveGetBagData(string Key)
         {
             m_BagData.Add(Key);
-            string m_Json = JsonUtility.ToJson(new SerializationList<string>(m_BagData));
-            FileUtils.WriteFile(m_BagFileName, m_Json);
+            string _Json = JsonUtility.ToJson(new SerializationList<string>(m_BagData));
+            FileUtils.WriteFile(m_BagFileName, _Json);
         }
         /// <summary>
         /// 使用某个道具之后从背包删除
@@ -422,8 +422,8 @@ namespace Welrolio
         public static void SaveUseBagData(string Key)
         {
             m_BagData.Remove(Key);
-            string m_Json = JsonUtility.ToJson(new SerializationList<string>(m_BagData));
-            FileUtils.WriteFile(m_BagFileName, m_Json);
+            string _Json = JsonUtility.ToJson(new SerializationList<string>(m_BagData));
+            FileUtils.WriteFile(m_BagFileName, _Json);
         }
 
         /// <summary>
@@ -431,10 +431,10 @@ namespace Welrolio
         /// </summary>
         public static void InitMissionData()
         {
-            SerializationDictionary<string, string> m_MissionObj = null;
+            SerializationDictionary<string, string> _MissionObj = null;
             try
             {
-                m_MissionObj = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileUtils.ReadFile(m_MissionFileName));
+                _MissionObj = JsonUtility.FromJson<SerializationDictionary<string, string>>(FileUtils.ReadFile(m_MissionFileName));
             }
             catch (Exception e)
             {
@@ -442,12 +442,12 @@ namespace Welrolio
                 UIRoot.Instance.ShowFloatingText("关卡存档损坏！",true);
             }
 
-            if (m_MissionObj == null)
+            if (_MissionObj == null)
             {
                 m_MissionDic = new Dictionary<string, string>();
             }
             else {
-                m_MissionDic = m_MissionObj.ToDictionary();
+                m_MissionDic = _MissionObj.ToDictionary();
             }
         }
 
@@ -487,8 +487,8 @@ namespace Welrolio
                 m_MissionDic.Add(Key, value);
             }
 
-            string m_Json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_MissionDic));
-            FileUtils.WriteFile(m_MissionFileName, m_Json);
+            string _Json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_MissionDic));
+            FileUtils.WriteFile(m_MissionFileName, _Json);
         }
 
         /// <summary>
@@ -528,20 +528,20 @@ namespace Welrolio
         /// </summary>
         public static void DeleteLasetData()
         {
-            List<string> m_Keys = new List<string>();
+            List<string> _Keys = new List<string>();
             foreach (var item in m_MissionDic.Keys)
             {
                 if (GetOpreationData(item))
                 {
-                    m_Keys.Insert(0, item);
+                    _Keys.Insert(0, item);
                 }
                 Debug.Log("key = " + item);
             }
-            if (m_Keys.Count > 0)
+            if (_Keys.Count > 0)
             {
-                Debug.Log("list =" + m_Keys[0]);
-                UIRoot.Instance.ShowTopStr("删除"+m_Keys[0]);
-                SaveMissionData(m_Keys[0], "0");
+                Debug.Log("list =" + _Keys[0]);
+                UIRoot.Instance.ShowTopStr("删除"+_Keys[0]);
+                SaveMissionData(_Keys[0], "0");
             }
         }
 
@@ -561,8 +561,8 @@ namespace Welrolio
                 {
                     m_MissionDic.Add(Key, "1");
                 }
-                string m_Json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_MissionDic));
-                FileUtils.WriteFile(m_MissionFileName, m_Json);
+                string _Json = JsonUtility.ToJson(new SerializationDictionary<string, string>(m_MissionDic));
+                FileUtils.WriteFile(m_MissionFileName, _Json);
             }
         }
 
@@ -671,7 +671,7 @@ namespace Welrolio
         /// <summary>
         /// 初始化技能数据
         /// </summary>
-        public static void IniSkipData()
+        public static void InitSkipData()
         {
             SkipData value = null;
 

@@ -23,7 +23,7 @@ namespace Welrolio
             Application.runInBackground = true;
             AssetBundleManager.Instance.Init();
             //1.加载所有的AB包
-            foreach (AssetBundleNames item in System.Enum.GetValues(typeof(AssetBundleNames)))
+            foreach (AssetBundleNames item in Enum.GetValues(typeof(AssetBundleNames)))
             {
                 AssetBundleManager.Instance.LoadAssetBundleAsync(item);
             }
@@ -72,7 +72,7 @@ namespace Welrolio
         /// 显示主界面
         /// </summary>
         /// <param name="call"></param>
-        public void ShowStartAnim(System.Action call)
+        public void ShowStartAnim(Action call)
         {
             Window_Start _Window_Start = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
             if (_Window_Start != null)

@@ -18,7 +18,7 @@ namespace Welrolio
                 {
                     m_Instance = GameManager.Instance.gameObject.AddComponent<HttpRequestManager>();
                 }
-                return HttpRequestManager.m_Instance;
+                return m_Instance;
             }
         }
 

@@ -17,17 +17,13 @@ namespace Welrolio
         public Image m_hintBgImage;
         public Image m_buttonObject;
 
-        public IllustrationOver()
-        {
-        }
-
         public void Open(int index)
         {
-            this.gameObject.SetActive(true);
+            gameObject.SetActive(true);
 
-            if (!string.IsNullOrEmpty(this.m_beginTextId))
+            if (!string.IsNullOrEmpty(m_beginTextId))
             {
-                UIRoot.Instance.ShowTop(this.m_beginTextId);
+                UIRoot.Instance.ShowTop(m_beginTextId);
             }
 
             isSkip = false;
@@ -35,9 +31,9 @@ namespace Welrolio
             UIRoot.Instance.ShowHideBagForCommon(false);
             StartShow(index);
 
-            for (int i = 0; i < this.m_topImage.Length; i++)
+            for (int i = 0; i < m_topImage.Length; i++)
             {
-                this.m_topImage[i].transform.SetAsLastSibling();
+                m_topImage[i].transform.SetAsLastSibling();
             }
 
             if(m_soundName > SoundName.nullbgm)
@@ -85,7 +81,7 @@ namespace Welrolio
                         textId = "10062";
                     }
 
-                    string temp = LanguageManager.Instance.GetText(textId);
+                    string subtitle = LanguageManager.Instance.GetText(textId);
 
                     if (m_NowIndex == m_IllustrationImage.Length - 1)
                     {
@@ -100,7 +96,7 @@ namespace Welrolio
                     }
 
                     m_subtitleText.text = string.Empty;
-                    this.m_subtitleText.DOText(temp, m_PerWordSpeed * temp.Length).OnComplete(() => {
+                    m_subtitleText.DOText(subtitle, m_PerWordSpeed * subtitle.Length).OnComplete(() => {
                         m_isChatOver = true;
                         m_IsTypeWord = false;
                     });
@@ -129,7 +125,7 @@ namespace Welrolio
         {
             if (m_IsTypeWord)
             {
-                this.m_subtitleText.DOComplete();
+                m_subtitleText.DOComplete();
             }
             else
             {
@@ -184,14 +180,14 @@ namespace Welrolio
                     m_IllustrationImage[i].m_image.Hide();
             }
             m_SkipImage.gameObject.SetActive(false);
-            string textId = LanguageManager.Instance.GetText("10281");
+            string hint = LanguageManager.Instance.GetText("10281");
             if (illustrationIndex == 0)
             {
-                textId = LanguageManager.Instance.GetText("10280");
+                hint = LanguageManager.Instance.GetText("10280");
             }
 
             m_hintText.text = string.Empty;
-            m_hintText.DOText(textId, m_PerWordSpeed * textId.Length * 10, true, ScrambleMode.None, null).OnComplete(() => {
+            m_hintText.DOText(hint, m_PerWordSpeed * hint.Length * 10).OnComplete(() => {
                 if (illustrationIndex != 0)
                 {
                     m_buttonObject.gameObject.SetActive(true);

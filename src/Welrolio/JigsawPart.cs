@@ -1,4 +1,5 @@
 using DG.Tweening;
+using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -10,7 +11,7 @@ namespace Welrolio
         public bool m_Complete { get; private set; }
         public LockJigsawBase m_Controller;
         public float m_MistakeValue = 10;
-        public UnityEngine.Vector2 m_RegionPos;
+        public Vector2 m_RegionPos;
         private string m_KeyName;
         public override void Init()
         {
@@ -20,7 +21,7 @@ namespace Welrolio
 
             if (GameDataManager.GetOpreationData(m_KeyName + "Complete"))
             {
-                Extension.Visiable(m_Trigger, false);
+                m_Trigger.Visiable(false);
                 m_Complete = true;
                 float x = GameDataManager.GetMissionData(m_KeyName + "PosX", m_trans.anchoredPosition.x);
                 float y = GameDataManager.GetMissionData(m_KeyName + "PosY", m_trans.anchoredPosition.y);
@@ -33,10 +34,10 @@ namespace Welrolio
                 {
                     return;
                 }
-                Extension.Visiable(m_Trigger, true);
+                m_Trigger.Visiable(true);
                 float x = GameDataManager.GetMissionData(m_KeyName + "PosX", m_trans.anchoredPosition.x);
                 float y = GameDataManager.GetMissionData(m_KeyName + "PosY", m_trans.anchoredPosition.y);
-                m_trans.anchoredPosition = new UnityEngine.Vector2(x, y);
+                m_trans.anchoredPosition = new Vector2(x, y);
             }
         }
 
@@ -64,9 +65,9 @@ namespace Welrolio
 
         public bool ChargeCorrect()
         {
-            if (UnityEngine.Mathf.Abs(m_trans.anchoredPosition.x - m_RegionPos.x) <= m_MistakeValue)
+            if (Mathf.Abs(m_trans.anchoredPosition.x - m_RegionPos.x) <= m_MistakeValue)
             {
-                if (UnityEngine.Mathf.Abs(m_trans.anchoredPosition.y - m_RegionPos.y) <= m_MistakeValue)
+                if (Mathf.Abs(m_trans.anchoredPosition.y - m_RegionPos.y) <= m_MistakeValue)
                 {
                     GameDataManager.SaveOperationData(m_KeyName + "Complete");
                     m_Trigger.raycastTarget = false;

@@ -208,7 +208,7 @@ namespace Welrolio
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                jo.Call<string>("fullVideo", System.Convert.ToInt32(0));
+                jo.Call<string>("fullVideo", 0);
             }
 
             if (!m_PopDic.ContainsKey(PopBase.name))

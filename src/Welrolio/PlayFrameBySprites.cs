@@ -75,8 +75,8 @@ namespace Welrolio
                     break;
                 case PlayFrameType.PingPong:
                     int direction = 1;
-                    int time2 = m_RepeatTime;
-                    for (int i = 0; time2 != 0;)
+                    int timesLeft = m_RepeatTime;
+                    for (int i = 0; timesLeft != 0;)
                     {
                         m_MyImage.sprite = m_SpriteList[i];
                         i += direction;
@@ -84,7 +84,7 @@ namespace Welrolio
                         {
                             direction = -direction;
                             i = Mathf.Clamp(i + 2 * direction, 0, m_SpriteList.Length - 1);
-                            --time2;
+                            --timesLeft;
                         }
                         yield return new WaitForSeconds(m_PlaySpd);
 

@@ -19,7 +19,7 @@ namespace Welrolio
 
 
 		//Bugly 第三方SDK集成
-		private static void inivteBugly()
+		private static void InitBugly()
 		{
 			BuglyAgent.EnableExceptionHandler();
 			BuglyAgent.PrintLog(LogSeverity.LogInfo, "Init the bugly sdk");

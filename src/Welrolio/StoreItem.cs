@@ -47,8 +47,7 @@ namespace Welrolio
         {
             var languageManager = LanguageManager.Instance;
             string tStr;
-            int mark = 204;
-            tStr = languageManager.GetText(mark.ToString());
+            tStr = languageManager.GetText("204");
             int mNum = IAPManager.Instance.GetBuyNumByID(productId);
             if (mTitle)
             {

@@ -97,15 +97,13 @@ namespace Welrolio
         public void Init()
         {
             Instance = this;
-            m_Canvas = this.GetComponent<Canvas>();
+            m_Canvas = GetComponent<Canvas>();
             m_FloatingTrans = m_FloatingBg.rectTransform;
             m_PopFgTrans = m_PopFg.rectTransform;
             m_PopCutOutMask = m_PopPanel.GetComponent<RectMask2D>();
 
-            CanvasScaler canvasScaler = this.GetComponent<CanvasScaler>();
-            var ff = canvasScaler.referenceResolution.x / canvasScaler.referenceResolution.y;
-
-            float designAspect = ff;
+            CanvasScaler canvasScaler = GetComponent<CanvasScaler>();
+            float designAspect = canvasScaler.referenceResolution.x / canvasScaler.referenceResolution.y;
             float screenAspect = (float)Screen.width / Screen.height;
             m_ScreenAspect = screenAspect;
             // A screen narrower than the design aspect matches width and keeps the reference
@@ -120,7 +118,6 @@ namespace Welrolio
             else
             {
                 canvasScaler.matchWidthOrHeight = 1f;
-                float designScale = Screen.width / 1136f;
                 float fullScale = Screen.height / 640f;
                 // allScale is the screen aspect divided by the 1136:640 aspect. For a 2436x1125
                 // screen, fullScale = 1125/640 ≈ 1.758 and allScale = 2436/(1136*1.758) ≈ 1.22,
@@ -224,9 +221,9 @@ namespace Welrolio
         /// <summary>
         /// 在顶部显示字符串
         /// </summary>
-        public void ShowTopStr(string ID)
+        public void ShowTopStr(string text)
         {
-            m_TopText.text = ID;
+            m_TopText.text = text;
 
             m_TopMaskBg.enabled = m_TopText.enabled = true;
             CoroutineManager.Instance.AddCoroutine("FloatingText", DelayHideText());
@@ -355,11 +352,11 @@ namespace Welrolio
         }
         public void ShowHideBagForCommon(bool isShow)
         {
-            var a = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-            a.gameObject.SetActive(isShow);
+            var bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+            bag.gameObject.SetActive(isShow);
              
-            var b = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
-            b.gameObject.SetActive(isShow);
+            var common = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
+            common.gameObject.SetActive(isShow);
              
         }
         #region 跳过回调

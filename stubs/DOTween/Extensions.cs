@@ -118,7 +118,7 @@ namespace DG.Tweening
             return Make(img, duration, () => { float a = img.fillAmount; return p => img.fillAmount = a + (endValue - a) * p; });
         }
         /// <summary>Types the end text over the start text, character by character.</summary>
-        public static Tweener DOText(this Text text, string endValue, float duration, bool richTextEnabled = true, ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
+        public static Tweener DOText(this Text text, string endValue, float duration, bool richTextEnabled = true)
         {
             return Make(text, duration, () =>
             {
