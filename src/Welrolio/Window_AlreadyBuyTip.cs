@@ -74,7 +74,7 @@ namespace Welrolio
             Window_Chat.ChargeStartChat("10096", null, true);
         }
 
-        private void ShowTyep()
+        private void ShowType()
         {
             bool isUnlock = false;
             List<TipsInfo> info = GameDataManager.tipData.tipConsume;
@@ -246,7 +246,7 @@ namespace Welrolio
         public override void Open()
         {
             base.Open();
-            ShowTyep();
+            ShowType();
 
             Window_Common winCommon = WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common);
             winCommon.StopTipsAnimation();
@@ -499,20 +499,20 @@ namespace Welrolio
             }
         }
 
-        private TipsInfo EnterFisrtTip()
+        private TipsInfo EnterFirstTip()
         {
             TipsInfo tipInfo = null;
-            int type = (int)MissionManager.Instance.m_MissionNow.m_MissionName;
-            type += 1;
-            type *= 1000;
+            int missionTipBase = (int)MissionManager.Instance.m_MissionNow.m_MissionName;
+            missionTipBase += 1;
+            missionTipBase *= 1000;
             if (GameDataManager.tipData != null)
             {
                 List<TipsInfo> tempList = GameDataManager.tipData.tipConsume;
                 for (int i = 0; i < tempList.Count; i++)
                 {
                     bool isShow = true;
-                    float ID = tempList[i].ID - type;
-                    if (ID >= 0)
+                    int idOffset = tempList[i].ID - missionTipBase;
+                    if (idOffset >= 0)
                     {
                         TipsInfo info = GameDataManager.tipData.GetTipInfoByID(tempList[i].ID);
                         string condition = info.condition;
@@ -543,22 +543,22 @@ namespace Welrolio
             if (tipInfo != null)
             {
 
-                string tempStr = LanguageManager.Instance.GetText(105.ToString());
+                string tempStr = LanguageManager.Instance.GetText("105");
                 tempStr = tempStr.Replace("[consume]", tipInfo.useGold.ToString());
                 firstCcontentText.text = tempStr;
                 if (tipInfo.useGold > 0)
                 {
                     m_firstBuyBtnText.text = tipInfo.useGold.ToString();
-                    Extension.Visiable(m_yesGoldImage);
-                    Extension.Visiable(m_firstBuyBtnText);
-                    Extension.InVisiable(m_freeText);
+                    m_yesGoldImage.Visiable();
+                    m_firstBuyBtnText.Visiable();
+                    m_freeText.InVisiable();
                 }
                 else
                 {
                     m_freeText.SetText("532");
-                    Extension.Visiable(m_freeText);
-                    Extension.InVisiable(m_firstBuyBtnText);
-                    Extension.InVisiable(m_yesGoldImage);
+                    m_freeText.Visiable();
+                    m_firstBuyBtnText.InVisiable();
+                    m_yesGoldImage.InVisiable();
                 }
             }
             else
@@ -573,7 +573,7 @@ namespace Welrolio
         public void OnBtnBuyPuzzles()
         {
             SoundManager.Instance.PlayEffect(SoundName.button);
-            TipsInfo tipInfo = EnterFisrtTip();
+            TipsInfo tipInfo = EnterFirstTip();
             if (tipInfo == null)
             {
                 return;
@@ -586,7 +586,7 @@ namespace Welrolio
                 RefreshToalGold();
                 tipInfo.unlock = true;
                 SaveTipData();
-                ShowTyep();
+                ShowType();
                 Window_Bag windowBag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
                 if (windowBag != null)
                     windowBag.RefreshTotalGold();

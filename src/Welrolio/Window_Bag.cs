@@ -104,7 +104,7 @@ namespace Welrolio
                 {
                     if (info.m_BigSprite != null)
                     {
-                        if (m_LastItemSelect == null || !ContaionCombiInfo(m_LastItemSelect.m_Info, info))
+                        if (m_LastItemSelect == null || !ContainsCombiInfo(m_LastItemSelect.m_Info, info))
                         {
                             OpenBig(info);
                             m_LastItemSelect = Item;
@@ -276,7 +276,7 @@ namespace Welrolio
 
         private BagItem AddItem()
         {
-            Transform trans = ((GameObject)Instantiate(m_BagItemPrefab)).transform;
+            Transform trans = Instantiate(m_BagItemPrefab).transform;
             trans.SetParent(m_VerticalTrans, false);
             BagItem item = trans.GetComponent<BagItem>();
             item.Init(this);
@@ -371,7 +371,7 @@ namespace Welrolio
             m_CSBg.enabled = m_CSIcon.enabled = false;
         }
 
-        private bool ContaionCombiInfo(ItemInfo last, ItemInfo now)
+        private bool ContainsCombiInfo(ItemInfo last, ItemInfo now)
         {
             for (int i = 0; i < m_CombiInfos.Length; i++)
             {

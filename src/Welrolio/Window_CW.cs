@@ -51,8 +51,8 @@ namespace Welrolio
         {
             if (this.m_isUpdate)
             {
-                float num = this.attackTimer - Time.time;
-                if (num < 0f)
+                float waitTime = this.attackTimer - Time.time;
+                if (waitTime < 0f)
                 {
                     this.attackTimer = 0f;
                 }
@@ -77,7 +77,7 @@ namespace Welrolio
                     TimeSpan span = new TimeSpan(0, 0, 0, (int) (time - num2));
                     string str3 = string.Format("{0:hh\\:mm\\:ss}", span);
                     Window_CW window_cw = this;
-                    window_cw.m_CWContent.text = LanguageManager.Instance.GetText(560.ToString()).Replace("[num]", str3);
+                    window_cw.m_CWContent.text = LanguageManager.Instance.GetText("560").Replace("[num]", str3);
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace Welrolio
             this.OpenCWOk();
         }
 
-        public void ShowCongratulation(Action m_SelectFinishCallBack)
+        public void ShowCongratulation(Action selectFinishCallBack)
         {
             this.m_CWTitleText.SetText( TextID.CongratulationTitle);
             this.m_CWContent.SetText( TextID.CongratulationContent);
@@ -128,7 +128,7 @@ namespace Welrolio
             this.m_CancelCallback = delegate {
                 GameManager.Instance.BackToStart();
             };
-            this.m_CancelCallback += m_SelectFinishCallBack;
+            this.m_CancelCallback += selectFinishCallBack;
             this.m_YesCallback += this.m_CancelCallback;
         }
 
@@ -141,7 +141,7 @@ namespace Welrolio
             else
             {
                 this.m_CWTitleText.text = string.Empty;
-                this.m_CWContent.text = LanguageManager.Instance.GetText(105.ToString()).Replace("[consume]", ConsumeNum.ToString());
+                this.m_CWContent.text = LanguageManager.Instance.GetText("105").Replace("[consume]", ConsumeNum.ToString());
                 this.OpenCWYesNo();
                 this.m_YesCallback = YesCallback;
                 this.m_YesCallback += delegate {
@@ -172,7 +172,7 @@ namespace Welrolio
             Window_Store window = WindowManager.Instance.GetWindow<Window_Store>(WindowName.Window_Store);
             window.m_GoldCount.text = GameDataManager.Gold.ToString();
             this.m_CWTitleText.SetText( TextID.CongratulationTitle);
-            this.m_CWContent.text = LanguageManager.Instance.GetText(110.ToString()).Replace("[num]", Num.ToString());
+            this.m_CWContent.text = LanguageManager.Instance.GetText("110").Replace("[num]", Num.ToString());
             this.OpenCWOk();
         }
 
@@ -190,7 +190,7 @@ namespace Welrolio
                     TimeSpan span = new TimeSpan(0, 0, 0, (int) (time - num2));
                     string str3 = string.Format("{0:hh\\:mm\\:ss}", span);
                     this.m_CWTitleText.text = string.Empty;
-                    this.m_CWContent.text = LanguageManager.Instance.GetText(560.ToString()).Replace("[num]", str3);
+                    this.m_CWContent.text = LanguageManager.Instance.GetText("560").Replace("[num]", str3);
                     this.OpenCWOk();
                     this.m_YesCallback = this.m_CancelCallback;
                     this.m_isUpdate = true;
@@ -200,7 +200,7 @@ namespace Welrolio
             }
             Debug.Log("GameDataManager.AdCount--------111111111");
             this.m_CWTitleText.SetText( TextID.TrapedTitle);
-            this.m_CWContent.text = LanguageManager.Instance.GetText(106.ToString()).Replace("[num]", Num.ToString());
+            this.m_CWContent.text = LanguageManager.Instance.GetText("106").Replace("[num]", Num.ToString());
             this.OpenCWYesNo();
             Debug.Log("GameDataManager.AdCount--------22222222222");
             this.m_YesCallback = delegate {
@@ -214,7 +214,7 @@ namespace Welrolio
                     window.m_GoldCount.text = GameDataManager.Gold.ToString();
                 }
                 Debug.Log("=========admob gg3================");
-                UIRoot.Instance.ShowFloatingText(LanguageManager.Instance.GetText(110.ToString()).Replace("[num]", Num.ToString()), true);
+                UIRoot.Instance.ShowFloatingText(LanguageManager.Instance.GetText("110").Replace("[num]", Num.ToString()), true);
                 Debug.Log("=========admob gg4================");
                 TDGAVirtualCurrency.OnReward(1.0, "看广告获得金币");
                 string eventId = "激励广告送金币";
@@ -243,7 +243,7 @@ namespace Welrolio
         public void ShowAppraiseConfirm(int Num)
         {
             this.m_CWTitleText.text = string.Empty;
-            this.m_CWContent.text = LanguageManager.Instance.GetText(118.ToString()).Replace("[num]", Num.ToString());
+            this.m_CWContent.text = LanguageManager.Instance.GetText("118").Replace("[num]", Num.ToString());
             this.OpenCWYesNo();
             this.m_YesCallback = delegate {
                 TDGAVirtualCurrency.OnReward(2.0, "评价获得金币");
@@ -257,7 +257,7 @@ namespace Welrolio
                     Window_Store window = WindowManager.Instance.GetWindow<Window_Store>(WindowName.Window_Store);
                     window.m_GoldCount.text = GameDataManager.Gold.ToString();
                     window.HideAppraise();
-                    UIRoot.Instance.ShowFloatingText(LanguageManager.Instance.GetText(110.ToString()).Replace("[num]", Num.ToString()), true);
+                    UIRoot.Instance.ShowFloatingText(LanguageManager.Instance.GetText("110").Replace("[num]", Num.ToString()), true);
                 });
             };
         }
@@ -289,7 +289,7 @@ namespace Welrolio
         public void ShowSkipConfirm(int ConsumeNum, Action YesCallback)
         {
             this.m_CWTitleText.text = string.Empty;
-            this.m_CWContent.text = LanguageManager.Instance.GetText(109.ToString()).Replace("[consume]", ConsumeNum.ToString());
+            this.m_CWContent.text = LanguageManager.Instance.GetText("109").Replace("[consume]", ConsumeNum.ToString());
             this.OpenCWYesNo();
             this.m_CWYesText.SetText( TextID.BtnSkip);
             this.m_YesCallback = delegate {
@@ -305,33 +305,33 @@ namespace Welrolio
             };
         }
 
-        public void ConfirmChooseBird(Action m_birdBack)
+        public void ConfirmChooseBird(Action birdBack)
         {
             this.m_CWTitleText.SetText( TextID.TipTitle);
             this.m_CWContent.SetText( TextID.BtnConfirmBird);
             this.OpenCWYesNo();
-            this.m_YesCallback = m_birdBack;
+            this.m_YesCallback = birdBack;
         }
 
-        public void ShowSkipIllustration(Action m_SkipCallBack)
+        public void ShowSkipIllustration(Action skipCallBack)
         {
             this.m_CWTitleText.SetText( TextID.TipTitle);
             this.m_CWContent.SetText( TextID.BtnBackToSkip);
             this.OpenCWYesNo();
-            this.m_YesCallback = m_SkipCallBack;
+            this.m_YesCallback = skipCallBack;
         }
 
-        public void ShowPrisonBreak(Action m_SkipCallBack)
+        public void ShowPrisonBreak(Action skipCallBack)
         {
             this.m_CWTitleText.text = string.Empty;
             this.m_CWContent.text = "是否现在需要越狱！";
             this.OpenCWYesNo();
-            this.m_YesCallback = m_SkipCallBack;
+            this.m_YesCallback = skipCallBack;
         }
 
         public void ShowGameOver()
         {
-            this.m_CWTitleText.SetText( "114");
+            this.m_CWTitleText.SetText( TextID.CongratulationTitle);
             this.m_CWContent.SetText( "600");
             this.OpenCWOk();
             this.m_CWOKText.SetText( "602");
@@ -340,13 +340,13 @@ namespace Welrolio
             };
         }
 
-        public void DeleteGameSave(Action m_yesCallBack, Action m_noCallBack)
+        public void DeleteGameSave(Action yesCallBack, Action noCallBack)
         {
             this.m_CWTitleText.SetText( TextID.TipTitle);
             this.m_CWContent.SetText( "558");
             this.OpenCWYesNo();
-            this.m_YesCallback = m_yesCallBack;
-            this.m_CancelCallback = m_noCallBack;
+            this.m_YesCallback = yesCallBack;
+            this.m_CancelCallback = noCallBack;
         }
     }
 }

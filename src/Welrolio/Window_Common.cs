@@ -61,7 +61,7 @@ namespace Welrolio
         public override void Init(WindowName Name)
         {
             base.Init(Name);
-            RestTipsInterstitialTime();
+            ResetTipsInterstitialTime();
 
             m_ClickTweener = DOTween.Sequence().Append(m_ClickEffectTrans.DORotate(new Vector3(0, 0, -360), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear))
                             .Insert(0.1f, m_ClickEffectTrans.DOScale(Vector3.zero, 0.4f))
@@ -70,23 +70,23 @@ namespace Welrolio
             m_ClickTweener.Complete();
             //屏保
 
-            float a = 0.1f;
-            float b = 20;
+            float shakeTime = 0.1f;
+            float shakeAngle = 20;
             m_tipsSequence = DOTween.Sequence();
             for (int i = 0; i < 3; i++)
             {
                 m_tipsSequence.Append(m_magnifierImage.rectTransform.DOScale(new Vector3(1.5f, 1.5f, 1.5f), 0.3f));
-                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, b), a, RotateMode.LocalAxisAdd));
-                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, -b), a, RotateMode.LocalAxisAdd));
-                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, b), a, RotateMode.LocalAxisAdd));
-                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, -b), a, RotateMode.LocalAxisAdd));
-                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, 0), a, RotateMode.LocalAxisAdd));
+                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, shakeAngle), shakeTime, RotateMode.LocalAxisAdd));
+                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, -shakeAngle), shakeTime, RotateMode.LocalAxisAdd));
+                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, shakeAngle), shakeTime, RotateMode.LocalAxisAdd));
+                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, -shakeAngle), shakeTime, RotateMode.LocalAxisAdd));
+                m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, 0), shakeTime, RotateMode.LocalAxisAdd));
                 m_tipsSequence.Append(m_magnifierImage.rectTransform.DOScale(new Vector3(1f, 1f, 1f), 0.2f));
                 m_tipsSequence.AppendInterval(0.5f);
             }
             m_tipsSequence.AppendCallback(() =>
             {
-                RestTipsInterstitialTime();
+                ResetTipsInterstitialTime();
                 m_isShowTipAnimation = false;
             });
             m_tipsSequence.SetAutoKill(false);
@@ -112,7 +112,7 @@ namespace Welrolio
         /// <summary>
         /// 重置屏保计时
         /// </summary>
-        private void RestTipsInterstitialTime()
+        private void ResetTipsInterstitialTime()
         {
             m_tipsAttackTimer = Time.time + 60 * 1;
         }
@@ -130,7 +130,7 @@ namespace Welrolio
             Debug.Log("2020---Welrolio--Window_Common--PlayTipsAnimation-----1");
             m_tipsSequence.Complete();
             Debug.Log("2020---Welrolio--Window_Common--PlayTipsAnimation-----2");
-            RestTipsInterstitialTime();
+            ResetTipsInterstitialTime();
             Debug.Log("2020---Welrolio--Window_Common--PlayTipsAnimation-----3");
             m_isShowTipAnimation = false;
         }
@@ -163,11 +163,11 @@ namespace Welrolio
 
         public void ShowClickEffect()
         {
-            PointerEventData Event = new PointerEventData(EventSystem.current);
-            Event.position = Input.mousePosition;
-            List<RaycastResult> Results = new List<RaycastResult>();
-            UIRoot.Instance.m_GraphicRaycast.Raycast(Event, Results);
-            if (Results.Count > 0)
+            PointerEventData eventData = new PointerEventData(EventSystem.current);
+            eventData.position = Input.mousePosition;
+            List<RaycastResult> results = new List<RaycastResult>();
+            UIRoot.Instance.m_GraphicRaycast.Raycast(eventData, results);
+            if (results.Count > 0)
             {
                 return;
             }
@@ -247,8 +247,8 @@ namespace Welrolio
             {
                 if (GameDataManager.Gold < m_SkipNum)
                 {
-                    var windows = WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW);
-                    windows.ShowGoldNotEnough();
+                    var window = WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW);
+                    window.ShowGoldNotEnough();
                     return;
                 }
 

@@ -222,7 +222,7 @@ namespace Welrolio
         {
             Debug.Log("2020-----Welrolio--GoStartGame-");
             NorvarioSDK.Instance.StartNetWorkCheck = true;
-            if (!(m_StartAnim.isShow))
+            if (!m_StartAnim.isShow)
             {
                 ShowStartAnim(delegate
                 {
@@ -346,7 +346,7 @@ namespace Welrolio
             float flashTime = 0.2f;
             Sequence seq = DOTween.Sequence();
             seq.Append(m_shadeImage.DOFade(1, 0.5f));
-            string str = LanguageManager.Instance.GetText(541.ToString());
+            string str = LanguageManager.Instance.GetText("541");
             seq.Append(m_typeText.DOText(str, flashTime * str.Length).SetEase(Ease.Linear));
             seq.AppendInterval(2);
             seq.Append(m_typeText.Hide(1));

@@ -44,7 +44,7 @@ namespace Welrolio
             RefreshLanguage();
             RefreshPrice();
             m_BtnAprise.gameObject.SetActive(false);
-            if (!(GameDataManager.IsAppraise) && GameDataManager.GetOpreationData("AlRoomUseWorkshopKey"))
+            if (!GameDataManager.IsAppraise && GameDataManager.GetOpreationData("AlRoomUseWorkshopKey"))
             {
                 m_BtnAprise.gameObject.SetActive(true);
             }
@@ -61,12 +61,12 @@ namespace Welrolio
             {
                 return;
             }
-            string title = LanguageManager.Instance.GetText(204.ToString());
+            string title = LanguageManager.Instance.GetText("204");
             m_TitleText.SetText(TextID.StoreTitle);
             m_BtnFreeGoldText.SetText(TextID.BtnFreeGold);
             m_BtnAppraiseText.SetText(TextID.BtnAppraise);
             m_NowLanguage = GameDataManager.Language;
-            m_apriseText.text = LanguageManager.Instance.GetText("212").Replace("[num]", 2.ToString());
+            m_apriseText.text = LanguageManager.Instance.GetText("212").Replace("[num]", "2");
 
             for (int i = 0; i < m_storeItem.Length; i++)
             {
