@@ -68,16 +68,15 @@ namespace Welrolio
         {
             if (GameDataManager.GetSetttingData("GiftBagTime", false))
             {
-                string setttingData = GameDataManager.GetSetttingData("GiftBagTime", string.Empty);
-                long time = long.Parse(setttingData);
-                DateTime time2 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(0x7b2, 1, 1, 0, 0, 0, 0));
-                long num2 = (DateTime.Now.Ticks - time2.Ticks) / ((long) 0x989680L);
-                if ((time - num2) >= 0L)
+                string giftBagTime = GameDataManager.GetSetttingData("GiftBagTime", string.Empty);
+                long endTime = long.Parse(giftBagTime);
+                DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0, 0));
+                long nowTime = (DateTime.Now.Ticks - dtStart.Ticks) / TimeSpan.TicksPerSecond;
+                if ((endTime - nowTime) >= 0L)
                 {
-                    TimeSpan span = new TimeSpan(0, 0, 0, (int) (time - num2));
-                    string str3 = string.Format("{0:hh\\:mm\\:ss}", span);
-                    Window_CW window_cw = this;
-                    window_cw.m_CWContent.text = LanguageManager.Instance.GetText("560").Replace("[num]", str3);
+                    TimeSpan span = new TimeSpan(0, 0, 0, (int) (endTime - nowTime));
+                    string timeLeft = string.Format("{0:hh\\:mm\\:ss}", span);
+                    this.m_CWContent.text = LanguageManager.Instance.GetText("560").Replace("[num]", timeLeft);
                 }
             }
         }
@@ -181,16 +180,16 @@ namespace Welrolio
             Debug.Log("GameDataManager.AdCount" + GameDataManager.AdCount);
             if (GameDataManager.GetSetttingData("GiftBagTime", false))
             {
-                string setttingData = GameDataManager.GetSetttingData("GiftBagTime", string.Empty);
-                long time = long.Parse(setttingData);
-                DateTime time2 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(0x7b2, 1, 1, 0, 0, 0, 0));
-                long num2 = (DateTime.Now.Ticks - time2.Ticks) / ((long) 0x989680L);
-                if ((time - num2) > 0L)
+                string giftBagTime = GameDataManager.GetSetttingData("GiftBagTime", string.Empty);
+                long endTime = long.Parse(giftBagTime);
+                DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0, 0));
+                long nowTime = (DateTime.Now.Ticks - dtStart.Ticks) / TimeSpan.TicksPerSecond;
+                if ((endTime - nowTime) > 0L)
                 {
-                    TimeSpan span = new TimeSpan(0, 0, 0, (int) (time - num2));
-                    string str3 = string.Format("{0:hh\\:mm\\:ss}", span);
+                    TimeSpan span = new TimeSpan(0, 0, 0, (int) (endTime - nowTime));
+                    string timeLeft = string.Format("{0:hh\\:mm\\:ss}", span);
                     this.m_CWTitleText.text = string.Empty;
-                    this.m_CWContent.text = LanguageManager.Instance.GetText("560").Replace("[num]", str3);
+                    this.m_CWContent.text = LanguageManager.Instance.GetText("560").Replace("[num]", timeLeft);
                     this.OpenCWOk();
                     this.m_YesCallback = this.m_CancelCallback;
                     this.m_isUpdate = true;
@@ -204,7 +203,7 @@ namespace Welrolio
             this.OpenCWYesNo();
             Debug.Log("GameDataManager.AdCount--------22222222222");
             this.m_YesCallback = delegate {
-                new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<string>("fullVideo", new object[] { 0 });
+                new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<string>("fullVideo", 0);
                 GameDataManager.Gold += Num;
                 GameDataManager.AdCount++;
                 Debug.Log("=========admob gg2================");

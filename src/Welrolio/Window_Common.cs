@@ -81,7 +81,7 @@ namespace Welrolio
                 m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, shakeAngle), shakeTime, RotateMode.LocalAxisAdd));
                 m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, -shakeAngle), shakeTime, RotateMode.LocalAxisAdd));
                 m_tipsSequence.Append(m_magnifierImage.rectTransform.DORotate(new Vector3(0, 0, 0), shakeTime, RotateMode.LocalAxisAdd));
-                m_tipsSequence.Append(m_magnifierImage.rectTransform.DOScale(new Vector3(1f, 1f, 1f), 0.2f));
+                m_tipsSequence.Append(m_magnifierImage.rectTransform.DOScale(Vector3.one, 0.2f));
                 m_tipsSequence.AppendInterval(0.5f);
             }
             m_tipsSequence.AppendCallback(() =>

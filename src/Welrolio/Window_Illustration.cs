@@ -42,7 +42,7 @@ namespace Welrolio
             {
                 UIRoot.Instance.m_fingerHint.stopShowFinger();
                 UIRoot.Instance.ShowHideBagForCommon(false);
-                if (m_soundName > 0)
+                if (m_soundName > SoundName.nullbgm)
                 {
                     SoundManager.Instance.PlayBGM(m_soundName);
                 }
